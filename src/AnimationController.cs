@@ -464,7 +464,7 @@ public class AnimationController : MonoBehaviour
             if (activeCharacter[i].chaType == _type)
                 return activeCharacter[i];
 
-        CommonFunc.RandyDebug("활성화된 캐릭터중에 일치하는 타입을 가진 캐릭터가 존재하지 않습니다.");
+        CommonFunc.BraravoDebug("활성화된 캐릭터중에 일치하는 타입을 가진 캐릭터가 존재하지 않습니다.");
         return null;
     }
 

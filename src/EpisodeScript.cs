@@ -414,8 +414,8 @@ public class EpisodeManager : Singleton<EpisodeManager>
                     break;
 
                 case EPISODE.Happy_Ending: //에피소드 12(베스트) 다 보면, 프롤로그로
-                    // Both endings reset to a solo run from the prologue and re-run SetSelectPoint
-                    // for characters 1-4.
+                    // Both endings reset to a solo run from the prologue and reset the select points
+                    // of characters 1-4 to 0.
                     UserData.boyFriend = CharacterType.Heroine;
                     UserData.IsSolo = true;
                     currentEpisodeIndex = EPISODE.PROLOGUE;

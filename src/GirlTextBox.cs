@@ -38,7 +38,7 @@ public class GirlTextBox : MonoBehaviour
             // A null or unknown position leaves the bubble where it was and still shows the text.
             if (_fileName == null)
             {
-                CommonFunc.RandyDebug("FileName에 Left, Center, Right의 명령어가 입력되지 않았습니다.");
+                CommonFunc.BraravoDebug("FileName에 Left, Center, Right의 명령어가 입력되지 않았습니다.");
             }
             else if (_fileName.CompareTo("Left") == 0)
             {
@@ -60,7 +60,7 @@ public class GirlTextBox : MonoBehaviour
         {
             if (_fileName == null)
             {
-                CommonFunc.RandyDebug("FileName에 Left, Center, Right의 명령어가 입력되지 않았습니다.");
+                CommonFunc.BraravoDebug("FileName에 Left, Center, Right의 명령어가 입력되지 않았습니다.");
             }
             else if (_fileName.CompareTo("Left") == 0)
             {

@@ -30,7 +30,7 @@ public class Item : MonoBehaviour {
         // The item closes when EndPopup receives an index at or past this value.
         endIdx = _currentIdx + int.Parse(values[1]);
 
-        CommonFunc.RandyDebug("설정된 아이템 종료 인덱스 : " + endIdx);
+        CommonFunc.BraravoDebug("설정된 아이템 종료 인덱스 : " + endIdx);
 
         anim.SetTrigger("Popup");
     }

@@ -1,3 +1,4 @@
+using System.Collections;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -17,6 +18,7 @@ public class TalkBox : MonoBehaviour
     private Color extraNameColor;
 
     private CanvasGroup canvasGroup;
+    private Coroutine typingCoroutine;
 
     private void Awake()
     {
@@ -26,7 +28,7 @@ public class TalkBox : MonoBehaviour
         canvasGroup = GetComponent<CanvasGroup>();
     }
 
-    public void SetTalkBox(string _name, string _ment, bool _useNameTag = true)
+    public void SetTalkBox(string _name, string _ment, bool _useNameTag = true, bool isTypingEffect = false)
     {
         // Fades in only when hidden. A box that is already visible just has its text swapped, with
         // no flicker.
@@ -64,7 +66,30 @@ public class TalkBox : MonoBehaviour
             nameTagImg.sprite = GetTagSprite(_name);
         }
 
-        mentText.text = _ment;
+        // A line still being typed is stopped, so it can't overwrite the new one.
+        if (typingCoroutine != null)
+        {
+            StopCoroutine(typingCoroutine);
+            typingCoroutine = null;
+        }
+
+        if (isTypingEffect)
+            typingCoroutine = StartCoroutine(TypingText(_ment));
+        else
+            mentText.text = _ment;
+    }
+
+    /// <summary>
+    /// Shows the line one letter more at a time.
+    /// </summary>
+    private IEnumerator TypingText(string _ment)
+    {
+        for (int i = 0; i <= _ment.Length; i++)
+        {
+            mentText.text = _ment.Substring(0, i);
+            yield return new WaitForSeconds(0.036f);
+        }
+        typingCoroutine = null;
     }
 
     public void NextSignOnOff(bool active)

@@ -38,7 +38,7 @@ public class UserData : MonoBehaviour
 	{
 		// The value is stored as an int. Reordering CharacterCostumeType changes the meaning of
 		// values already saved.
-		get { return (CharacterCostumeType)SecurityPlayerPrefs.GetInt("HeroineCostumeType", (int)CharacterCostumeType.Normal); }
+		get { return (CharacterCostumeType)SecurityPlayerPrefs.GetInt("HeroineCostumeType", (int)CharacterCostumeType.Nomal); }
 		set { SecurityPlayerPrefs.SetInt("HeroineCostumeType", (int)value); }
 	}
 	#endregion
@@ -124,8 +124,8 @@ public class UserData : MonoBehaviour
 	public static CharacterCostumeType BoyCostume(CharacterType _type)
 	{
 		// Each character's costume is stored under its enum name. Characters that were never set
-		// return Normal.
-		return (CharacterCostumeType)SecurityPlayerPrefs.GetInt(string.Format("BoyCostume{0}", _type.ToString()), (int)CharacterCostumeType.Normal);
+		// return Nomal.
+		return (CharacterCostumeType)SecurityPlayerPrefs.GetInt(string.Format("BoyCostume{0}", _type.ToString()), (int)CharacterCostumeType.Nomal);
 	}
 
 	public static void SetBoyCostume(CharacterType _type, CharacterCostumeType _value)
@@ -136,7 +136,7 @@ public class UserData : MonoBehaviour
 
 	public static CharacterCostumeType BoyAccCostume(CharacterType _type)
 	{
-		return (CharacterCostumeType)SecurityPlayerPrefs.GetInt(string.Format("BoyAccCostume{0}", _type.ToString()), (int)CharacterCostumeType.Normal);
+		return (CharacterCostumeType)SecurityPlayerPrefs.GetInt(string.Format("BoyAccCostume{0}", _type.ToString()), (int)CharacterCostumeType.Nomal);
 	}
 
 	public static void SetBoyAccCostume(CharacterType _type, CharacterCostumeType _value)
@@ -163,21 +163,21 @@ public class UserData : MonoBehaviour
 
 	public static CharacterType boyFriend
 	{
-		// The default boyfriend is Ha. The last selected character on the character page defaults
-		// to Ahn instead.
-		get { return (CharacterType)SecurityPlayerPrefs.GetInt("boyFriend", (int)CharacterType.Ha); }
+		// The default boyfriend is Heroine. The last selected character on the character page defaults
+		// to Boy_1 instead.
+		get { return (CharacterType)SecurityPlayerPrefs.GetInt("boyFriend", (int)CharacterType.Heroine); }
 		set { SecurityPlayerPrefs.SetInt("boyFriend", (int)value); }
 	}
 
 	public static CharacterType LastSelectHisPageCharacter
 	{
-		get { return (CharacterType)SecurityPlayerPrefs.GetInt("LastSelectHisPageCharacter", (int)CharacterType.Ahn); }
+		get { return (CharacterType)SecurityPlayerPrefs.GetInt("LastSelectHisPageCharacter", (int)CharacterType.Boy_1); }
 		set { SecurityPlayerPrefs.SetInt("LastSelectHisPageCharacter", (int)value); }
 	}
 
 	public static CharacterType LastSelectDiaryPageCharacter
 	{
-		get { return (CharacterType)SecurityPlayerPrefs.GetInt("LastSelectDiaryPageCharacter", (int)CharacterType.Ha); }
+		get { return (CharacterType)SecurityPlayerPrefs.GetInt("LastSelectDiaryPageCharacter", (int)CharacterType.Heroine); }
 		set { SecurityPlayerPrefs.SetInt("LastSelectDiaryPageCharacter", (int)value); }
 	}
 	#endregion
@@ -514,7 +514,7 @@ public class UserData : MonoBehaviour
 		return SecurityPlayerPrefs.GetInt(string.Format("SelectPoint{0}", _type), 0);
 	}
 
-	public static void SetSelectPoint(CharacterType _type, int _value)
+	public static void SetSelectPoint(CharacterType _type, int _value = 0)
 	{
 		// Select points above 150 are stored as 150. Negative values are stored unchanged.
 		if (_value >= 150)
@@ -582,7 +582,7 @@ public class UserData : MonoBehaviour
 	{
 		// Progress starts at the prologue. This is saved together with CurrentSaveLine, so the two
 		// should be written together.
-		get { return (EPISODE)SecurityPlayerPrefs.GetInt("EpisodeIndex", (int)EPISODE.Prologue); }
+		get { return (EPISODE)SecurityPlayerPrefs.GetInt("EpisodeIndex", (int)EPISODE.PROLOGUE); }
 		set { SecurityPlayerPrefs.SetInt("EpisodeIndex", (int)value); }
 	}
 

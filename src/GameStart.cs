@@ -1,0 +1,22 @@
+using UnityEngine;
+
+/// <summary>
+/// Launch: creates what lives across scenes, then loads the first scene.
+/// </summary>
+public static class GameStart
+{
+    [RuntimeInitializeOnLoadMethod]
+    static void Launch()
+    {
+        // Tables load in Awake/Start (Localization, Values, CharacterDatabase, EpisodeManager,
+        // StickerManager); LayerManager needs 39 frames before it opens popups; TimeManager and the
+        // ad managers run on their own.
+        object[] managers = { Localization.Instance, Values.Instance, CharacterDatabase.Instance, Singleton<EpisodeManager>.Instance,
+            Singleton<StickerManager>.Instance, LayerManager.Instance, Singleton<TimeManager>.Instance, Day7VideoAdManager.Instance,
+            BCSceneManager.Instance };
+        Object.DontDestroyOnLoad(new GameObject("Day7OfferwallAds").AddComponent<Day7OfferwallAds>());
+        Singleton<AppsFlyerManager>.Instance.Initialize();
+
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "PermissionScene");
+    }
+}

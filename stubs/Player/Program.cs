@@ -1,0 +1,142 @@
+// The host's part (what Unity's player and the device do): starts the game, runs the player loop and
+// reads a player's commands from standard input, one per line. See README.md for the commands.
+using System;
+using System.Collections;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+    static int urls, errors, ads, vibrations;
+    static string scene, bgm;
+
+    public static int Main()
+    {
+        if (!WWW.hostMap.ContainsKey("coupon.timeserver.example"))
+            WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
+        Engine.Boot();
+        Engine.Run(2f);
+        Report();
+        string line;
+        while (!Application.quitRequested && (line = Console.ReadLine()) != null)
+        {
+            line = line.Trim();
+            if (line == "" || line.StartsWith("#")) continue;
+            Console.WriteLine("> " + line);
+            try { Execute(line); }
+            catch (Exception e) { Console.WriteLine("! " + e.Message); }
+            Report();
+        }
+        TimeServer.Stop();
+        return 0;
+    }
+
+    static void Execute(string line)
+    {
+        string[] parts = line.Split(' ', 3);
+        string arg = parts.Length > 2 ? parts[2] : null;
+        switch (parts[0])
+        {
+            case "screen": Screen(); return;
+            case "tap": Tap(Member(parts[1])); break;
+            case "call": Call(parts[1], parts.Length > 2 ? line.Split(' ', 3)[2] : null); break;
+            case "type": Type(Member(parts[1]), arg ?? ""); break;
+            case "back": Input.PressKey(KeyCode.Escape); break;
+            case "wait": Engine.Run(float.Parse(parts[1])); return;
+            case "focus": Engine.Focus(false); Engine.Step(); Engine.Focus(true); break;
+            case "quit": Application.Quit(); return;
+            default: Console.WriteLine("! unknown command"); return;
+        }
+        Engine.Run(1f);
+    }
+
+    /// <summary>The live component of a class: an active one if there is one.</summary>
+    static Component Live(string className)
+    {
+        var all = Engine.AllComponents().Where(c => c.GetType().Name == className).ToList();
+        return all.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? all.LastOrDefault()
+               ?? throw new Exception("no live " + className);
+    }
+
+    /// <summary>"Class.field" or "Class.field[i]" to the object the field holds.</summary>
+    static object Member(string path)
+    {
+        string[] p = path.Split('.');
+        var owner = Live(p[0]);
+        string name = p[1].Split('[')[0];
+        var field = owner.GetType().GetField(name, Members) ?? throw new Exception($"{p[0]} has no field {name}");
+        object value = field.GetValue(owner);
+        if (p[1].Contains('[')) value = ((IList)value)[int.Parse(p[1].Split('[', ']')[1])];
+        return value;
+    }
+
+    static void Tap(object target)
+    {
+        if (target is Button b)
+        {
+            if (b.gameObject.activeInHierarchy && b.interactable) b.onClick.Invoke();
+            else Console.WriteLine("  (not active)");
+        }
+        else if (target is Toggle t) t.isOn = !t.isOn;
+        else throw new Exception("not a button or toggle");
+    }
+
+    static void Type(object target, string text)
+    {
+        if (target is InputField f) { f.text = text; f.onEndEdit.Invoke(text); }
+        else if (target is Slider s) s.value = float.Parse(text);
+        else throw new Exception("not an input field or slider");
+    }
+
+    static void Call(string path, string arg)
+    {
+        string[] p = path.Split('.');
+        var owner = Live(p[0]);
+        var method = owner.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == p[1] && m.GetParameters().Length == (arg == null ? 0 : 1))
+                     ?? throw new Exception($"{p[0]} has no method {p[1]}");
+        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+        object result;
+        try { result = method.Invoke(owner, args); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+        if (result is IEnumerator routine) ((MonoBehaviour)owner).StartCoroutine(routine);
+    }
+
+    static object Convert(string s, System.Type t) =>
+        t.IsEnum ? Enum.Parse(t, s) : System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
+
+    /// <summary>The renderer's part: the active texts and sprites, in scene order.</summary>
+    static void Screen()
+    {
+        foreach (var c in Engine.AllComponents().Where(c => c.gameObject.activeInHierarchy))
+        {
+            string shown = c switch
+            {
+                Text t when t.enabled && t.text != "" => '"' + t.text.Replace("\n", "\\n") + '"',
+                TMPro.TMP_Text t when t.enabled && t.text != "" => '"' + t.text.Replace("\n", "\\n") + '"',
+                Image i when i.enabled && i.sprite != null => "[" + i.sprite.name + "]",
+                _ => null,
+            };
+            if (shown != null) Console.WriteLine($"  {c.transform.parent?.name}/{c.name}: {shown}");
+        }
+    }
+
+    /// <summary>What the device would show or do since the last command.</summary>
+    static void Report()
+    {
+        if (Engine.SceneName != scene) Console.WriteLine("  [scene] " + (scene = Engine.SceneName));
+        var music = Engine.AllComponents().OfType<AudioSource>().FirstOrDefault(a => a.loop && a.isPlaying)?.clip?.name;
+        if (music != bgm) Console.WriteLine("  [bgm] " + (bgm = music));
+        foreach (var u in Application.openedURLs.Skip(urls)) Console.WriteLine("  [url] " + u);
+        urls = Application.openedURLs.Count;
+        foreach (var a in Day7ADLib.shown.Skip(ads)) Console.WriteLine("  [ad] " + a);
+        ads = Day7ADLib.shown.Count;
+        if (Handheld.vibrations > vibrations) Console.WriteLine("  [vibrate]");
+        vibrations = Handheld.vibrations;
+        foreach (var e in UnityEngine.Debug.errors.Skip(errors)) Console.WriteLine("  [error] " + e.Split('\n')[0]);
+        errors = UnityEngine.Debug.errors.Count;
+        if (Application.quitRequested) Console.WriteLine("  [quit]");
+    }
+}

@@ -1,0 +1,74 @@
+// Test helper: launches the game from its start on a fresh save and drives it as the Player does.
+using System;
+using System.Collections;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Play
+{
+    const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
+
+    /// <summary>A new launch: every object gone, a fresh save folder (or the given one), then the game's start.</summary>
+    public static void Launch(string saveFolder = null)
+    {
+        Engine.Reset();
+        // One launch per process in Unity: the statics the launch fills start empty again.
+        ((IDictionary)typeof(Values).GetField("DirectType", Members).GetValue(null)).Clear();
+        typeof(Day7OfferwallAds).GetField("Event_OfferwallSuccess", Members).SetValue(null, null);
+        Application.openedURLs.Clear();
+        Application.quitRequested = false;
+        Application.persistentDataPath = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        Engine.Boot();
+        Engine.Run(2f);
+    }
+
+    public static void Run(float seconds = 1f) => Engine.Run(seconds);
+
+    /// <summary>The live component of a type, an active one first.</summary>
+    public static T Live<T>() where T : Component
+    {
+        var all = Engine.AllComponents().OfType<T>().ToList();
+        return all.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? all.LastOrDefault();
+    }
+
+    public static T Field<T>(object owner, string name) => (T)owner.GetType().GetField(name, Members).GetValue(owner);
+
+    /// <summary>A player's tap on a button or toggle held in a field, then a second of frames.</summary>
+    public static void Tap(object owner, string field)
+    {
+        object target = Field<object>(owner, field);
+        if (target is Toggle t) t.isOn = !t.isOn;
+        else
+        {
+            var b = (Button)target;
+            Assert.True(b.gameObject.activeInHierarchy && b.interactable, field + " is not tappable");
+            b.onClick.Invoke();
+        }
+        Run();
+    }
+
+    /// <summary>What a scene's button or an animation event calls by name, then a second of frames.</summary>
+    public static void Call(object owner, string method, params object[] args)
+    {
+        var m = owner.GetType().GetMethods(Members).First(x => x.Name == method && x.GetParameters().Length == args.Length);
+        try { m.Invoke(owner, args); }
+        catch (TargetInvocationException e) { throw e.InnerException; }
+        Run();
+    }
+
+    public static void Back()
+    {
+        Input.PressKey(KeyCode.Escape);
+        Run();
+    }
+
+    public static string Scene => Engine.SceneName;
+    public static Layer TopLayer => LayerManager.Instance.activeLayer.LastOrDefault();
+    public static void NoErrors() => Assert.Empty(UnityEngine.Debug.errors);
+}
