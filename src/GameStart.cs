@@ -15,6 +15,12 @@ public static class GameStart
             Singleton<StickerManager>.Instance, LayerManager.Instance, Singleton<TimeManager>.Instance, Day7VideoAdManager.Instance,
             BCSceneManager.Instance };
         Object.DontDestroyOnLoad(new GameObject("Day7OfferwallAds").AddComponent<Day7OfferwallAds>());
+        Day7OfferwallAds.Event_OfferwallSuccess += point =>
+        {
+            UserData.UseFreeCharge++;
+            CoinManager.Instance.GetCoin(point);
+            NoticePopup.Instance.PopupOfferwallNotice(point);
+        };
         Singleton<AppsFlyerManager>.Instance.Initialize();
 
         BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "PermissionScene");

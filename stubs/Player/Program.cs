@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
-    static int urls, errors, ads, vibrations;
+    static int urls, errors, ads, vibrations, sounds;
     static string scene, bgm;
 
     public static int Main()
@@ -110,7 +110,7 @@ public static class Program
     /// <summary>The renderer's part: the active texts and sprites, in scene order.</summary>
     static void Screen()
     {
-        foreach (var c in Engine.AllComponents().Where(c => c.gameObject.activeInHierarchy))
+        foreach (var c in Engine.AllComponents().Where(Visible))
         {
             string shown = c switch
             {
@@ -123,6 +123,14 @@ public static class Program
         }
     }
 
+    static bool Visible(Component c)
+    {
+        if (!c.gameObject.activeInHierarchy || c is Graphic g && g.color.a == 0) return false;
+        for (Transform t = c.transform; t != null; t = t.parent)
+            if (t.gameObject.GetComponents<CanvasGroup>().Any(cg => cg.alpha == 0)) return false;
+        return true;
+    }
+
     /// <summary>What the device would show or do since the last command.</summary>
     static void Report()
     {
@@ -131,6 +139,8 @@ public static class Program
         if (music != bgm) Console.WriteLine("  [bgm] " + (bgm = music));
         foreach (var u in Application.openedURLs.Skip(urls)) Console.WriteLine("  [url] " + u);
         urls = Application.openedURLs.Count;
+        foreach (var o in AudioSource.oneShots.Skip(sounds)) Console.WriteLine("  [sfx] " + o);
+        sounds = AudioSource.oneShots.Count;
         foreach (var a in Day7ADLib.shown.Skip(ads)) Console.WriteLine("  [ad] " + a);
         ads = Day7ADLib.shown.Count;
         if (Handheld.vibrations > vibrations) Console.WriteLine("  [vibrate]");

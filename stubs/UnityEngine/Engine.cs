@@ -46,6 +46,10 @@ namespace UnityEngine
             Random.rng = new System.Random(7);
             Input.Clear();
             Debug.errors.Clear();
+            Application.openedURLs.Clear();
+            Application.quitRequested = false;
+            Handheld.vibrations = 0;
+            AudioSource.oneShots.Clear();
         }
 
         public static void Run(float seconds)

@@ -94,6 +94,7 @@ namespace UnityEngine
             if (found != null || type.IsAbstract || type.IsInterface || !typeof(Component).IsAssignableFrom(type)) return found;
             return AddComponent(type);
         }
+        public T[] GetComponents<T>() => components.OfType<T>().Where(c => !((Component)(object)c).destroyed).ToArray();
         internal Component FindComponent(Type type) => components.FirstOrDefault(c => type.IsInstanceOfType(c) && !c.destroyed);
 
         public T GetComponentInChildren<T>() => (T)(object)GetComponentInChildren(typeof(T));

@@ -1,6 +1,7 @@
 // Test helper: launches the game from its start on a fresh save and drives it as the Player does.
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -18,14 +19,37 @@ public static class Play
     public static void Launch(string saveFolder = null)
     {
         Engine.Reset();
-        // One launch per process in Unity: the statics the launch fills start empty again.
-        ((IDictionary)typeof(Values).GetField("DirectType", Members).GetValue(null)).Clear();
-        typeof(Day7OfferwallAds).GetField("Event_OfferwallSuccess", Members).SetValue(null, null);
-        Application.openedURLs.Clear();
-        Application.quitRequested = false;
+        RestoreStatics();
         Application.persistentDataPath = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
         Engine.Boot();
         Engine.Run(2f);
+    }
+
+    static List<(FieldInfo field, object value)> statics;
+
+    /// <summary>
+    /// Unity launches once per process; a test launch puts the game's statics (and the stand-ins')
+    /// back to what they held before the first launch, collections as copies.
+    /// </summary>
+    static void RestoreStatics()
+    {
+        statics ??= typeof(UserData).Assembly.GetTypes().Where(t => !t.ContainsGenericParameters)
+            .SelectMany(t => t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+            .Where(f => !f.IsLiteral).Select(f => (f, Copy(f.GetValue(null)))).ToList();
+        foreach (var (field, value) in statics)
+        {
+            if (!field.IsInitOnly) field.SetValue(null, Copy(value));
+            else if (field.GetValue(null) is IList list && !(list is Array)) { list.Clear(); foreach (var item in (IList)value) list.Add(item); }
+            else if (field.GetValue(null) is IDictionary map) { map.Clear(); foreach (DictionaryEntry e in (IDictionary)value) map.Add(e.Key, e.Value); }
+        }
+    }
+
+    static object Copy(object value)
+    {
+        if (value is Array array) return array.Clone();
+        if (value is IList list) { var copy = (IList)Activator.CreateInstance(value.GetType()); foreach (var item in list) copy.Add(item); return copy; }
+        if (value is IDictionary map) { var copy = (IDictionary)Activator.CreateInstance(value.GetType()); foreach (DictionaryEntry e in map) copy.Add(e.Key, e.Value); return copy; }
+        return value;
     }
 
     public static void Run(float seconds = 1f) => Engine.Run(seconds);
