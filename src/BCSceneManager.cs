@@ -44,6 +44,8 @@ public class BCSceneManager : Singleton<BCSceneManager>
         if (this == null)
             return;
 
+        // Popups belong to the scene they were opened in.
+        LayerManager.Instance.ClearAllLayer();
         scenes.Clear();
         scenes.Add(new SceneInfo { name = _scene.name, scene = GameObject.Find(_scene.name) });
         scenes[0].scene.GetComponent<BCScene>().StartWithData(nextData);

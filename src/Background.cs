@@ -70,13 +70,14 @@ public class Background : MonoBehaviour
     }
 
     /// <summary>
-    /// Moves the faded-in back sprite to the front image, then clears the back layer and hides both
-    /// at alpha 0.
+    /// Moves the faded-in back sprite to the front image, shown opaque, then clears the back layer
+    /// and hides it at alpha 0.
     /// </summary>
     void OnComplete()
     {
         backgroundImg.sprite = backgroundBackImg.sprite;
         backgroundBackImg.sprite = null;
-        backgroundBackImg.color = backgroundImg.color = new Color(1, 1, 1, 0);
+        backgroundImg.color = Color.white;
+        backgroundBackImg.color = new Color(1, 1, 1, 0);
     }
 }

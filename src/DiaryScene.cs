@@ -20,6 +20,11 @@ public class DiaryScene : BCScene
 		// Looked up by name at Awake, so a "UseSticker" object must exist in the scene before this
 		// runs or GetComponent fails on null.
 		use = GameObject.Find("UseSticker").GetComponent<UseSticker>();
+		// RefreshScene updates the pages the right panel shows.
+		myPageAnimator = leftCommonBtns.myPageTab.rightPanelController.myPageAnimator;
+		hisPage = leftCommonBtns.myPageTab.rightPanelController.hisPage;
+		// The panel that DatePopup and SpinOffPopup slide, found by the same name.
+		movePanel = (RectTransform)GameObject.Find("MovePanel").GetComponent<MovePanel>().transform;
 	}
 
 	void Start () {

@@ -62,6 +62,8 @@ public class HisPage : MonoBehaviour
     {
         grahpics = this.GetComponentsInChildren<Graphic>();
         hisPageCanvasGroup.blocksRaycasts = false;
+        // Each tab reports its character, tab 1 being Boy_1.
+        for (int i = 0; i < toggles.Length; i++) { int type = i + 1; toggles[i].onValueChanged.AddListener(isOn => RefreshCharacterTap(type)); }
     }
 
     public void SetUI(CharacterType _type)

@@ -29,6 +29,7 @@ public class LoadStickerSaveData : MonoBehaviour, IPointerDownHandler, IPointerU
     public void LoadData(StickerSaveData _data)
     {
         saveData = _data;
+        rectTrans = (RectTransform)transform;
         stickerImg.enabled = true;
         stickerImg.sprite = Singleton<StickerManager>.Instance.GetStickerSprite((CharacterType)_data.characterType, _data.idx);
         stickerImg.SetNativeSize();

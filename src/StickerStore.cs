@@ -19,6 +19,7 @@ public class StickerStore : MonoBehaviour
     public void SetUI(StickerInfo _info)
     {
         gameObject.SetActive(true);
+        area = GetComponentInParent<CommonBtns>().stickerArea;
         stickerInfo = _info;
         stickerImg.sprite = Resources.Load<Sprite>(string.Format("Sticker/{0}", _info.FileName));
         stickerImg.SetNativeSize();

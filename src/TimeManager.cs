@@ -17,6 +17,7 @@ public class TimeManager : Singleton<TimeManager>
     /// fetch fails.
     /// </summary>
     public                  DateTime         nowTime;
+    private                 DateTime         nowTimeReceivedAt;
     public                  TimeSpan remainMidnightTime
     {
         get
@@ -25,14 +26,14 @@ public class TimeManager : Singleton<TimeManager>
 
             DateTime endTime = System.Convert.ToDateTime(nowTime.ToString());
 
-            // Adding the gap between the local clock and nowTime back onto nowTime gives the
-            // current moment on the server's time line.
-            remainTime = DateTime.Now.Subtract(nowTime);
+            // Adding the local time passed since nowTime arrived onto nowTime gives the current
+            // moment on the server's time line.
+            remainTime = DateTime.Now.Subtract(nowTimeReceivedAt);
             
-            TimeSpan l = System.Convert.ToDateTime(UserData.MidNight) - endTime.AddSeconds(remainTime.TotalSeconds);
+            TimeSpan l = UserData.MidNight == string.Empty ? TimeSpan.Zero : System.Convert.ToDateTime(UserData.MidNight) - endTime.AddSeconds(remainTime.TotalSeconds);
 
-            // Once the stored midnight has passed, a fetch is started; that fetch runs the daily
-            // reset and moves the midnight forward.
+            // Once the stored midnight has passed, or none is stored yet, a fetch is started; that
+            // fetch stores the first midnight, or runs the daily reset and moves the midnight on.
             if (l <= TimeSpan.Zero)
                 timeCoroutine = StartCoroutine(GetTime());
             
@@ -63,6 +64,7 @@ public class TimeManager : Singleton<TimeManager>
             JSONObject tempJson1 = new JSONObject(temp1);
 
             nowTime = System.Convert.ToDateTime(tempJson1.GetField("desc").str);
+            nowTimeReceivedAt = DateTime.Now;
             
             // First run: only store the next midnight, with no daily reset.
             if (UserData.MidNight == string.Empty)

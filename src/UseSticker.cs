@@ -29,12 +29,15 @@ public class UseSticker : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
 
     private LoadStickerSaveData currentSticker;
 
-    void Start()
+    void Awake()
     {
         // Starts hidden so the frame and the input blocker only appear once Use or Edit hands it a
         // sticker.
         gameObject.SetActive(false);
         stickerBlock.SetActive(false);
+        // Placed stickers go back under the sticker area; the drawer is the page's.
+        parent = (RectTransform)stickerArea.transform;
+        stickerBox = GetComponentInParent<CommonBtns>().stickerBox;
     }
 
     public void Use(LoadStickerSaveData _sticker)

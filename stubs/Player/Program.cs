@@ -46,6 +46,7 @@ public static class Program
             case "type": Type(Member(parts[1]), arg ?? ""); break;
             case "back": Input.PressKey(KeyCode.Escape); break;
             case "wait": Engine.Run(float.Parse(parts[1])); return;
+            case "network": Application.internetReachability = parts[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; break;
             case "focus": Engine.Focus(false); Engine.Step(); Engine.Focus(true); break;
             case "quit": Application.Quit(); return;
             default: Console.WriteLine("! unknown command"); return;
@@ -114,8 +115,8 @@ public static class Program
         {
             string shown = c switch
             {
-                Text t when t.enabled && t.text != "" => '"' + t.text.Replace("\n", "\\n") + '"',
-                TMPro.TMP_Text t when t.enabled && t.text != "" => '"' + t.text.Replace("\n", "\\n") + '"',
+                Text t when t.enabled && !string.IsNullOrEmpty(t.text) => '"' + t.text.Replace("\n", "\\n") + '"',
+                TMPro.TMP_Text t when t.enabled && !string.IsNullOrEmpty(t.text) => '"' + t.text.Replace("\n", "\\n") + '"',
                 Image i when i.enabled && i.sprite != null => "[" + i.sprite.name + "]",
                 _ => null,
             };

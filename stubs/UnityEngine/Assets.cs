@@ -89,7 +89,7 @@ namespace UnityEngine
         static Camera mainCamera;
         public static Camera main => mainCamera ? mainCamera : (mainCamera = new GameObject("Main Camera").AddComponent<Camera>());
         public float orthographicSize;
-        public RenderTexture targetTexture;
+        public RenderTexture targetTexture { get; set; }
         public Vector3 ScreenToWorldPoint(Vector3 position) => position;
         public void Render() { }
     }

@@ -132,6 +132,7 @@ namespace UnityEngine
             if (t.IsEnum) return Enum.Parse(t, v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText());
             if (t == typeof(string)) return v.GetString();
             if (t == typeof(bool)) return v.GetBoolean();
+            if (v.ValueKind == JsonValueKind.Object) return JsonSerializer.Deserialize(v.GetRawText(), t, new JsonSerializerOptions { IncludeFields = true });
             return Convert.ChangeType(v.GetRawText(), t, System.Globalization.CultureInfo.InvariantCulture);
         }
 

@@ -10,7 +10,7 @@ namespace Day7AdPlugin
     public static class AndroidInterface
     {
         /// <summary>Test hook: the permissions the device has granted.</summary>
-        public static readonly HashSet<PERMISSION> granted = new HashSet<PERMISSION>();
+        public static readonly List<PERMISSION> granted = new List<PERMISSION>();
 
         public static bool checkPermission(PERMISSION permission) => granted.Contains(permission);
 
@@ -22,6 +22,9 @@ namespace Day7AdPlugin
             return true;
         }
 
-        public static void requestPermission(PERMISSION permission) => granted.Add(permission);
+        public static void requestPermission(PERMISSION permission)
+        {
+            if (!granted.Contains(permission)) granted.Add(permission);
+        }
     }
 }

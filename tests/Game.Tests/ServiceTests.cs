@@ -1,0 +1,217 @@
+// Offerwalls, SNS rewards, Twitter and the server time, run from the game's start (issue 7).
+using System;
+using System.IO;
+using System.Linq;
+using TwitterKit.Unity;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServiceTests
+{
+    static ServiceTests() => WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
+
+    /// <summary>From the start to the title, the daily popup closed.</summary>
+    static MainScene Title()
+    {
+        Play.Launch();
+        var permission = Play.Live<PermissionScene>();
+        Play.Tap(permission, "agreeToggle");
+        Play.Tap(permission, "gameStartBtn");
+        Play.Call(Play.Live<IntroScene>(), "ChangeMainScene");
+        Play.Run(1);
+        Play.Back();
+        return Play.Live<MainScene>();
+    }
+
+    static GoldChargePopup Shop()
+    {
+        Play.Call(Play.Live<MainScene>(), "EventBtn");
+        return Assert.IsType<GoldChargePopup>(Play.TopLayer);
+    }
+
+    /// <summary>The app leaves (an offerwall, a page, Instagram) and comes back.</summary>
+    static void ComeBack()
+    {
+        Engine.Focus(false);
+        Engine.Step();
+        Engine.Focus(true);
+        Play.Run();
+    }
+
+    static int Gold => CoinManager.Instance.Coin;
+    static string Notice => Play.Field<Text>(NoticePopup.Instance, "message").text;
+    static string[] Outbox(string kind) => Directory.GetFiles(Path.Combine(Application.persistentDataPath, "outbox"), kind + "-*");
+
+    [Fact]
+    public void OfferwallsOpenFromTheShopTheFreeChargePopupAndTheStory()
+    {
+        Title();
+        var shop = Shop();
+        Play.Call(shop, "ShowOfferwall", 0);
+        Assert.Equal(LayerType.PERMISSION, Play.TopLayer.layerType);
+        Assert.Equal(0, TnkAd.Plugin.openCount);
+        Play.Call(Play.TopLayer, "OkayBtn");
+        Assert.Equal(1, TnkAd.Plugin.openCount);
+        Assert.Same(shop, Play.TopLayer);
+
+        Play.Back();
+        Shop();
+        Play.Back();
+        Play.Call(Assert.IsType<FreeChargePopup>(Play.TopLayer), "ExecuteOfferwall");
+        Assert.Equal(2, TnkAd.Plugin.openCount);
+        Assert.Null(Play.TopLayer);
+
+        Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
+        Play.Call(Play.TopLayer, "DownLoadBtn");
+        Play.Run(5);
+        Play.Call(Play.Live<ResourceDownloadScene>(), "StartBtnFunc");
+        Assert.Equal("StoryScene", Play.Scene);
+        var top = Play.Live<StoryTopUI>();
+        for (int i = 0; i < 4; i++) Play.Call(top, "UseFreeCharge", i);
+        Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, AdpopcornHandler.openCount, Nas.Plugin.openCount });
+    }
+
+    [Fact]
+    public void AWallsBalanceBecomesGoldOnceWhenThePlayerComesBack()
+    {
+        Title();
+        int gold = Gold;
+        Day7AdPlugin.AndroidInterface.requestPermission(Day7AdPlugin.PERMISSION.READ_PHONE_STATE);
+        var shop = Shop();
+        Play.Call(shop, "ShowOfferwall", 0);
+        TnkAd.Plugin.balance = 30;
+        ComeBack();
+        ComeBack();
+        Assert.Equal(gold + 30, Gold);
+        Assert.Equal(0, TnkAd.Plugin.balance);
+        Assert.Equal(1, UserData.UseFreeCharge);
+        Assert.Equal("30골드를 획득했습니다!", Notice);
+        Assert.Equal(Gold.ToString("#,##0"), shop.gold.text);
+
+        TapjoyUnity.Tapjoy.balance = 20;
+        AdpopcornHandler.balance = 10;
+        Nas.Plugin.balance = 5;
+        for (int i = 1; i < 4; i++) Play.Call(shop, "ShowOfferwall", i);
+        ComeBack();
+        Assert.Equal(gold + 65, Gold);
+        Assert.Equal("65골드를 획득했습니다!", Notice);
+        Assert.Equal(3, UserData.UseFreeCharge);
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, AdpopcornHandler.balance, Nas.Plugin.balance });
+        Assert.Equal(new[] { "af_TNK_Reward", "af_Tapjoy_Reward", "af_Nas_Reward" }, AppsFlyer.events.Select(e => e.name));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AWallWithNoBalanceGivesNothing()
+    {
+        Title();
+        int gold = Gold;
+        Day7AdPlugin.AndroidInterface.requestPermission(Day7AdPlugin.PERMISSION.READ_PHONE_STATE);
+        var shop = Shop();
+        for (int i = 0; i < 4; i++) Play.Call(shop, "ShowOfferwall", i);
+        ComeBack();
+        Assert.Equal(gold, Gold);
+        Assert.Equal(0, UserData.UseFreeCharge);
+        Assert.Empty(AppsFlyer.events);
+    }
+
+    [Fact]
+    public void ShopSharesPayOnceEach()
+    {
+        Title();
+        int gold = Gold;
+        var rows = Shop().snsEventbtns;
+
+        Play.Tap(rows[0], "btn");
+        Assert.Equal(gold + Values.SNSPrice, Gold);
+        Assert.Contains("#관찰일기", File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
+        Play.Tap(rows[0], "btn");
+        Assert.Single(Outbox("instagram"), f => f.EndsWith(".txt"));
+
+        foreach (var (row, url) in new[] { (rows[1], DevInfo.KakaoStoryURL), (rows[2], DevInfo.YellowIDURL) })
+        {
+            gold = Gold;
+            Play.Tap(row, "btn");
+            Assert.Equal(url, Application.openedURLs.Last());
+            Assert.Equal(gold, Gold);
+            ComeBack();
+            ComeBack();
+            Assert.Equal(gold + Values.SNSPrice, Gold);
+            Assert.True(row.getReward);
+        }
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void TwitterPostLogsInThenPostsTextAndPicture()
+    {
+        Title();
+        var twitter = SA.Common.Pattern.Singleton<TwitterManager>.Instance;
+        bool? posted = null;
+        twitter.OnTwitterPostSuccess += ok => posted = ok;
+        Assert.Null(Twitter.Session);
+
+        twitter.TwitterPostSend("hello", Resources.Load<Texture2D>("ShareImage/share_00"));
+        Play.Run();
+        Assert.True(posted);
+        Assert.NotNull(Twitter.Session);
+        Assert.Equal("hello", File.ReadAllText(Outbox("twitter").Single(f => f.EndsWith(".txt"))));
+        Assert.Single(Outbox("twitter"), f => f.EndsWith(".png"));
+
+        posted = null;
+        twitter.TwitterPostSend("again");
+        Assert.True(posted);
+        Assert.Equal(3, Outbox("twitter").Length);
+    }
+
+    /// <summary>The server's clock from now on (a launch puts back the real one): today at the given time, plus days.</summary>
+    static void ServerTime(int days, int hour, int minute) => TimeServer.Clock = () => DateTime.Today.AddDays(days).AddHours(hour).AddMinutes(minute);
+
+    [Fact]
+    public void CrossingTheServersMidnightResetsTheDayOnce()
+    {
+        Title();
+        Assert.Equal(DateTime.Today.AddDays(1), Convert.ToDateTime(UserData.MidNight));
+        Assert.True(UserData.DailyEventClear);
+        UserData.UseFreeCharge = 2;
+
+        ServerTime(0, 23, 59);
+        ComeBack();
+        Assert.Equal(2, UserData.UseFreeCharge);
+
+        ServerTime(1, 0, 1);
+        ComeBack();
+        Assert.Equal(0, UserData.UseFreeCharge);
+        Assert.False(UserData.DailyEventClear);
+        Assert.Equal(DateTime.Today.AddDays(2), Convert.ToDateTime(UserData.MidNight));
+        Assert.InRange(Singleton<TimeManager>.Instance.remainMidnightTime, new TimeSpan(23, 58, 0), new TimeSpan(23, 59, 0));
+
+        UserData.UseFreeCharge = 1;
+        ServerTime(1, 9, 0);
+        ComeBack();
+        Assert.Equal(1, UserData.UseFreeCharge);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void AFirstRunOnlyStoresTheNextMidnight()
+    {
+        var online = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            Title();
+            Assert.Equal("", UserData.MidNight);
+            Assert.Equal(TimeSpan.Zero, Singleton<TimeManager>.Instance.remainMidnightTime);
+            UserData.UseFreeCharge = 2;
+        }
+        finally { Application.internetReachability = online; }
+
+        ServerTime(3, 8, 0);
+        ComeBack();
+        Assert.Equal(DateTime.Today.AddDays(4), Convert.ToDateTime(UserData.MidNight));
+        Assert.Equal(2, UserData.UseFreeCharge);
+        Assert.True(UserData.DailyEventClear);
+    }
+}
