@@ -62,8 +62,18 @@ public class HisPage : MonoBehaviour
     {
         grahpics = this.GetComponentsInChildren<Graphic>();
         hisPageCanvasGroup.blocksRaycasts = false;
-        // Each tab reports its character, tab 1 being Boy_1.
-        for (int i = 0; i < toggles.Length; i++) { int type = i + 1; toggles[i].onValueChanged.AddListener(isOn => RefreshCharacterTap(type)); }
+        // The tabs are one group: a tab turned on first turns the others off, then each reports
+        // its character, tab 1 being Boy_1.
+        for (int i = 0; i < toggles.Length; i++)
+        {
+            Toggle tab = toggles[i];
+            int type = i + 1;
+            tab.onValueChanged.AddListener(isOn =>
+            {
+                foreach (Toggle other in toggles) if (isOn && other != tab) other.isOn = false;
+                RefreshCharacterTap(type);
+            });
+        }
     }
 
     public void SetUI(CharacterType _type)

@@ -1,3 +1,4 @@
+using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -5,7 +6,7 @@ using UnityEngine;
 /// The story player scene: reads the current episode's script and drives the story components.
 /// Each tap runs the next row; the row shown is kept as UserData.CurrentSaveLine (not in a replay),
 /// so the story resumes there. A row's FileName carries its component's command (text box place,
-/// minicut, item, prologue step, horizontal bg, the choice's boy, a chat bubble's key).
+/// call side, minicut, item, prologue step, horizontal bg, the choice's boy, a chat bubble's key).
 /// </summary>
 public class StoryScene : BCScene
 {
@@ -71,7 +72,7 @@ public class StoryScene : BCScene
     /// <summary>
     /// The first row runs a frame later, once every component has started.
     /// </summary>
-    System.Collections.IEnumerator Start()
+    IEnumerator Start()
     {
         EpisodeManager episodes = Singleton<EpisodeManager>.Instance;
         string file = UserData.IsReplay ? episodes.GetReplayEpisodeFileName(UserData.ReplayCharacterType, UserData.ReplayIdx) : episodes.GetCurrentEpisodeFileName();
@@ -112,6 +113,7 @@ public class StoryScene : BCScene
         switch (type)
         {
             case DirectType.COVER:
+                // StringValue is the cover's "name_title", Name its number text ("EP #1"), FileName the boy.
                 episodeCover.SetCover((int)Episode, row.StringValue, row.Name, row.FileName);
                 break;
             case DirectType.Talk_1:
@@ -128,6 +130,7 @@ public class StoryScene : BCScene
                 animationController.ResetAnimationTime();
                 animationController.Execute(row.Left, row.Center, row.Right, row.Now);
                 break;
+            // The code does not show which box t2-t5 use; taken in order: caption box, girl's bubble, gradation up, down.
             case DirectType.Talk_2:
                 textBoxes.PushBox(row.FileName, Text(row.StringValue));
                 break;
@@ -139,6 +142,7 @@ public class StoryScene : BCScene
                 gradationTextBox.SetGradationTextBox(Text(row.StringValue), type == DirectType.Talk_4 ? GradationTextBox.State.UP : GradationTextBox.State.DOWN);
                 break;
             case DirectType.Call:
+                // The call's BG is the phone view's background.
                 background.ModeChange(Background.State.PHONE, row.BG);
                 phone.SetState(Phone.PhoneState.Call, Next);
                 break;

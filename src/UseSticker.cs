@@ -32,7 +32,7 @@ public class UseSticker : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
     void Awake()
     {
         // Starts hidden so the frame and the input blocker only appear once Use or Edit hands it a
-        // sticker.
+        // sticker; in Awake, as a Start first run by the first Use would hide that sticker's frame.
         gameObject.SetActive(false);
         stickerBlock.SetActive(false);
         // Placed stickers go back under the sticker area; the drawer is the page's.

@@ -30,7 +30,6 @@ public static class Program
             catch (Exception e) { Console.WriteLine("! " + e.Message); }
             Report();
         }
-        TimeServer.Stop();
         return 0;
     }
 
@@ -62,15 +61,18 @@ public static class Program
                ?? throw new Exception("no live " + className);
     }
 
-    /// <summary>"Class.field" or "Class.field[i]" to the object the field holds.</summary>
+    /// <summary>"Class.field" or "Class.field[i]" to the object the field holds; more ".field" parts go on from there.</summary>
     static object Member(string path)
     {
         string[] p = path.Split('.');
-        var owner = Live(p[0]);
-        string name = p[1].Split('[')[0];
-        var field = owner.GetType().GetField(name, Members) ?? throw new Exception($"{p[0]} has no field {name}");
-        object value = field.GetValue(owner);
-        if (p[1].Contains('[')) value = ((IList)value)[int.Parse(p[1].Split('[', ']')[1])];
+        object value = Live(p[0]);
+        foreach (string part in p.Skip(1))
+        {
+            string name = part.Split('[')[0];
+            var field = value.GetType().GetField(name, Members) ?? throw new Exception($"{value.GetType().Name} has no field {name}");
+            value = field.GetValue(value);
+            if (part.Contains('[')) value = ((IList)value)[int.Parse(part.Split('[', ']')[1])];
+        }
         return value;
     }
 

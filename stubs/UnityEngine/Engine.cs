@@ -94,8 +94,9 @@ namespace UnityEngine
         public static Type FindType(string name)
         {
             if (types.TryGetValue(name, out var t)) return t;
-            foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
-                if ((t = asm.GetType(name)) != null) break;
+            foreach (var full in new[] { name, "UnityEngine." + name, "UnityEngine.UI." + name, "TMPro." + name })
+                foreach (var asm in AppDomain.CurrentDomain.GetAssemblies())
+                    if (t == null) t = asm.GetType(full);
             return types[name] = t;
         }
 

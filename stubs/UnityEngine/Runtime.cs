@@ -182,7 +182,14 @@ namespace UnityEngine
                 if (uri.IsFile) bytes = File.ReadAllBytes(uri.LocalPath);
                 else if (Application.internetReachability == NetworkReachability.NotReachable) error = "Cannot connect to destination host";
                 else if (!hostMap.TryGetValue(uri.Host, out var target)) error = "Cannot resolve destination host";
-                else bytes = client.GetByteArrayAsync(new UriBuilder(uri) { Host = target.Split(':')[0], Port = int.Parse(target.Split(':')[1]) }.Uri).Result;
+                else
+                {
+                    var to = new UriBuilder(uri) { Host = target.Split(':')[0], Port = int.Parse(target.Split(':')[1]) }.Uri;
+                    using var response = client.Send(new HttpRequestMessage(HttpMethod.Get, to));
+                    var body = new MemoryStream();
+                    response.EnsureSuccessStatusCode().Content.ReadAsStream().CopyTo(body);
+                    bytes = body.ToArray();
+                }
             }
             catch (Exception e) { error = (e.InnerException ?? e).Message; }
         }

@@ -57,9 +57,11 @@ namespace UnityEngine
             if (node.HasValue && node.Value.TryGetProperty("fields", out var fields))
                 foreach (var p in fields.EnumerateObject())
                 {
-                    var fi = SerializedFields(type).FirstOrDefault(x => x.Name == p.Name)
-                             ?? throw new InvalidDataException($"{type.Name} has no serialized field {p.Name}");
-                    fi.SetValue(c, Value(fi.FieldType, p.Value, go, fi.Name, created));
+                    var fi = SerializedFields(type).FirstOrDefault(x => x.Name == p.Name);
+                    // The engine's own components keep some serialized values behind properties (Text.text).
+                    var pi = fi == null ? type.GetProperty(p.Name) ?? throw new InvalidDataException($"{type.Name} has no serialized field {p.Name}") : null;
+                    if (fi != null) fi.SetValue(c, Value(fi.FieldType, p.Value, go, fi.Name, created));
+                    else pi.SetValue(c, Value(pi.PropertyType, p.Value, go, pi.Name, created));
                     given.Add(p.Name);
                 }
             foreach (var fi in SerializedFields(type))
@@ -157,10 +159,25 @@ namespace UnityEngine
             copy.name = original.name + "(Clone)";
             foreach (var pair in map.ToList())
                 if (pair.Key is Component src && !(src is Transform))
-                    foreach (var fi in SerializedFields(src.GetType()))
+                    foreach (var fi in CopiedFields(src.GetType()))
                         fi.SetValue(pair.Value, Remap(fi.GetValue(src), map));
             foreach (var mb in map.Values.OfType<MonoBehaviour>().ToList()) Engine.Awaken(mb);
             return copy;
+        }
+
+        /// <summary>A script's serialized fields; all of an engine component's own values. Events keep
+        /// the copy's own (no listener is copied: prefabs hold none).</summary>
+        static IEnumerable<FieldInfo> CopiedFields(Type type)
+        {
+            var fields = type.Assembly != typeof(Object).Assembly ? SerializedFields(type) : EngineFields(type);
+            return fields.Where(f => !typeof(UnityEngine.Events.UnityEventBase).IsAssignableFrom(f.FieldType));
+        }
+
+        static IEnumerable<FieldInfo> EngineFields(Type type)
+        {
+            for (Type t = type; t != typeof(Component) && t != typeof(Behaviour); t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    yield return f;
         }
 
         static GameObject CopyTree(GameObject original, Transform parent, Dictionary<object, object> map)

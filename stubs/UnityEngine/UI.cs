@@ -54,7 +54,8 @@ namespace UnityEngine.UI
 
     public class Text : Graphic
     {
-        public string text = "";
+        string current = "";
+        public string text { get => current; set => current = value ?? ""; }
     }
 
     public class Selectable : Behaviour
@@ -168,7 +169,8 @@ namespace TMPro
     /// <summary>textInfo.characterCount counts the text's characters.</summary>
     public class TMP_Text : UnityEngine.UI.Graphic
     {
-        public string text = "";
+        string current = "";
+        public string text { get => current; set => current = value ?? ""; }
         public int maxVisibleCharacters = 99999;
         public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = text?.Length ?? 0 };
     }

@@ -3,6 +3,7 @@ using System;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 using Xunit;
 
 public class DiaryTests
@@ -102,15 +103,15 @@ public class DiaryTests
         Quiet(story: () => Clear(Heroine, 1));
         Assert.Equal("Diary0_0(Clone)", Page);
         Assert.Equal("/ 2", Btns.pageNumText.text);
-        Assert.Equal("오늘부터 최서리는 새 학교 학생이다.", Play.Live<DiaryTextJosa>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal("오늘부터 최서리는 새 학교 학생이다.", Play.Field<Text>(Play.Live<DiaryTextJosa>(), "text").text);
 
         Play.Call(Btns, "FrontBtnFunc");
         Assert.Equal("Diary0_1(Clone)", Page);
-        Assert.Equal("서리라고 불러 주는 친구가 생겼다.", Play.Live<DiaryTextJosa>().GetComponentInChildren<UnityEngine.UI.Text>().text);
+        Assert.Equal("서리라고 불러 주는 친구가 생겼다.", Play.Field<Text>(Play.Live<DiaryTextJosa>(), "text").text);
 
         Play.Call(Play.Live<DiaryMinicut>(), "ExecuteMinicut");
         var zoom = Assert.IsType<DiaryZoomPopup>(Play.TopLayer);
-        Assert.True(Play.Field<UnityEngine.UI.Image>(zoom, "minicut").gameObject.activeSelf);
+        Assert.True(Play.Field<Image>(zoom, "minicut").gameObject.activeSelf);
         var ui = Play.Field<CanvasGroup>(zoom, "backCanvas");
         Play.Call(zoom, "UIOnOff");
         Assert.Equal(0f, ui.alpha);
@@ -224,6 +225,7 @@ public class DiaryTests
         Assert.IsType<GetProductPopup>(Play.TopLayer);
         Assert.True(UserData.HaveProduct(ProductType.GIRL_COSTUME_1));
         Assert.Equal("입기", my.girlITemBox[0].btnText.text);
+        Assert.Equal("16%", my.lovePercent.text);
         Play.Back();
 
         Play.Tap(my.girlITemBox[0], "btn");
@@ -301,6 +303,9 @@ public class DiaryTests
         var his = Play.Live<HisPage>();
         Assert.True(his.gameObject.activeInHierarchy);
         Assert.Equal(Strings.GetCharacterName(Boy_3), his.chaName.text);
+        his.toggles[0].isOn = true;
+        Play.Run(1);
+        Assert.Equal(Strings.GetCharacterName(Boy_1), his.chaName.text);
 
         Play.Call(Play.Live<MyPageTab>(), "MyPageBtnFunc");
         Play.Run(2);
@@ -339,7 +344,7 @@ public class DiaryTests
         Play.Run(3);
         Assert.Equal("Diary5_1(Clone)", Page);
         var inapp = Play.Live<DiaryLayoutInapp>();
-        Assert.Equal("3,300 won", Play.Field<UnityEngine.UI.Text>(inapp, "btnText").text);
+        Assert.Equal("3,300 won", Play.Field<Text>(inapp, "btnText").text);
         Day7InappManager.requests.Clear();
         Play.Tap(inapp, "btn");
         Assert.Equal(new[] { "lovediary_pr_event_3300" }, Day7InappManager.requests);

@@ -258,10 +258,15 @@ public class PopupTests
         Assert.True(box.clearImg.enabled);
         Play.Tap(box, "btn");
         Play.Back();
+        Assert.Null(Play.TopLayer);
 
-        Play.Call(free, "ShowVideoAd");
+        Play.Call(Play.Live<MainScene>(), "EventBtn");
+        Play.Back();
+        Play.Call(Assert.IsType<FreeChargePopup>(Play.TopLayer), "ShowVideoAd");
         Assert.Equal(Values.DailyEvent + 5 * Values.DailyVideoGold, Gold);
         Assert.StartsWith("오늘 시청할 수 있는 영상을 모두 보셨습니다.", Notice);
+        Play.Tap(NoticePopup.Instance, "btn");
+        Assert.Null(Play.TopLayer);
         Play.NoErrors();
     }
 
@@ -316,24 +321,21 @@ public class PopupTests
     [Fact]
     public void MissionsShowProgressAndPayOnce()
     {
-        var sw = System.Diagnostics.Stopwatch.StartNew(); void T(string m) => System.IO.File.AppendAllText("/tmp/popups/t.txt", m + " " + sw.ElapsedMilliseconds + " " + UserData.MidNight + "\n");
         WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
-        T("start");TitleClosed();
-        T("title");for (int i = 0; i < 100 && UserData.MidNight == ""; i++) System.Threading.Thread.Sleep(10);
-        Play.Run();
+        TitleClosed();
         UserData.VideoCount = 5;
         UserData.UseFreeCharge = 1;
-        T("before open");var todo = Open<TodoListPopup>(LayerType.TODO_LIST);
+        var todo = Open<TodoListPopup>(LayerType.TODO_LIST);
         Assert.Matches(@"^미션 초기화까지 \[\d\d:\d\d:\d\d\]$", Play.Field<Text>(todo, "missionTimeCheck").text);
         Assert.Equal("(<color=#CA5E49FF>1</color>/3)", todo.missionBox[0].missionCountText.text);
         Assert.Equal(new[] { 1f, 0f, 0f }, todo.missionBox[0].boxCheckImg.Select(i => i.fillAmount));
         Assert.Equal("(<color=#CA5E49FF>5</color>/5)", todo.missionBox[1].missionCountText.text);
 
-        T("opened");Play.Tap(todo.missionBox[1], "btn");
+        Play.Tap(todo.missionBox[1], "btn");
         Assert.Equal(Values.DailyEvent + Values.TodoVideoRewardGold, Gold);
         Play.Tap(todo.missionBox[0], "btn");
         Play.Tap(todo.missionBox[1], "btn");
-        T("tapped");Play.Back();
+        Play.Back();
         Open<TodoListPopup>(LayerType.TODO_LIST);
         Play.Tap(todo.missionBox[1], "btn");
         Assert.Equal(Values.DailyEvent + Values.TodoVideoRewardGold, Gold);

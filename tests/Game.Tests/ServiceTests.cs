@@ -39,6 +39,21 @@ public class ServiceTests
         Play.Run();
     }
 
+    /// <summary>From the title into the diary (prologue skipped, data downloaded), after the given clears for Boy_1.</summary>
+    static void Diary(params int[] boy1Clears)
+    {
+        var main = Title();
+        Play.Call(main, "SKipPrologueBtn");
+        foreach (int e in boy1Clears) Singleton<EpisodeManager>.Instance.SetEpisodeClear(e, CharacterType.Boy_1, true);
+        Play.Call(main, "GoDiaryBtn");
+        Play.Call(Play.TopLayer, "DownLoadBtn");
+        Play.Run(5);
+        Play.Call(Play.Live<ResourceDownloadScene>(), "StartBtnFunc");
+        Play.Run(4);
+        Play.Back();
+        Assert.Equal("DiaryScene", Play.Scene);
+    }
+
     static int Gold => CoinManager.Instance.Coin;
     static string Notice => Play.Field<Text>(NoticePopup.Instance, "message").text;
     static string[] Outbox(string kind) => Directory.GetFiles(Path.Combine(Application.persistentDataPath, "outbox"), kind + "-*");
@@ -70,6 +85,7 @@ public class ServiceTests
         var top = Play.Live<StoryTopUI>();
         for (int i = 0; i < 4; i++) Play.Call(top, "UseFreeCharge", i);
         Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, AdpopcornHandler.openCount, Nas.Plugin.openCount });
+        Play.NoErrors();
     }
 
     [Fact]
@@ -98,6 +114,7 @@ public class ServiceTests
         Assert.Equal("65골드를 획득했습니다!", Notice);
         Assert.Equal(3, UserData.UseFreeCharge);
         Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, AdpopcornHandler.balance, Nas.Plugin.balance });
+        Assert.True(AppsFlyer.initialized);
         Assert.Equal(new[] { "af_TNK_Reward", "af_Tapjoy_Reward", "af_Nas_Reward" }, AppsFlyer.events.Select(e => e.name));
         Play.NoErrors();
     }
@@ -144,6 +161,86 @@ public class ServiceTests
     }
 
     [Fact]
+    public void FollowingAChannelPaysOnceOnTheReturnAndLaterOnlyOpensItsPage()
+    {
+        Diary();
+        int gold = Gold;
+        var twitter = Play.Live<TopUI>().freeEventBtns[2];
+        Play.Call(twitter, "BtnFunc");
+        var check = Assert.IsType<SNSCheckPopup>(Play.TopLayer);
+        ComeBack();
+        Assert.Equal(gold, Gold);
+
+        Play.Tap(check, "eventBtn");
+        Assert.Equal(DevInfo.TwitterURL, Application.openedURLs.Last());
+        ComeBack();
+        ComeBack();
+        Assert.Equal(gold + Values.SNSPrice, Gold);
+        Assert.Null(Play.TopLayer);
+
+        Play.Call(twitter, "BtnFunc");
+        Assert.Equal(2, Application.openedURLs.Count(u => u == DevInfo.TwitterURL));
+        ComeBack();
+        Assert.Null(Play.TopLayer);
+        Assert.Equal(gold + Values.SNSPrice, Gold);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void SharingANewOutfitPaysOnceAtItsRate()
+    {
+        Diary();
+        CoinManager.Instance.GetCoin(2500);
+        Play.Call(Play.Live<MyPageTab>(), "MyPageBtnFunc");
+        var costume = Play.Live<MyPageAnimator>().girlITemBox[0];
+        Play.Tap(costume, "btn");
+        Play.Tap(Play.TopLayer, "btn");
+        Play.Call(Play.TopLayer, "OkayBtn");
+        var share = Assert.IsType<SharingPopup>(Play.TopLayer);
+        int gold = Gold;
+        Play.Tap(share, "instaBtn");
+        Assert.Equal(gold + Values.CostumeSharingGold, Gold);
+        Assert.False(share.instaBtn.gameObject.activeSelf);
+        Assert.StartsWith("캐주얼 룩 획득!", File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
+        Play.Back();
+        Play.Tap(costume, "btn");
+        Play.Tap(costume, "btn");
+        Assert.Null(Play.TopLayer);
+
+        Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
+        Play.Run(2);
+        Play.Tap(Play.Live<HisPage>().boyAccItemBox, "btn");
+        Play.Tap(Play.TopLayer, "btn");
+        Play.Call(Play.TopLayer, "OkayBtn");
+        gold = Gold;
+        Play.Tap(Assert.IsType<SharingPopup>(Play.TopLayer), "instaBtn");
+        Assert.Equal(gold + Values.SpinOffCostumeShairngGold, Gold);
+        Assert.Equal(2, Outbox("instagram").Length / 2);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void SharingAnIllustrationPaysOnce()
+    {
+        Diary(10);
+        Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
+        Play.Run(2);
+        var his = Play.Live<HisPage>();
+        Play.Tap(his, "observe");
+        var illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);
+        int gold = Gold;
+        Play.Tap(illust, "instaBtn");
+        Assert.Equal(gold + Values.IllustSharingGold, Gold);
+        Assert.Single(Outbox("instagram"), f => f.EndsWith(".png"));
+
+        Play.Back();
+        Play.Tap(his, "observe");
+        Assert.False(Play.Field<Button>(Play.TopLayer, "instaBtn").gameObject.activeSelf);
+        Assert.Equal(gold + Values.IllustSharingGold, Gold);
+        Play.NoErrors();
+    }
+
+    [Fact]
     public void TwitterPostLogsInThenPostsTextAndPicture()
     {
         Title();
@@ -153,7 +250,6 @@ public class ServiceTests
         Assert.Null(Twitter.Session);
 
         twitter.TwitterPostSend("hello", Resources.Load<Texture2D>("ShareImage/share_00"));
-        Play.Run();
         Assert.True(posted);
         Assert.NotNull(Twitter.Session);
         Assert.Equal("hello", File.ReadAllText(Outbox("twitter").Single(f => f.EndsWith(".txt"))));

@@ -67,6 +67,11 @@ public class StoryTests
         Play.Launch();
         ToStory();
         Story(EPISODE.EP_1);
+        Tap();
+        var background = Story().background.backgroundImg;
+        Assert.Equal("bg_1", background.sprite.name);
+        Assert.Equal(1f, background.color.a);
+
         var lines = new List<string>();
         for (int i = 0; i < 40 && Play.Scene == "StoryScene"; i++)
         {

@@ -6,42 +6,24 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading.Tasks;
+using System.Threading;
 
 public static class TimeServer
 {
     /// <summary>The time served; a test may replace it.</summary>
     public static Func<DateTime> Clock = () => DateTime.Now;
 
-    static TcpListener listener;
+    static readonly Lazy<int> port = new Lazy<int>(Listen);
 
-    /// <summary>Starts serving (port 0 picks a free one) and returns the port; a running server keeps its port.</summary>
-    public static int Start(int port = 0)
+    /// <summary>Starts serving once, on a free port, and returns the port.</summary>
+    public static int Start() => port.Value;
+
+    static int Listen()
     {
-        if (listener == null)
-        {
-            listener = new TcpListener(IPAddress.Loopback, port);
-            listener.Start();
-            Task.Run(() => Serve(listener));
-        }
+        var listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        new Thread(() => { while (true) Answer(listener.AcceptTcpClient()); }) { IsBackground = true }.Start();
         return ((IPEndPoint)listener.LocalEndpoint).Port;
-    }
-
-    public static void Stop()
-    {
-        listener?.Stop();
-        listener = null;
-    }
-
-    static async Task Serve(TcpListener server)
-    {
-        while (true)
-        {
-            TcpClient client;
-            try { client = await server.AcceptTcpClientAsync(); }
-            catch (Exception) { return; }
-            _ = Task.Run(() => Answer(client));
-        }
     }
 
     static void Answer(TcpClient client)
