@@ -10,7 +10,7 @@ using UnityEngine.UI;
 public static class Program
 {
     const BindingFlags Members = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.FlattenHierarchy;
-    static int urls, errors, ads, vibrations, sounds;
+    static int urls, errors, ads, vibrations, sounds, purchases, walls;
     static string scene, bgm;
 
     public static int Main()
@@ -53,12 +53,16 @@ public static class Program
         Engine.Run(1f);
     }
 
-    /// <summary>The live component of a class: an active one if there is one.</summary>
+    /// <summary>The live component of a class: an active one if there is one; a singleton is made on first
+    /// use, as the game's own Instance does.</summary>
     static Component Live(string className)
     {
         var all = Engine.AllComponents().Where(c => c.GetType().Name == className).ToList();
-        return all.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? all.LastOrDefault()
-               ?? throw new Exception("no live " + className);
+        var found = all.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? all.LastOrDefault();
+        if (found != null) return found;
+        var type = Engine.FindType(className);
+        var instance = type?.GetProperty("Instance", Members)?.GetValue(null) as Component;
+        return instance ?? throw new Exception("no live " + className);
     }
 
     /// <summary>"Class.field" or "Class.field[i]" to the object the field holds; more ".field" parts go on from there.</summary>
@@ -94,13 +98,17 @@ public static class Program
         else throw new Exception("not an input field or slider");
     }
 
+    /// <summary>"Class.Method" or "Class.field[i].Method"; parameters the game leaves optional take their defaults.</summary>
     static void Call(string path, string arg)
     {
-        string[] p = path.Split('.');
-        var owner = Live(p[0]);
-        var method = owner.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == p[1] && m.GetParameters().Length == (arg == null ? 0 : 1))
-                     ?? throw new Exception($"{p[0]} has no method {p[1]}");
-        object[] args = arg == null ? new object[0] : new[] { Convert(arg, method.GetParameters()[0].ParameterType) };
+        int dot = path.LastIndexOf('.');
+        object owner = dot > path.IndexOf('.') ? Member(path.Substring(0, dot)) : Live(path.Substring(0, dot));
+        string name = path.Substring(dot + 1);
+        int given = arg == null ? 0 : 1;
+        var method = owner.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= given
+                         && m.GetParameters().Skip(given).All(x => x.IsOptional))
+                     ?? throw new Exception($"{owner.GetType().Name} has no method {name}");
+        object[] args = method.GetParameters().Select((x, i) => i < given ? Convert(arg, x.ParameterType) : x.DefaultValue).ToArray();
         object result;
         try { result = method.Invoke(owner, args); }
         catch (TargetInvocationException e) { throw e.InnerException; }
@@ -146,6 +154,11 @@ public static class Program
         sounds = AudioSource.oneShots.Count;
         foreach (var a in Day7ADLib.shown.Skip(ads)) Console.WriteLine("  [ad] " + a);
         ads = Day7ADLib.shown.Count;
+        foreach (var p in Day7InappManager.requests.Skip(purchases)) Console.WriteLine("  [purchase] " + p + " (unpaid)");
+        purchases = Day7InappManager.requests.Count;
+        int opened = TnkAd.Plugin.openCount + TapjoyUnity.Tapjoy.openCount + Nas.Plugin.openCount + AdpopcornHandler.openCount;
+        if (opened > walls) Console.WriteLine("  [offerwall] opened");
+        walls = opened;
         if (Handheld.vibrations > vibrations) Console.WriteLine("  [vibrate]");
         vibrations = Handheld.vibrations;
         foreach (var e in UnityEngine.Debug.errors.Skip(errors)) Console.WriteLine("  [error] " + e.Split('\n')[0]);
