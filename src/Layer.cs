@@ -8,11 +8,6 @@ public class Layer : BCLayer
 {
     public LayerType layerType;
 
-    /// <summary>
-    /// The data of the last StartLayer; null when opened with default(DataStruct).
-    /// </summary>
-    protected DataStruct dataStruct;
-
     public RectTransform rectTrans
     {
         get { return transform as RectTransform; }
@@ -29,7 +24,6 @@ public class Layer : BCLayer
     /// </summary>
     public virtual void StartLayer(DataStruct ds)
     {
-        dataStruct = ds;
         gameObject.SetActive(true);
         transform.SetAsLastSibling();
         Init();

@@ -4,15 +4,6 @@ using Xunit;
 
 public class BootTests
 {
-    static void ToTitle()
-    {
-        var permission = Play.Live<PermissionScene>();
-        Play.Tap(permission, "agreeToggle");
-        Play.Tap(permission, "gameStartBtn");
-        Play.Call(Play.Live<IntroScene>(), "ChangeMainScene");
-        Play.Run(2f);
-    }
-
     static string Bgm => Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").clip?.name;
 
     [Fact]
@@ -59,8 +50,7 @@ public class BootTests
     [Fact]
     public void FirstTitleVisitOpensTheDailyEventAndBackEndsTheScene()
     {
-        Play.Launch();
-        ToTitle();
+        Play.ToTitle();
         var main = Play.Live<MainScene>();
 
         Assert.False(UserData.SetUpFirstPlay);
@@ -83,12 +73,10 @@ public class BootTests
     public void LaterLaunchShowsTheFrontAdOnce()
     {
         string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
-        Play.Launch(save);
-        ToTitle();
+        Play.ToTitle(save);
         Assert.DoesNotContain("ShowADFront", Day7ADLib.shown);
 
-        Play.Launch(save);
-        ToTitle();
+        Play.ToTitle(save);
         Assert.Single(Day7ADLib.shown, "ShowADFront");
     }
 
@@ -99,8 +87,7 @@ public class BootTests
         Play.Launch(save);
         SoundManager.Instance.BgmVolumeChange(0.2f);
 
-        Play.Launch(save);
-        ToTitle();
+        Play.ToTitle(save);
         Assert.Equal(0.2f, UserData.BGM_Volume);
         Assert.Equal(0.2f, Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").volume);
     }

@@ -248,7 +248,7 @@ public class DiaryTests
         var my = Play.Live<MyPageAnimator>();
         Assert.Equal("엔딩 보러 가기", my.goToSchoolBtnText.text);
         Play.Call(my, "GoToSchoolBtnFunc");
-        Assert.Equal(0, Play.Field<DataStruct>(Assert.IsType<EndingCheckPopup>(Play.TopLayer), "dataStruct").intData_1);
+        Assert.Equal(Localization.GetString("Label_269"), Play.Field<Text>(Assert.IsType<EndingCheckPopup>(Play.TopLayer), "info").text);
 
         Quiet(StartPoint.MyPage, story: () => UserData.EpisodeIndex = EPISODE.EP_2);
         my = Play.Live<MyPageAnimator>();

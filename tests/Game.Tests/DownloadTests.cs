@@ -7,16 +7,6 @@ using Xunit;
 
 public class DownloadTests
 {
-    static void ToTitle(string saveFolder = null)
-    {
-        Play.Launch(saveFolder);
-        var permission = Play.Live<PermissionScene>();
-        Play.Tap(permission, "agreeToggle");
-        Play.Tap(permission, "gameStartBtn");
-        Play.Call(Play.Live<IntroScene>(), "ChangeMainScene");
-        Play.Run(2f);
-    }
-
     static string SizeShown => Play.Field<Text>(Play.TopLayer, "fileSize").text;
 
     /// <summary>Title, Start, then the download check's button; the download scene is up.</summary>
@@ -41,7 +31,7 @@ public class DownloadTests
     [Fact]
     public void StartWithoutDataAsksToDownloadItsSizeAndExitQuits()
     {
-        ToTitle();
+        Play.ToTitle();
         Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
         Assert.Equal("MainScene", Play.Scene);
         Assert.Equal(LayerType.DOWNLOAD_CHECK, Play.TopLayer.layerType);
@@ -55,7 +45,7 @@ public class DownloadTests
     [Fact]
     public void DownloadAdvancesBundleByBundleThenStartGoesToTheStory()
     {
-        ToTitle();
+        Play.ToTitle();
         var scene = ToDownload();
         var seen = new List<(string, float)>();
         for (int i = 0; i < 40 && !StartShown(scene); i++)
@@ -85,7 +75,7 @@ public class DownloadTests
     [Fact]
     public void OfflineDownloadAsksForTheNetworkAndRetryReturnsToTheTitle()
     {
-        ToTitle();
+        Play.ToTitle();
         Application.internetReachability = NetworkReachability.NotReachable;
         try
         {
@@ -109,16 +99,16 @@ public class DownloadTests
     [Fact]
     public void WithDataStartGoesStraightOnAndTheCacheOutlivesARestart()
     {
-        ToTitle();
+        Play.ToTitle();
         ToDownload();
         Play.Run(3f);
         string save = Application.persistentDataPath;
 
-        ToTitle(save);
+        Play.ToTitle(save);
         Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
         Assert.Equal("StoryScene", Play.Scene);
 
-        ToTitle(save);
+        Play.ToTitle(save);
         Play.Call(Play.Live<MainScene>(), "SKipPrologueBtn");
         Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
         Assert.Equal("DiaryScene", Play.Scene);
@@ -127,7 +117,7 @@ public class DownloadTests
     [Fact]
     public void StoryAndHisPageArtComeFromTheCachedBundles()
     {
-        ToTitle();
+        Play.ToTitle();
         Play.Call(Play.Live<MainScene>(), "SKipPrologueBtn");
         ToDownload();
         Play.Run(3f);
@@ -147,7 +137,7 @@ public class DownloadTests
         Assert.Contains("bg_1", shown);
         Assert.Contains("minicut_3", shown);
 
-        ToTitle(Application.persistentDataPath);
+        Play.ToTitle(Application.persistentDataPath);
         Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
         Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
         Play.Run(1f);
@@ -159,13 +149,13 @@ public class DownloadTests
     [Fact]
     public void PartialCacheOffersOnlyTheMissingBundlesAndLoadsOnlyWhatItHolds()
     {
-        ToTitle();
+        Play.ToTitle();
         ToDownload();
         Play.Run(3f);
         string cache = Path.Combine(Application.persistentDataPath, "bundles", "1");
         File.Delete(Path.Combine(cache, "background"));
 
-        ToTitle(Application.persistentDataPath);
+        Play.ToTitle(Application.persistentDataPath);
         Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
         Assert.Equal("다운로드 크기 : 24.6MB", SizeShown);
         Assert.Null(rBundleManager.Instance.getObject("bg_3", typeof(Sprite)));
@@ -188,13 +178,13 @@ public class DownloadTests
         File.WriteAllText(Path.Combine(source, "minicut"), "minicut_{0-99}\n");
         WithSource(source, () =>
         {
-            ToTitle();
+            Play.ToTitle();
             var scene = ToDownload();
             Play.Run(3f);
             Assert.False(StartShown(scene));
             Assert.Equal("1/2", Play.Field<Text>(scene, "downloadProgressText").text);
 
-            ToTitle(Application.persistentDataPath);
+            Play.ToTitle(Application.persistentDataPath);
             Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
             Assert.Equal("다운로드 크기 : 24.6MB", SizeShown);
         });
@@ -202,7 +192,7 @@ public class DownloadTests
         // No server there at all: nothing counts as cached and nothing arrives.
         WithSource(Path.Combine(source, "missing"), () =>
         {
-            ToTitle();
+            Play.ToTitle();
             var scene = ToDownload();
             Play.Run(3f);
             Assert.False(StartShown(scene));

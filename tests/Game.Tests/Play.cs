@@ -54,6 +54,18 @@ public static class Play
 
     public static void Run(float seconds = 1f) => Engine.Run(seconds);
 
+    /// <summary>A launch, then the privacy agreement and the intro's end: the title, its daily popup open.</summary>
+    public static MainScene ToTitle(string saveFolder = null)
+    {
+        Launch(saveFolder);
+        var permission = Live<PermissionScene>();
+        Tap(permission, "agreeToggle");
+        Tap(permission, "gameStartBtn");
+        Call(Live<IntroScene>(), "ChangeMainScene");
+        Run(2f);
+        return Live<MainScene>();
+    }
+
     /// <summary>The live component of a type, an active one first.</summary>
     public static T Live<T>() where T : Component
     {

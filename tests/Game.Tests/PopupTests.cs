@@ -8,16 +8,7 @@ using Xunit;
 public class PopupTests
 {
     /// <summary>From the start to the title, with the daily popup still open.</summary>
-    static MainScene Title(string save = null)
-    {
-        Play.Launch(save);
-        var permission = Play.Live<PermissionScene>();
-        Play.Tap(permission, "agreeToggle");
-        Play.Tap(permission, "gameStartBtn");
-        Play.Call(Play.Live<IntroScene>(), "ChangeMainScene");
-        Play.Run(1);
-        return Play.Live<MainScene>();
-    }
+    static MainScene Title(string save = null) => Play.ToTitle(save);
 
     /// <summary>The title with the daily popup closed by its own button.</summary>
     static MainScene TitleClosed()

@@ -14,12 +14,7 @@ public class ServiceTests
     /// <summary>From the start to the title, the daily popup closed.</summary>
     static MainScene Title()
     {
-        Play.Launch();
-        var permission = Play.Live<PermissionScene>();
-        Play.Tap(permission, "agreeToggle");
-        Play.Tap(permission, "gameStartBtn");
-        Play.Call(Play.Live<IntroScene>(), "ChangeMainScene");
-        Play.Run(1);
+        Play.ToTitle();
         Play.Back();
         return Play.Live<MainScene>();
     }
