@@ -49,6 +49,8 @@ namespace UnityEngine
             go.components.Add(c);
             if (c is MonoBehaviour mb) created.Add(mb);
             node ??= Template(type);
+            if (node.HasValue && node.Value.TryGetProperty("size", out var size))
+                ((RectTransform)go.transform).sizeDelta = new Vector2(size[0].GetSingle(), size[1].GetSingle());
             var shape = node.HasValue && node.Value.TryGetProperty("children", out _) ? node : Template(type);
             if (shape.HasValue && shape.Value.TryGetProperty("children", out var children))
                 foreach (var child in children.EnumerateArray())

@@ -167,7 +167,7 @@ public class DiaryTests
         Play.Call(use, "Check");
         Assert.False(use.gameObject.activeSelf);
         Assert.Equal($"1/3/0/{frame.x}/{frame.y}", SecurityPlayerPrefs.GetString("ssdHeroine1", ""));
-        Assert.NotEqual(Vector2.zero, frame);
+        Assert.Equal(new Vector2(-10, 12), frame);
 
         Play.Call(Btns, "FrontBtnFunc");
         Assert.Empty(Area.stickerList);
