@@ -118,7 +118,8 @@ public static class Program
     static object Convert(string s, System.Type t) =>
         t.IsEnum ? Enum.Parse(t, s) : System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
 
-    /// <summary>The renderer's part: the active texts and sprites, in scene order.</summary>
+    /// <summary>The renderer's part: the visible texts and sprites, in scene order (not the blank sprites the
+    /// engine gives an Image no scene filled).</summary>
     static void Screen()
     {
         foreach (var c in Engine.AllComponents().Where(Visible))
@@ -127,7 +128,7 @@ public static class Program
             {
                 Text t when t.enabled && !string.IsNullOrEmpty(t.text) => '"' + t.text.Replace("\n", "\\n") + '"',
                 TMPro.TMP_Text t when t.enabled && !string.IsNullOrEmpty(t.text) => '"' + t.text.Replace("\n", "\\n") + '"',
-                Image i when i.enabled && i.sprite != null => "[" + i.sprite.name + "]",
+                Image i when i.enabled && i.sprite != null && i.sprite.name != "sprite" => "[" + i.sprite.name + "]",
                 _ => null,
             };
             if (shown != null) Console.WriteLine($"  {c.transform.parent?.name}/{c.name}: {shown}");
@@ -147,7 +148,7 @@ public static class Program
     {
         if (Engine.SceneName != scene) Console.WriteLine("  [scene] " + (scene = Engine.SceneName));
         var music = Engine.AllComponents().OfType<AudioSource>().FirstOrDefault(a => a.loop && a.isPlaying)?.clip?.name;
-        if (music != bgm) Console.WriteLine("  [bgm] " + (bgm = music));
+        if (music != bgm) Console.WriteLine("  [bgm] " + ((bgm = music) ?? "(stopped)"));
         foreach (var u in Application.openedURLs.Skip(urls)) Console.WriteLine("  [url] " + u);
         urls = Application.openedURLs.Count;
         foreach (var o in AudioSource.oneShots.Skip(sounds)) Console.WriteLine("  [sfx] " + o);
