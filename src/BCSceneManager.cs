@@ -41,9 +41,6 @@ public class BCSceneManager : Singleton<BCSceneManager>
 
     void OnSceneLoaded(Scene _scene, LoadSceneMode _mode)
     {
-        if (this == null)
-            return;
-
         // Popups belong to the scene they were opened in.
         LayerManager.Instance.ClearAllLayer();
         scenes.Clear();

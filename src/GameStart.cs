@@ -11,9 +11,15 @@ public static class GameStart
         // Tables load in Awake/Start (Localization, Values, CharacterDatabase, EpisodeManager,
         // StickerManager); LayerManager needs 39 frames before it opens popups; TimeManager and the
         // ad managers run on their own.
-        object[] managers = { Localization.Instance, Values.Instance, CharacterDatabase.Instance, Singleton<EpisodeManager>.Instance,
-            Singleton<StickerManager>.Instance, LayerManager.Instance, Singleton<TimeManager>.Instance, Day7VideoAdManager.Instance,
-            BCSceneManager.Instance };
+        _ = Localization.Instance;
+        _ = Values.Instance;
+        _ = CharacterDatabase.Instance;
+        _ = Singleton<EpisodeManager>.Instance;
+        _ = Singleton<StickerManager>.Instance;
+        _ = LayerManager.Instance;
+        _ = Singleton<TimeManager>.Instance;
+        _ = Day7VideoAdManager.Instance;
+        _ = BCSceneManager.Instance;
         Object.DontDestroyOnLoad(new GameObject("Day7OfferwallAds").AddComponent<Day7OfferwallAds>());
         Day7OfferwallAds.Event_OfferwallSuccess += point =>
         {

@@ -1,5 +1,5 @@
 // Stand-in for Unity's assets and simple components: text, sprites, textures (blank), camera, canvas,
-// audio (what is playing is kept, nothing is heard), animator triggers and the Android bridge.
+// audio (what is playing is kept, nothing is heard), animators (nothing plays) and the Android bridge.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -111,8 +111,7 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        public readonly List<string> triggers = new List<string>();
-        public void SetTrigger(string name) => triggers.Add(name);
+        public void SetTrigger(string name) { }
     }
 
     public class BoxCollider : Component

@@ -21,7 +21,6 @@ namespace UnityEngine
         internal static string pendingScene;
         internal static string sceneName = "";
         public static string SceneName => sceneName;
-        internal static int frameCount;
         internal static float time;
 
         /// <summary>Runs every [RuntimeInitializeOnLoadMethod] of the game, as Unity does at launch.</summary>
@@ -42,9 +41,10 @@ namespace UnityEngine
         {
             foreach (var root in roots.ToList()) Destroy(root.gameObject);
             roots.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingScene = null; sceneName = ""; frameCount = 0; time = 0;
+            pendingScene = null; sceneName = ""; time = 0;
             Random.rng = new System.Random(7);
             Input.Clear();
+            SceneManager.Reset();
             Debug.errors.Clear();
             Application.openedURLs.Clear();
             Application.quitRequested = false;
@@ -59,7 +59,6 @@ namespace UnityEngine
 
         public static void Step()
         {
-            frameCount++;
             time += FrameTime;
             Input.BeginFrame();
             if (pendingScene != null) LoadSceneNow();

@@ -42,7 +42,6 @@ namespace UnityEngine
     public struct Quaternion
     {
         public Vector3 eulerAngles;
-        public static Quaternion identity => new Quaternion();
         public static Quaternion Euler(float x, float y, float z) => new Quaternion { eulerAngles = new Vector3(x, y, z) };
         public static Quaternion Euler(Vector3 e) => new Quaternion { eulerAngles = e };
     }
@@ -77,7 +76,6 @@ namespace UnityEngine
         public static int RoundToInt(float f) => (int)Math.Round(f, MidpointRounding.ToEven);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static float Lerp(float a, float b, float t) => a + (b - a) * t;
-        public static float Clamp01(float f) => f < 0 ? 0 : f > 1 ? 1 : f;
     }
 
     /// <summary>Seeded, so runs and tests repeat; the engine reseeds it on reset.</summary>

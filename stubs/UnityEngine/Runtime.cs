@@ -13,8 +13,6 @@ namespace UnityEngine
     {
         public static float deltaTime => Engine.FrameTime;
         public static float unscaledDeltaTime => Engine.FrameTime;
-        public static float time => Engine.time;
-        public static int frameCount => Engine.frameCount;
     }
 
     public static class Screen
@@ -72,8 +70,7 @@ namespace UnityEngine
 
     public static class Caching
     {
-        public static int clears;
-        public static bool ClearCache() { clears++; return true; }
+        public static bool ClearCache() => true;
     }
 
     public static class Debug
@@ -81,7 +78,6 @@ namespace UnityEngine
         public static readonly List<string> errors = new List<string>();
         public static bool verbose = Environment.GetEnvironmentVariable("GAME_LOG") == "1";
         public static void Log(object message) { if (verbose) Console.Error.WriteLine(message); }
-        public static void LogWarning(object message) => Log(message);
         public static void LogError(object message)
         {
             errors.Add(message?.ToString());
@@ -112,7 +108,6 @@ namespace UnityEngine
             Directory.CreateDirectory(Application.persistentDataPath);
             File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
         }
-        public static bool HasKey(string key) => Values.ContainsKey(key);
         public static void DeleteAll() { Values.Clear(); Save(); }
         public static void SetInt(string key, int value) => Set(key, value);
         public static void SetFloat(string key, float value) => Set(key, value);

@@ -15,8 +15,6 @@ namespace UnityEngine
 
         public Transform parent { get => parentTransform; set => SetParent(value, true); }
         public Transform root => parentTransform == null ? this : parentTransform.root;
-        public int childCount => children.Count;
-        public Transform GetChild(int index) => children[index];
         public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         /// <summary>Positions add up along the parents; rotation and scale of the parents are not applied.</summary>
@@ -27,7 +25,6 @@ namespace UnityEngine
         }
         public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
         public Vector3 eulerAngles { get => localEulerAngles; set => localEulerAngles = value; }
-        public Quaternion rotation { get => localRotation; set => localRotation = value; }
 
         public void SetParent(Transform newParent, bool worldPositionStays = true)
         {

@@ -79,16 +79,4 @@ public class BootTests
         Play.ToTitle(save);
         Assert.Single(Day7ADLib.shown, "ShowADFront");
     }
-
-    [Fact]
-    public void ChangedMusicVolumeSurvivesARestart()
-    {
-        string save = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-tests", System.Guid.NewGuid().ToString("N"));
-        Play.Launch(save);
-        SoundManager.Instance.BgmVolumeChange(0.2f);
-
-        Play.ToTitle(save);
-        Assert.Equal(0.2f, UserData.BGM_Volume);
-        Assert.Equal(0.2f, Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").volume);
-    }
 }

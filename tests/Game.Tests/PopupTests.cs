@@ -131,6 +131,7 @@ public class PopupTests
         Assert.Equal("김", UserData.UserName_1);
         Assert.Equal("하늘", UserData.UserName_2);
         Assert.Equal(0f, UserData.BGM_Volume);
+        Assert.Equal(0f, Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").volume);
         Assert.Equal(0.8f, UserData.SFX_Volume);
         Play.Call(main, "SettingBtn");
         Assert.Equal(0.8f, setting.sfxSlider.value);

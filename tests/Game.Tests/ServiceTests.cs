@@ -1,8 +1,7 @@
-// Offerwalls, SNS rewards, Twitter and the server time, run from the game's start (issue 7).
+// Offerwalls, SNS rewards and the server time, run from the game's start (issue 7).
 using System;
 using System.IO;
 using System.Linq;
-using TwitterKit.Unity;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -137,7 +136,7 @@ public class ServiceTests
 
         Play.Tap(rows[0], "btn");
         Assert.Equal(gold + Values.SNSPrice, Gold);
-        Assert.Contains("#관찰일기", File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
+        Assert.Equal(Localization.GetString("Label_189") + DevInfo.ShortPath, File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
         Play.Tap(rows[0], "btn");
         Assert.Single(Outbox("instagram"), f => f.EndsWith(".txt"));
 
@@ -233,27 +232,6 @@ public class ServiceTests
         Assert.False(Play.Field<Button>(Play.TopLayer, "instaBtn").gameObject.activeSelf);
         Assert.Equal(gold + Values.IllustSharingGold, Gold);
         Play.NoErrors();
-    }
-
-    [Fact]
-    public void TwitterPostLogsInThenPostsTextAndPicture()
-    {
-        Title();
-        var twitter = SA.Common.Pattern.Singleton<TwitterManager>.Instance;
-        bool? posted = null;
-        twitter.OnTwitterPostSuccess += ok => posted = ok;
-        Assert.Null(Twitter.Session);
-
-        twitter.TwitterPostSend("hello", Resources.Load<Texture2D>("ShareImage/share_00"));
-        Assert.True(posted);
-        Assert.NotNull(Twitter.Session);
-        Assert.Equal("hello", File.ReadAllText(Outbox("twitter").Single(f => f.EndsWith(".txt"))));
-        Assert.Single(Outbox("twitter"), f => f.EndsWith(".png"));
-
-        posted = null;
-        twitter.TwitterPostSend("again");
-        Assert.True(posted);
-        Assert.Equal(3, Outbox("twitter").Length);
     }
 
     /// <summary>The server's clock from now on (a launch puts back the real one): today at the given time, plus days.</summary>

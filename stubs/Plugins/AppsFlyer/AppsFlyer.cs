@@ -1,4 +1,4 @@
-// Stand-in for the AppsFlyer Unity plugin (legacy API): keeps the settings and records each event sent.
+// Stand-in for the AppsFlyer Unity plugin (legacy API): records initialization and each event sent.
 using System.Collections.Generic;
 
 public static class AFInAppEvents
@@ -12,12 +12,11 @@ public static class AFInAppEvents
 
 public static class AppsFlyer
 {
-    public static string devKey, appId;
     public static bool initialized;
     public static readonly List<(string name, Dictionary<string, string> values)> events = new List<(string, Dictionary<string, string>)>();
 
-    public static void setAppsFlyerKey(string key) => devKey = key;
-    public static void setAppID(string id) => appId = id;
+    public static void setAppsFlyerKey(string key) { }
+    public static void setAppID(string id) { }
     public static void init(string key) => initialized = true;
     public static void trackRichEvent(string eventName, Dictionary<string, string> eventValues) => events.Add((eventName, eventValues));
 }

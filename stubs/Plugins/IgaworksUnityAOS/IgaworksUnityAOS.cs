@@ -1,23 +1,18 @@
-// Stand-in for the IGAWorks Unity plugin (Adbrix analytics and LiveOps popups): Adbrix records what is
-// sent; the LiveOps listener types are plain; the two imported sub-namespaces exist but hold nothing used.
-using System.Collections.Generic;
-
+// Stand-in for the IGAWorks Unity plugin (Adbrix analytics and LiveOps popups): Adbrix takes what is sent
+// and does nothing; the LiveOps listener types are plain; the two imported sub-namespaces exist but hold nothing used.
 namespace IgaworksUnityAOS
 {
     public class IgaworksUnityPluginAOS
     {
         public static class Adbrix
         {
-            public static readonly List<string> sent = new List<string>();
-
-            public static void firstTimeExperience(string name) => sent.Add("firstTimeExperience " + name);
-            public static void firstTimeExperience(string name, string param) => sent.Add("firstTimeExperience " + name + " " + param);
-            public static void buy(string name) => sent.Add("buy " + name);
-            public static void buy(string name, string param) => sent.Add("buy " + name + " " + param);
-            public static void purchase(string orderId, string productId, string productName, double price) =>
-                sent.Add("purchase " + orderId + " " + productId + " " + productName + " " + price);
-            public static void retention(string name) => sent.Add("retention " + name);
-            public static void retention(string name, string param) => sent.Add("retention " + name + " " + param);
+            public static void firstTimeExperience(string name) { }
+            public static void firstTimeExperience(string name, string param) { }
+            public static void buy(string name) { }
+            public static void buy(string name, string param) { }
+            public static void purchase(string orderId, string productId, string productName, double price) { }
+            public static void retention(string name) { }
+            public static void retention(string name, string param) { }
         }
     }
 

@@ -20,14 +20,13 @@ namespace TnkAd
         /// <summary>Test hook: the player's points on the wall's side.</summary>
         public static int balance;
         public static int openCount;
-        public static string userName;
         static long seq;
 
         public void initInstance() { }
 
         public void applicationStarted() { }
 
-        public void setUserName(string name) => userName = name;
+        public void setUserName(string name) { }
 
         public void showAdList() => openCount++;
 
