@@ -5,6 +5,7 @@ using System.Collections;
 using System.Linq;
 using System.Reflection;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static class Program
@@ -43,6 +44,8 @@ public static class Program
             case "tap": Tap(Member(parts[1])); break;
             case "call": Call(parts[1], parts.Length > 2 ? line.Split(' ', 3)[2] : null); break;
             case "type": Type(Member(parts[1]), arg ?? ""); break;
+            case "hold": Touch((Component)Member(parts[1]), float.Parse(arg)); break;
+            case "drag": Touch((Component)Member(parts[1]), 0, arg.Split(' ').Select(float.Parse).ToArray()); break;
             case "back": Input.PressKey(KeyCode.Escape); break;
             case "wait": Engine.Run(float.Parse(parts[1])); return;
             case "network": Application.internetReachability = parts[1] == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork; break;
@@ -53,17 +56,12 @@ public static class Program
         Engine.Run(1f);
     }
 
-    /// <summary>The live component of a class: an active one if there is one; a singleton is made on first
-    /// use, as the game's own Instance does.</summary>
-    static Component Live(string className)
-    {
-        var all = Engine.AllComponents().Where(c => c.GetType().Name == className).ToList();
-        var found = all.LastOrDefault(c => c.gameObject.activeInHierarchy) ?? all.LastOrDefault();
-        if (found != null) return found;
-        var type = Engine.FindType(className);
-        var instance = type?.GetProperty("Instance", Members)?.GetValue(null) as Component;
-        return instance ?? throw new Exception("no live " + className);
-    }
+    /// <summary>The live component of a class that a player can reach: an active one in the current scene or
+    /// in an open popup (a layer, or the notice while it shows); managers kept across scenes are not reached.</summary>
+    static Component Live(string className) =>
+        Engine.AllComponents().LastOrDefault(c => c.GetType().Name == className && c.gameObject.activeInHierarchy
+            && (Engine.InScene(c.gameObject) || c.GetComponentInParent<Layer>() != null || c.GetComponentInParent<NoticePopup>()?.canvasGroup.blocksRaycasts == true))
+        ?? throw new Exception("no " + className + " on the screen: only the current scene and its open popups can be touched");
 
     /// <summary>"Class.field" or "Class.field[i]" to the object the field holds; more ".field" parts go on from there.</summary>
     static object Member(string path)
@@ -91,6 +89,35 @@ public static class Program
         else throw new Exception("not a button or toggle");
     }
 
+    /// <summary>A finger put on a component's object, held for some seconds or moved to a screen point, then
+    /// lifted: each pointer event goes to the nearest object up the hierarchy that handles it, and
+    /// Input.GetTouch(0) follows the finger, as on a device.</summary>
+    static void Touch(Component target, float seconds, float[] to = null)
+    {
+        var data = new PointerEventData { position = Input.touchPosition = target.transform.position };
+        Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
+        if (to != null)
+        {
+            Send<IBeginDragHandler>(target, h => h.OnBeginDrag(data));
+            Engine.Step();
+            data.position = Input.touchPosition = new Vector2(to[0], to[1]);
+            Send<IDragHandler>(target, h => h.OnDrag(data));
+            Send<IEndDragHandler>(target, h => h.OnEndDrag(data));
+        }
+        Engine.Run(seconds);
+        Send<IPointerUpHandler>(target, h => h.OnPointerUp(data));
+    }
+
+    static void Send<T>(Component target, Action<T> handle)
+    {
+        for (Transform t = target.transform; t != null; t = t.parent)
+        {
+            T[] handlers = t.gameObject.GetComponents<T>();
+            foreach (var h in handlers) handle(h);
+            if (handlers.Length > 0) return;
+        }
+    }
+
     static void Type(object target, string text)
     {
         if (target is InputField f) { f.text = text; f.onEndEdit.Invoke(text); }
@@ -105,9 +132,9 @@ public static class Program
         object owner = dot > path.IndexOf('.') ? Member(path.Substring(0, dot)) : Live(path.Substring(0, dot));
         string name = path.Substring(dot + 1);
         int given = arg == null ? 0 : 1;
-        var method = owner.GetType().GetMethods(Members).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= given
+        var method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= given
                          && m.GetParameters().Skip(given).All(x => x.IsOptional))
-                     ?? throw new Exception($"{owner.GetType().Name} has no method {name}");
+                     ?? throw new Exception($"{owner.GetType().Name} has no public method {name}");
         object[] args = method.GetParameters().Select((x, i) => i < given ? Convert(arg, x.ParameterType) : x.DefaultValue).ToArray();
         object result;
         try { result = method.Invoke(owner, args); }

@@ -88,6 +88,9 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToList())
                 foreach (var g in Tree(child.gameObject)) yield return g;
         }
+        /// <summary>Whether an object belongs to the loaded scene, not to what is kept across scene loads.</summary>
+        public static bool InScene(GameObject go) => !go.transform.root.gameObject.keepOnLoad;
+
         public static IEnumerable<Component> AllComponents() => AllObjects().SelectMany(g => g.components.ToList()).Where(c => !c.destroyed);
 
         public static Type FindType(string name)
