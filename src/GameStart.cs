@@ -23,6 +23,6 @@ public static class GameStart
         };
         Singleton<AppsFlyerManager>.Instance.Initialize();
 
-        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "PermissionScene");
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, UserData.AgreePrivacy ? "IntroScene" : "PermissionScene");
     }
 }

@@ -23,6 +23,9 @@ public class BootTests
         Assert.True(UserData.AgreePrivacy);
         Assert.Equal("IntroScene", Play.Scene);
         Assert.Equal("Sound/BGM/1", Bgm);
+
+        Play.Launch(Application.persistentDataPath);
+        Assert.Equal("IntroScene", Play.Scene);
     }
 
     [Fact]

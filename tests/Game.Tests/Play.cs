@@ -54,13 +54,17 @@ public static class Play
 
     public static void Run(float seconds = 1f) => Engine.Run(seconds);
 
-    /// <summary>A launch, then the privacy agreement and the intro's end: the title, its daily popup open.</summary>
+    /// <summary>A launch, then the privacy agreement (if not yet given) and the intro's end: the title, its daily popup open.</summary>
     public static MainScene ToTitle(string saveFolder = null)
     {
         Launch(saveFolder);
-        var permission = Live<PermissionScene>();
-        Tap(permission, "agreeToggle");
-        Tap(permission, "gameStartBtn");
+        // A save that has agreed starts at the intro.
+        if (Scene == "PermissionScene")
+        {
+            var permission = Live<PermissionScene>();
+            Tap(permission, "agreeToggle");
+            Tap(permission, "gameStartBtn");
+        }
         Call(Live<IntroScene>(), "ChangeMainScene");
         Run(2f);
         return Live<MainScene>();
