@@ -69,6 +69,7 @@ public class BootTests
         Assert.DoesNotContain("ShowADEnd", Day7ADLib.shown);
         Play.Back();
         Assert.Contains("ShowADEnd", Day7ADLib.shown);
+        Assert.True(Application.quitRequested);
         Play.NoErrors();
     }
 

@@ -31,5 +31,10 @@ public class Day7ADLib
 
     public void ShowADMid(AniType aniType) => shown.Add("ShowADMid");
 
-    public void ShowADEnd() => shown.Add("ShowADEnd");
+    /// <summary>The exit ad stands for the exit dialog, which the player confirms: the app quits.</summary>
+    public void ShowADEnd()
+    {
+        shown.Add("ShowADEnd");
+        Application.Quit();
+    }
 }
