@@ -56,8 +56,12 @@ public class TimeManager : Singleton<TimeManager>
             yield return null;
         } while (!Www.isDone);
         
+        // Without the server time the player is asked to retry (InternetCheckPopup.Retry fetches again).
         if (Www.error != null)
+        {
+            Singleton<LayerManager>.Instance.UseLayer(LayerType.INTERNET_CHECK, new DataStruct());
             yield break;
+        }
 
         {
             var     temp1 = Www.text;

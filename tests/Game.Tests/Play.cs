@@ -21,6 +21,8 @@ public static class Play
         Engine.Reset();
         RestoreStatics();
         Application.persistentDataPath = saveFolder ?? Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
+        // As the Player does: TimeManager's server is the stand-in on this machine.
+        WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
         Engine.Boot();
         Engine.Run(2f);
     }

@@ -312,7 +312,6 @@ public class PopupTests
     [Fact]
     public void MissionsShowProgressAndPayOnce()
     {
-        WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
         TitleClosed();
         UserData.VideoCount = 5;
         UserData.UseFreeCharge = 1;

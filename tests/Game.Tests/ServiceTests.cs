@@ -9,8 +9,6 @@ using Xunit;
 
 public class ServiceTests
 {
-    static ServiceTests() => WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
-
     /// <summary>From the start to the title, the daily popup closed.</summary>
     static MainScene Title()
     {
@@ -286,7 +284,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void AFirstRunOnlyStoresTheNextMidnight()
+    public void AnOfflineStartAsksForTheNetworkThenAFirstFetchOnlyStoresTheNextMidnight()
     {
         var online = Application.internetReachability;
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -296,11 +294,20 @@ public class ServiceTests
             Assert.Equal("", UserData.MidNight);
             Assert.Equal(TimeSpan.Zero, Singleton<TimeManager>.Instance.remainMidnightTime);
             UserData.UseFreeCharge = 2;
+
+            // The failed fetch asks for the network; back can't close it and an offline Retry only says so.
+            Play.Run();
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+            Play.Back();
+            Play.Call(Play.TopLayer, "Retry");
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+            Assert.Equal("인터넷 연결에 실패했습니다. 다시 시도해주세요.", Notice);
         }
         finally { Application.internetReachability = online; }
 
         ServerTime(3, 8, 0);
-        ComeBack();
+        Play.Call(Play.TopLayer, "Retry");
+        Assert.Null(Play.TopLayer);
         Assert.Equal(DateTime.Today.AddDays(4), Convert.ToDateTime(UserData.MidNight));
         Assert.Equal(2, UserData.UseFreeCharge);
         Assert.True(UserData.DailyEventClear);
