@@ -73,7 +73,10 @@ public class rBundleManager : Singleton<rBundleManager>
             StartCoroutine(Download(path, version));
     }
 
-    /// <summary>Fetches each bundle not yet cached; progress counts every bundle in the cache, a failure stops it.</summary>
+    /// <summary>
+    /// Fetches each bundle not yet cached; progress counts every bundle in the cache, a failure stops it
+    /// and asks the player to retry.
+    /// </summary>
     IEnumerator Download(string path, int version)
     {
         List<BundleInfo> list = BundleList(path, version);
@@ -85,8 +88,6 @@ public class rBundleManager : Singleton<rBundleManager>
             string file = Path.Combine(folder, list[i].bundleName);
             if (!File.Exists(file))
             {
-                // Half a second on the wire per bundle.
-                yield return new WaitForSeconds(0.5f);
                 var www = new WWW(path + list[i].bundleName);
                 yield return www;
                 if (www.error != null)
@@ -99,6 +100,8 @@ public class rBundleManager : Singleton<rBundleManager>
             }
             downloadProgress?.Invoke((i + 1) / (float)list.Count, i + 1, list.Count);
         }
+        if (!success)
+            Singleton<LayerManager>.Instance.UseLayer(LayerType.INTERNET_CHECK, new DataStruct());
         downloadComplete?.Invoke(success);
     }
 

@@ -159,7 +159,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A web request, run to its end when made. An http(s) address goes through the host map (the
+    /// A web request, run to its end when made and done from the next frame on (a fetch takes at least
+    /// one). An http(s) address goes through the host map (the
     /// GAME_HOST_MAP setting, "host=127.0.0.1:port,...", or WWW.hostMap), so the fixed addresses in the
     /// code reach stand-in servers on this machine; an unmapped host is not reached.
     /// </summary>
@@ -169,7 +170,8 @@ namespace UnityEngine
             .Split(',', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(5) };
 
-        public bool isDone => true;
+        readonly int madeAt = Engine.frameCount;
+        public bool isDone => Engine.frameCount > madeAt;
         public string error { get; }
         public byte[] bytes { get; } = new byte[0];
         public string text => System.Text.Encoding.UTF8.GetString(bytes);

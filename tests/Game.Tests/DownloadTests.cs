@@ -46,16 +46,18 @@ public class DownloadTests
     public void DownloadAdvancesBundleByBundleThenStartGoesToTheStory()
     {
         Play.ToTitle();
-        var scene = ToDownload();
+        Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
+        Play.Live<DownloadCheckPopup>().DownLoadBtn();
+        Engine.Step();
+        var scene = Play.Live<ResourceDownloadScene>();
+        // A fetch takes a frame, so each bundle's step shows for one.
         var seen = new List<(string, float)>();
-        for (int i = 0; i < 40 && !StartShown(scene); i++)
+        while (!StartShown(scene) && seen.Count < 10)
         {
-            var shown = (Play.Field<Text>(scene, "downloadProgressText").text, Play.Field<Slider>(scene, "progressSlider").value);
-            if (!seen.Contains(shown))
-                seen.Add(shown);
-            Play.Run(0.1f);
+            Engine.Step();
+            seen.Add((Play.Field<Text>(scene, "downloadProgressText").text, Play.Field<Slider>(scene, "progressSlider").value));
         }
-        Assert.Equal(new[] { ("1/4", 0.25f), ("2/4", 0.5f), ("3/4", 0.75f) }, seen);
+        Assert.Equal(new[] { ("1/4", 0.25f), ("2/4", 0.5f), ("3/4", 0.75f), ("4/4", 1f) }, seen);
         Assert.True(StartShown(scene));
         Assert.False(Play.Field<Slider>(scene, "progressSlider").gameObject.activeSelf);
 
@@ -169,7 +171,7 @@ public class DownloadTests
     }
 
     [Fact]
-    public void AFailedSourceKeepsStartHiddenAndTheGameUncached()
+    public void AFailedSourceAsksToRetryAndKeepsTheGameUncached()
     {
         // A server whose list names a bundle it does not hold: the first arrives, the second fails.
         string source = Path.Combine(Path.GetTempPath(), "game-tests", Guid.NewGuid().ToString("N"));
@@ -183,6 +185,8 @@ public class DownloadTests
             Play.Run(3f);
             Assert.False(StartShown(scene));
             Assert.Equal("1/2", Play.Field<Text>(scene, "downloadProgressText").text);
+            Play.Call(Assert.IsType<InternetCheckPopup>(Play.TopLayer), "Retry");
+            Assert.Equal("MainScene", Play.Scene);
 
             Play.ToTitle(Application.persistentDataPath);
             Play.Call(Play.Live<MainScene>(), "GoDiaryBtn");
@@ -196,6 +200,7 @@ public class DownloadTests
             var scene = ToDownload();
             Play.Run(3f);
             Assert.False(StartShown(scene));
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
         });
     }
 }
