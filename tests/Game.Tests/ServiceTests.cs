@@ -154,6 +154,35 @@ public class ServiceTests
     }
 
     [Fact]
+    public void OfflineTheDailyVideoACouponAndAnInstagramShareFailAndPayNothing()
+    {
+        var online = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            var main = Play.ToTitle();
+            int gold = Gold;
+            Play.Call(Assert.IsType<DailyEventPopup>(Play.TopLayer), "ViewVideoBtn");
+            Play.Run(2);
+            Assert.Equal(gold, Gold);
+            Play.Back();
+
+            Day7GameCore.CouponManager.Register("GOLD", new Day7GameCore.CouponServerData.Reward { compIdx = 0, compCnt = 100 });
+            Play.Call(main, "CouponBtn");
+            Play.Field<InputField>(Play.TopLayer, "inputField").text = "GOLD";
+            Play.Call(Play.TopLayer, "UseCoupon");
+            Assert.Equal("쿠폰 사용에 실패했습니다.\n다시 시도해주세요.", Notice);
+            Play.Back();
+
+            Play.Tap(Shop().snsEventbtns[0], "btn");
+            Assert.Equal(Localization.GetString("Label_274"), Notice);
+            Assert.Equal(gold, Gold);
+            Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "outbox")));
+        }
+        finally { Application.internetReachability = online; }
+    }
+
+    [Fact]
     public void FollowingAChannelPaysOnceOnTheReturnAndLaterOnlyOpensItsPage()
     {
         Diary();

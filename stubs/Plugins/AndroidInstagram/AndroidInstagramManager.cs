@@ -1,10 +1,10 @@
 // Stand-in for the Android Native Instagram plugin: a post writes its image and text to the outbox
-// folder under Application.persistentDataPath and reports success.
+// folder under Application.persistentDataPath and reports success; without the network it fails.
 using System;
 using System.IO;
 using UnityEngine;
 
-public enum InstagramPostResult { ok }
+public enum InstagramPostResult { ok, failed }
 
 public class AndroidInstagramManager
 {
@@ -14,6 +14,11 @@ public class AndroidInstagramManager
 
     public void Share(Texture2D image, string message)
     {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            OnPostingCompleteAction?.Invoke(InstagramPostResult.failed);
+            return;
+        }
         string dir = Path.Combine(Application.persistentDataPath, "outbox");
         Directory.CreateDirectory(dir);
         string stem = Path.Combine(dir, "instagram-" + DateTime.Now.Ticks);

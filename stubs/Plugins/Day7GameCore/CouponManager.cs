@@ -1,5 +1,6 @@
 // Stand-in for the SDK's coupon client and server (Day7GameCore): only codes a test registers pay, once;
-// an unknown code gets the server's invalid-coupon code "IC", a used one "CUA".
+// an unknown code gets the server's invalid-coupon code "IC", a used one "CUA"; without the network the
+// check fails with "N".
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -32,7 +33,8 @@ namespace Day7GameCore
 
         public void CouponCheck(string code)
         {
-            if (used.Contains(code)) OnFailed?.Invoke("CUA", "coupon already used");
+            if (Application.internetReachability == NetworkReachability.NotReachable) OnFailed?.Invoke("N", "network error");
+            else if (used.Contains(code)) OnFailed?.Invoke("CUA", "coupon already used");
             else if (!coupons.TryGetValue(code, out var rewards)) OnFailed?.Invoke("IC", "invalid coupon");
             else
             {

@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ads plugin's legacy rewarded video: LoadAd loads at once; Show opens,
-// starts, rewards and closes, raising each event in that order.
+// Stand-in for the Google Mobile Ads plugin's legacy rewarded video: LoadAd loads at once, or fails without
+// the network; Show opens, starts, rewards and closes, raising each event in that order.
 using System;
 
 namespace GoogleMobileAds.Api
@@ -26,7 +26,7 @@ namespace GoogleMobileAds.Api
 
         bool loaded;
 
-#pragma warning disable CS0067 // OnAdFailedToLoad and OnAdLeavingApplication: a load never fails and no ad is clicked here
+#pragma warning disable CS0067 // OnAdLeavingApplication: no ad is clicked here
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
         public event EventHandler<EventArgs> OnAdOpening;
@@ -40,8 +40,9 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            loaded = true;
-            OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            loaded = UnityEngine.Application.internetReachability != UnityEngine.NetworkReachability.NotReachable;
+            if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = "Network Error" });
         }
 
         public bool IsLoaded() => loaded;
