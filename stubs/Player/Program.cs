@@ -157,7 +157,7 @@ public static class Program
         ads = Day7ADLib.shown.Count;
         foreach (var p in Day7InappManager.requests.Skip(purchases)) Console.WriteLine("  [purchase] " + p + " (unpaid)");
         purchases = Day7InappManager.requests.Count;
-        int opened = TnkAd.Plugin.openCount + TapjoyUnity.Tapjoy.openCount + Nas.Plugin.openCount + AdpopcornHandler.openCount;
+        int opened = TnkAd.Plugin.openCount + TapjoyUnity.Tapjoy.openCount + Nas.Plugin.openCount + IgaworksUnityAOS.IgaworksUnityPluginAOS.Adpopcorn.openCount;
         if (opened > walls) Console.WriteLine("  [offerwall] opened");
         walls = opened;
         if (Handheld.vibrations > vibrations) Console.WriteLine("  [vibrate]");

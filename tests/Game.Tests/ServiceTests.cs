@@ -2,6 +2,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using IgaworksUnityAOS;
 using TwitterKit.Unity;
 using UnityEngine;
 using UnityEngine.UI;
@@ -77,7 +78,7 @@ public class ServiceTests
         Assert.Equal("StoryScene", Play.Scene);
         var top = Play.Live<StoryTopUI>();
         for (int i = 0; i < 4; i++) Play.Call(top, "UseFreeCharge", i);
-        Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, AdpopcornHandler.openCount, Nas.Plugin.openCount });
+        Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, IgaworksUnityPluginAOS.Adpopcorn.openCount, Nas.Plugin.openCount });
         Play.NoErrors();
     }
 
@@ -99,14 +100,14 @@ public class ServiceTests
         Assert.Equal(Gold.ToString("#,##0"), shop.gold.text);
 
         TapjoyUnity.Tapjoy.balance = 20;
-        AdpopcornHandler.balance = 10;
+        IgaworksUnityPluginAOS.Adpopcorn.balance = 10;
         Nas.Plugin.balance = 5;
         for (int i = 1; i < 4; i++) Play.Call(shop, "ShowOfferwall", i);
         ComeBack();
         Assert.Equal(gold + 65, Gold);
         Assert.Equal("65골드를 획득했습니다!", Notice);
         Assert.Equal(3, UserData.UseFreeCharge);
-        Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, AdpopcornHandler.balance, Nas.Plugin.balance });
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, IgaworksUnityPluginAOS.Adpopcorn.balance, Nas.Plugin.balance });
         Assert.True(AppsFlyer.initialized);
         Assert.Equal(new[] { "af_TNK_Reward", "af_Tapjoy_Reward", "af_Nas_Reward" }, AppsFlyer.events.Select(e => e.name));
         Play.NoErrors();

@@ -1,5 +1,8 @@
-// Stand-in for the IGAWorks Unity plugin (Adbrix analytics and LiveOps popups): Adbrix records what is
-// sent; the LiveOps listener types are plain; the two imported sub-namespaces exist but hold nothing used.
+// Stand-in for the IGAWorks Unity plugin (Adbrix analytics, the Adpopcorn offerwall and LiveOps popups):
+// Adbrix records what is sent; opening the wall is counted and it closes at once, the point balance (0
+// unless a test sets it) pending as one reward until it is reported given; shown popups are recorded; the
+// LiveOps listener types are plain; the two imported sub-namespaces exist but hold nothing used.
+using System;
 using System.Collections.Generic;
 
 namespace IgaworksUnityAOS
@@ -18,6 +21,45 @@ namespace IgaworksUnityAOS
                 sent.Add("purchase " + orderId + " " + productId + " " + productName + " " + price);
             public static void retention(string name) => sent.Add("retention " + name);
             public static void retention(string name, string param) => sent.Add("retention " + name + " " + param);
+        }
+
+        /// <summary>The offerwall's answers: the wall closed; a reward not yet given (campaign key and name, quantity, cv, reward key).</summary>
+        public static Action OnClosedOfferwallPage;
+        public static Action<string, string, string, string, string> OnGetRewardInfo;
+
+        public static class Common
+        {
+            public static void setUserId(string userId) { }
+            public static void setClientRewardEventListener() { }
+
+            public static void getClientPendingRewardItems()
+            {
+                if (Adpopcorn.balance > 0) OnGetRewardInfo?.Invoke("offerwall", "Adpopcorn", Adpopcorn.balance.ToString(), "cv", "reward");
+            }
+
+            public static void didGiveRewardItem(string cv, string rewardKey) => Adpopcorn.balance = 0;
+        }
+
+        public static class Adpopcorn
+        {
+            /// <summary>Test hook: the player's points on the wall's side.</summary>
+            public static int balance;
+            public static int openCount;
+
+            public static void setAdpopcornOfferwallEventListener() { }
+
+            public static void openOfferwall()
+            {
+                openCount++;
+                OnClosedOfferwallPage?.Invoke();
+            }
+        }
+
+        public static class LiveOps
+        {
+            public static readonly List<string> popups = new List<string>();
+
+            public static void showPopUp(string popupKey) => popups.Add(popupKey);
         }
     }
 
