@@ -159,10 +159,10 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A web request, run to its end when made and done from the next frame on (a fetch takes at least
-    /// one). An http(s) address goes through the host map (the
-    /// GAME_HOST_MAP setting, "host=127.0.0.1:port,...", or WWW.hostMap), so the fixed addresses in the
-    /// code reach stand-in servers on this machine; an unmapped host is not reached.
+    /// A web request, run to its end when made and done from the next frame on, as a fetch takes at least
+    /// one. An http(s) address goes through the host map (the GAME_HOST_MAP setting,
+    /// "host=127.0.0.1:port,...", or WWW.hostMap), so the fixed addresses in the code reach stand-in
+    /// servers on this machine; an unmapped host is not reached.
     /// </summary>
     public class WWW
     {
