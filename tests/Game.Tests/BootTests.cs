@@ -23,6 +23,9 @@ public class BootTests
         Assert.True(UserData.AgreePrivacy);
         Assert.Equal("IntroScene", Play.Scene);
         Assert.Equal("Sound/BGM/1", Bgm);
+
+        Play.Launch(Application.persistentDataPath);
+        Assert.Equal("IntroScene", Play.Scene);
     }
 
     [Fact]
@@ -66,6 +69,7 @@ public class BootTests
         Assert.DoesNotContain("ShowADEnd", Day7ADLib.shown);
         Play.Back();
         Assert.Contains("ShowADEnd", Day7ADLib.shown);
+        Assert.True(Application.quitRequested);
         Play.NoErrors();
     }
 

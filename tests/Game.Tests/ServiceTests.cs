@@ -2,14 +2,13 @@
 using System;
 using System.IO;
 using System.Linq;
+using IgaworksUnityAOS;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
 public class ServiceTests
 {
-    static ServiceTests() => WWW.hostMap["coupon.timeserver.example"] = "127.0.0.1:" + TimeServer.Start();
-
     /// <summary>From the start to the title, the daily popup closed.</summary>
     static MainScene Title()
     {
@@ -78,7 +77,7 @@ public class ServiceTests
         Assert.Equal("StoryScene", Play.Scene);
         var top = Play.Live<StoryTopUI>();
         for (int i = 0; i < 4; i++) Play.Call(top, "UseFreeCharge", i);
-        Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, AdpopcornHandler.openCount, Nas.Plugin.openCount });
+        Assert.Equal(new[] { 3, 1, 1, 1 }, new[] { TnkAd.Plugin.openCount, TapjoyUnity.Tapjoy.openCount, IgaworksUnityPluginAOS.Adpopcorn.openCount, Nas.Plugin.openCount });
         Play.NoErrors();
     }
 
@@ -100,14 +99,14 @@ public class ServiceTests
         Assert.Equal(Gold.ToString("#,##0"), shop.gold.text);
 
         TapjoyUnity.Tapjoy.balance = 20;
-        AdpopcornHandler.balance = 10;
+        IgaworksUnityPluginAOS.Adpopcorn.balance = 10;
         Nas.Plugin.balance = 5;
         for (int i = 1; i < 4; i++) Play.Call(shop, "ShowOfferwall", i);
         ComeBack();
         Assert.Equal(gold + 65, Gold);
         Assert.Equal("65골드를 획득했습니다!", Notice);
         Assert.Equal(3, UserData.UseFreeCharge);
-        Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, AdpopcornHandler.balance, Nas.Plugin.balance });
+        Assert.Equal(new[] { 0, 0, 0 }, new[] { TapjoyUnity.Tapjoy.balance, IgaworksUnityPluginAOS.Adpopcorn.balance, Nas.Plugin.balance });
         Assert.True(AppsFlyer.initialized);
         Assert.Equal(new[] { "af_TNK_Reward", "af_Tapjoy_Reward", "af_Nas_Reward" }, AppsFlyer.events.Select(e => e.name));
         Play.NoErrors();
@@ -152,6 +151,35 @@ public class ServiceTests
             Assert.True(row.getReward);
         }
         Play.NoErrors();
+    }
+
+    [Fact]
+    public void OfflineTheDailyVideoACouponAndAnInstagramShareFailAndPayNothing()
+    {
+        var online = Application.internetReachability;
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try
+        {
+            var main = Play.ToTitle();
+            int gold = Gold;
+            Play.Call(Assert.IsType<DailyEventPopup>(Play.TopLayer), "ViewVideoBtn");
+            Play.Run(2);
+            Assert.Equal(gold, Gold);
+            Play.Back();
+
+            Day7GameCore.CouponManager.Register("GOLD", new Day7GameCore.CouponServerData.Reward { compIdx = 0, compCnt = 100 });
+            Play.Call(main, "CouponBtn");
+            Play.Field<InputField>(Play.TopLayer, "inputField").text = "GOLD";
+            Play.Call(Play.TopLayer, "UseCoupon");
+            Assert.Equal("쿠폰 사용에 실패했습니다.\n다시 시도해주세요.", Notice);
+            Play.Back();
+
+            Play.Tap(Shop().snsEventbtns[0], "btn");
+            Assert.Equal(Localization.GetString("Label_274"), Notice);
+            Assert.Equal(gold, Gold);
+            Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "outbox")));
+        }
+        finally { Application.internetReachability = online; }
     }
 
     [Fact]
@@ -264,7 +292,7 @@ public class ServiceTests
     }
 
     [Fact]
-    public void AFirstRunOnlyStoresTheNextMidnight()
+    public void AnOfflineStartAsksForTheNetworkThenAFirstFetchOnlyStoresTheNextMidnight()
     {
         var online = Application.internetReachability;
         Application.internetReachability = NetworkReachability.NotReachable;
@@ -274,11 +302,20 @@ public class ServiceTests
             Assert.Equal("", UserData.MidNight);
             Assert.Equal(TimeSpan.Zero, Singleton<TimeManager>.Instance.remainMidnightTime);
             UserData.UseFreeCharge = 2;
+
+            // The failed fetch asks for the network; back can't close it and an offline Retry only says so.
+            Play.Run();
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+            Play.Back();
+            Play.Call(Play.TopLayer, "Retry");
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+            Assert.Equal("인터넷 연결에 실패했습니다. 다시 시도해주세요.", Notice);
         }
         finally { Application.internetReachability = online; }
 
         ServerTime(3, 8, 0);
-        ComeBack();
+        Play.Call(Play.TopLayer, "Retry");
+        Assert.Null(Play.TopLayer);
         Assert.Equal(DateTime.Today.AddDays(4), Convert.ToDateTime(UserData.MidNight));
         Assert.Equal(2, UserData.UseFreeCharge);
         Assert.True(UserData.DailyEventClear);
