@@ -21,6 +21,7 @@ namespace UnityEngine
         internal static string pendingScene;
         internal static string sceneName = "";
         public static string SceneName => sceneName;
+        internal static int frameCount;
         internal static float time;
 
         /// <summary>Runs every [RuntimeInitializeOnLoadMethod] of the game, as Unity does at launch.</summary>
@@ -41,7 +42,7 @@ namespace UnityEngine
         {
             foreach (var root in roots.ToList()) Destroy(root.gameObject);
             roots.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingScene = null; sceneName = ""; time = 0;
+            pendingScene = null; sceneName = ""; frameCount = 0; time = 0;
             Random.rng = new System.Random(7);
             Input.Clear();
             SceneManager.Reset();
@@ -59,6 +60,7 @@ namespace UnityEngine
 
         public static void Step()
         {
+            frameCount++;
             time += FrameTime;
             Input.BeginFrame();
             if (pendingScene != null) LoadSceneNow();
