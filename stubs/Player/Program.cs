@@ -84,7 +84,8 @@ public static class Program
     {
         if (target is Button b)
         {
-            if (b.gameObject.activeInHierarchy && b.interactable) b.onClick.Invoke();
+            // As Unity's raycast and Selectable do, a group above that blocks no raycasts or is not interactable stops the tap.
+            if (b.gameObject.activeInHierarchy && b.interactable && Groups(b).All(g => g.blocksRaycasts && g.interactable)) b.onClick.Invoke();
             else Console.WriteLine("  (not active)");
         }
         else if (target is Toggle t) t.isOn = !t.isOn;
@@ -138,9 +139,14 @@ public static class Program
     static bool Visible(Component c)
     {
         if (!c.gameObject.activeInHierarchy || c is Graphic g && g.color.a == 0) return false;
+        return !Groups(c).Any(cg => cg.alpha == 0);
+    }
+
+    /// <summary>The CanvasGroups on the object and above it.</summary>
+    static System.Collections.Generic.IEnumerable<CanvasGroup> Groups(Component c)
+    {
         for (Transform t = c.transform; t != null; t = t.parent)
-            if (t.gameObject.GetComponents<CanvasGroup>().Any(cg => cg.alpha == 0)) return false;
-        return true;
+            foreach (var cg in t.gameObject.GetComponents<CanvasGroup>()) yield return cg;
     }
 
     /// <summary>What the device would show or do since the last command.</summary>

@@ -115,7 +115,10 @@ namespace UnityEngine
             }
             if (node.HasValue && node.Value.TryGetProperty("name", out var n)) name = n.GetString();
             var go = new GameObject(name, parent.isAsset);
-            go.transform.SetParent(parent.transform, false);
+            // A node may name a part made before it to go under ("parent": "picture"), as a view nests its parts.
+            Transform under = parent.transform;
+            if (node.HasValue && node.Value.TryGetProperty("parent", out var up)) foreach (var part in up.GetString().Split('/')) under = under.Find(part);
+            go.transform.SetParent(under, false);
             if (node.HasValue && node.Value.TryGetProperty("active", out var a)) go.active = a.GetBoolean();
             Type ct = node.HasValue && node.Value.TryGetProperty("component", out var cn) ? Engine.FindType(cn.GetString()) : t;
             if (ct == typeof(GameObject)) return go;
@@ -132,6 +135,8 @@ namespace UnityEngine
                 for (int i = 0; i < items.Count; i++) arr.SetValue(items[i], i);
                 return t.IsArray ? arr : Activator.CreateInstance(t, arr);
             }
+            // "." is the owner's own component of that type: a group over all its parts, say.
+            if (IsUnityObject(t) && v.ValueKind == JsonValueKind.String && v.GetString() == ".") return go.FindComponent(t) ?? Create(go, t, null, created);
             if (IsUnityObject(t)) return NewObject(t, go, name, v, created);
             if (t.IsEnum) return Enum.Parse(t, v.ValueKind == JsonValueKind.String ? v.GetString() : v.GetRawText());
             if (t == typeof(string)) return v.GetString();
