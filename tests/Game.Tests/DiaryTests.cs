@@ -215,7 +215,7 @@ public class DiaryTests
     [Fact]
     public void MyPageCostumesAreBoughtWornAndTakenOff()
     {
-        Quiet(StartPoint.MyPage);
+        Quiet(StartPoint.MyPage, story: () => { UserData.IsSolo = false; UserData.boyFriend = Boy_1; });
         var my = Play.Live<MyPageAnimator>();
         Assert.Equal("0%", my.lovePercent.text);
         CoinManager.Instance.GetCoin(1000);
@@ -265,6 +265,7 @@ public class DiaryTests
         Quiet(myPage: false, story: () => Clear(Boy_2, 10));
         var his = Play.Live<HisPage>();
         Assert.Equal("차현재", his.chaName.text);
+        Assert.All(new Graphic[] { his.chaName, his.chaImg, his.boyItemBox.itemName, his.boyAccItemBox.btnText }, g => Assert.True(Play.Shown(g)));
         Play.Tap(his, "date");
         Assert.Contains("'가죽 재킷' 아이템이 있어야", Notice);
 
@@ -377,7 +378,7 @@ public class DiaryTests
         Play.Call(tab, "HisPageBtnFunc");
         Assert.Equal("Sound/BGM/3", Bgm);
         Assert.True(Play.Live<HisPage>().gameObject.activeInHierarchy);
-        Assert.Equal(0f, Play.Live<MyPageAnimator>().myPageCanvasGroup.alpha);
+        Assert.False(Play.Shown(Play.Live<MyPageAnimator>().lovePercent));
         Play.Call(tab, "MyPageBtnFunc");
         Assert.Equal("Sound/BGM/2", Bgm);
         Assert.True(Play.Live<MyPageAnimator>().gameObject.activeInHierarchy);

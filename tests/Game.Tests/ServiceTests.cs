@@ -203,7 +203,7 @@ public class ServiceTests
         Assert.Null(Play.TopLayer);
 
         Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
-        Play.Run(2);
+        Play.Run(3);
         Play.Tap(Play.Live<HisPage>().boyAccItemBox, "btn");
         Play.Tap(Play.TopLayer, "btn");
         Play.Call(Play.TopLayer, "OkayBtn");
@@ -219,7 +219,7 @@ public class ServiceTests
     {
         Diary(10);
         Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
-        Play.Run(2);
+        Play.Run(3);
         var his = Play.Live<HisPage>();
         Play.Tap(his, "observe");
         var illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);

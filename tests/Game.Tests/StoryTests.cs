@@ -194,6 +194,11 @@ public class StoryTests
         Assert.False(UserData.IsSolo);
         Assert.Equal(EPISODE.EP_4_AfterSelect, UserData.EpisodeIndex);
         Assert.Equal("너를 고른 날", Story().episodeCover.typeD_EpisodeSubTitle.text);
+
+        // The episode's end opens the couple's diary.
+        for (int i = 0; i < 100 && Play.Scene == "StoryScene"; i++)
+            if (CanTap) Tap(); else Play.Run();
+        Assert.True(Play.Live<CoupleObj>().gameObject.activeInHierarchy);
         Play.NoErrors();
     }
 
