@@ -170,11 +170,13 @@ public class PopupTests
         var shop = Assert.IsType<GoldChargePopup>(Play.TopLayer);
         Assert.Equal("400", shop.gold.text);
         Assert.Equal(new[] { false, false, true }, shop.goldChargeTaps.Select(t => t.go.activeSelf));
+        Assert.False(Play.Tappable(shop.allClearBtn));
 
         Play.Call(shop, "GoldChargeTapClickFunc", 0);
         Assert.Equal(new[] { true, false, false }, shop.goldChargeTaps.Select(t => t.go.activeSelf));
         Assert.Equal("UI/tap_p12_01_on", shop.goldChargeTaps[0].btn.image.sprite.name);
         Assert.Equal("11,000 won", shop.allClearBtnText.text);
+        Assert.False(Play.Tappable(shop.videoBox.btn) || Play.Tappable(shop.snsEventbtns[0].btn));
 
         Play.Back();
         Assert.IsType<FreeChargePopup>(Play.TopLayer);

@@ -140,6 +140,7 @@ public class ServiceTests
         Assert.Contains("#관찰일기", File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
         Play.Tap(rows[0], "btn");
         Assert.Single(Outbox("instagram"), f => f.EndsWith(".txt"));
+        Assert.False(Play.Shown(rows[0].price));
 
         foreach (var (row, url) in new[] { (rows[1], DevInfo.KakaoStoryURL), (rows[2], DevInfo.YellowIDURL) })
         {
