@@ -297,7 +297,9 @@ public class DiaryTests
     public void DateSpinOffAndHisMindOffersMoveToHisPageOnThatBoy()
     {
         var scene = Quiet();
-        Play.Call(Open<DatePopup>(LayerType.DATE_3), "GoHisPage");
+        var date = Open<DatePopup>(LayerType.DATE_3);
+        Assert.Equal("데이트하러 가기", Play.Field<LocalizationText>(date, "tableText").GetComponent<Text>().text);
+        Play.Call(date, "GoHisPage");
         Play.Run(3);
         Assert.Equal(-360f, scene.movePanel.anchoredPosition.x);
         Assert.Equal(Boy_3, UserData.LastSelectHisPageCharacter);
