@@ -53,6 +53,8 @@ public class PopupTests
         Assert.Contains("400골드", Notice);
         Play.Tap(NoticePopup.Instance, "btn");
         Assert.Null(Play.TopLayer);
+        Assert.False(Play.Shown(NoticePopup.Instance.message));
+        Assert.False(Play.Tappable(NoticePopup.Instance.btn));
 
         // Same day, next launch: no popup, no gold.
         Title(save);
