@@ -138,6 +138,7 @@ public class ServiceTests
         Assert.Equal(Localization.GetString("Label_189") + DevInfo.ShortPath, File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
         Play.Tap(rows[0], "btn");
         Assert.Single(Outbox("instagram"), f => f.EndsWith(".txt"));
+        Assert.False(Play.Shown(rows[0].price));
 
         foreach (var (row, url) in new[] { (rows[1], DevInfo.KakaoStoryURL), (rows[2], DevInfo.YellowIDURL) })
         {
@@ -230,7 +231,7 @@ public class ServiceTests
         Assert.Null(Play.TopLayer);
 
         Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
-        Play.Run(2);
+        Play.Run(3);
         Play.Tap(Play.Live<HisPage>().boyAccItemBox, "btn");
         Play.Tap(Play.TopLayer, "btn");
         Play.Call(Play.TopLayer, "OkayBtn");
@@ -246,7 +247,7 @@ public class ServiceTests
     {
         Diary(10);
         Play.Call(Play.Live<MyPageTab>(), "HisPageBtnFunc");
-        Play.Run(2);
+        Play.Run(3);
         var his = Play.Live<HisPage>();
         Play.Tap(his, "observe");
         var illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);
