@@ -92,9 +92,10 @@ public static class Program
 
     /// <summary>A finger put on a component's object, held for some seconds or moved to a screen point, then
     /// lifted: each pointer event goes to the nearest object up the hierarchy that handles it, and
-    /// Input.GetTouch(0) follows the finger, as on a device.</summary>
+    /// Input.GetTouch(0) follows the finger, as on a device; a group above that blocks no raycasts stops it.</summary>
     static void Touch(Component target, float seconds, float[] to = null)
     {
+        if (!Groups(target).All(g => g.blocksRaycasts)) { Console.WriteLine("  (not active)"); return; }
         var data = new PointerEventData { position = Input.touchPosition = target.transform.position };
         Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
         if (to != null)
