@@ -13,6 +13,7 @@ public class SelectPoint : MonoBehaviour
     public Text hintMovieCountText;
     public GameObject hintBuy;
     public Image hintBuyImg;
+    public HeartParticle heartParticle;
 
     private List<SelectPointBtn> btns;
     private Animator anim;
@@ -42,18 +43,18 @@ public class SelectPoint : MonoBehaviour
 
         btns[0].SetType(SelectPointBtn.Type.Point_15, _point15, () =>
         {
-            PushBtn();
-            _action();
+            if (PushBtn())
+                _action();
         });
         btns[1].SetType(SelectPointBtn.Type.Point_5, _point5, () =>
         {
-            PushBtn();
-            _action();
+            if (PushBtn())
+                _action();
         });
         btns[2].SetType(SelectPointBtn.Type.Point_3, _point3, () =>
         {
-            PushBtn();
-            _action();
+            if (PushBtn())
+                _action();
         });
         if (useHint)
         {
@@ -86,11 +87,14 @@ public class SelectPoint : MonoBehaviour
 			HintMovieBtn(UserData.SelectPoinHintCount((CharacterType)int.Parse(_chaType)), UserData.SelectPoinHintCount((CharacterType)int.Parse(_chaType)) < 3);
 		}
 	}
-	public void PushBtn()
+	/// <summary>
+	/// False for a repeated tap, so the choice moves the story on only once.
+	/// </summary>
+	public bool PushBtn()
     {
         // Guards against double taps. Only the first press adds points until SetSelcetPointBtns
         // resets the flag.
-        if (isSelect) return;
+        if (isSelect) return false;
         anim.SetTrigger("Popup");
         isSelect = true;
 
@@ -99,6 +103,8 @@ public class SelectPoint : MonoBehaviour
         // spType is set by the button's first listener before this one runs, so the score matches
         // the button pressed.
         UserData.SetSelectPoint(chaType, UserData.GetSelectPoint(chaType) + GetScore(StoryScene.spType));
+        heartParticle.StartParticle(GetScore(StoryScene.spType));
+        return true;
     }
 
     public void SetHint()

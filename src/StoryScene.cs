@@ -75,12 +75,13 @@ public class StoryScene : BCScene
     IEnumerator Start()
     {
         EpisodeManager episodes = Singleton<EpisodeManager>.Instance;
-        string file = UserData.IsReplay ? episodes.GetReplayEpisodeFileName(UserData.ReplayCharacterType, UserData.ReplayIdx) : episodes.GetCurrentEpisodeFileName();
-        rows = XmlParser.Read<XmlForm>(file, false, false);
+        var info = UserData.IsReplay ? episodes.GetEpisode(UserData.ReplayCharacterType, UserData.ReplayIdx) : episodes.GetCurrentEpisode();
+        rows = XmlParser.Read<XmlForm>(info.XMLFileName, false, false);
         line = UserData.IsReplay ? 0 : UserData.CurrentSaveLine;
 
         episodeCover.Reset();
         nextBtn.SetNext();
+        topUI.titleText.text = info.EpisodeName;
         topUI.ChangeUI(StoryTopUI.State.EPISODE_UI);
         yield return null;
         Next();

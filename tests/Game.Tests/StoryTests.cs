@@ -46,6 +46,7 @@ public class StoryTests
         Play.Launch();
         Story(EPISODE.EP_2);
         Assert.Equal("눈이 마주친 날", Story().episodeCover.typeABC_EpisodeTitle.text);
+        Assert.Equal("에피소드 2", Story().topUI.titleText.text);
 
         Tap();
         Assert.Equal("최서리", Story().talkBox.nameText.text);
@@ -133,8 +134,11 @@ public class StoryTests
         Assert.Equal("UI/btn_p8_02", Look(Answer(SelectPointBtn.Type.Point_5)));
         Assert.Equal(1, UserData.SelectPoinHintCount(CharacterType.Boy_1));
         Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
+        Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
+        Assert.Equal("+5", Story().selectPoint.heartParticle.text.text);
         Assert.Equal(5, UserData.GetSelectPoint(CharacterType.Boy_1));
         Assert.Equal("음, 그렇구나.", Line);
+        Assert.Equal(22, UserData.CurrentSaveLine);
 
         // The hint product bought during the choice marks it at once; the points stop at 150.
         UserData.SetSelectPoint(CharacterType.Boy_1, 140);
