@@ -254,7 +254,8 @@ public class StoryScene : BCScene
     {
         DisableNextBtn();
         EPISODE episode = Episode;
-        CharacterType boy = UserData.boyFriend;
+        // A Date is always a replay, of the boy it was bought for.
+        CharacterType boy = episode == EPISODE.Date ? UserData.ReplayCharacterType : UserData.boyFriend;
 
         if (episode == EPISODE.EP_7)
         {
@@ -268,7 +269,7 @@ public class StoryScene : BCScene
         }
 
         Singleton<EpisodeManager>.Instance.NextEpisode();
-        if (!UserData.IsReplay && (episode == EPISODE.EP_7_Selection || episode == EPISODE.Date || episode == EPISODE.Happy_Ending || episode == EPISODE.Nomal_Ending))
+        if (episode == EPISODE.Date || (!UserData.IsReplay && (episode == EPISODE.EP_7_Selection || episode == EPISODE.Happy_Ending || episode == EPISODE.Nomal_Ending)))
             AddLayer(LayerType.ILLUST_SHARING, new DataStruct((int)boy, (int)episode, string.Empty, string.Empty));
         else
             BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "DiaryScene");

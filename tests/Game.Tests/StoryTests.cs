@@ -286,6 +286,16 @@ public class StoryTests
         Assert.Equal(Values.ObservePoint, UserData.GetObservePoint(CharacterType.Boy_2));
         Play.Back();
         Assert.Equal("DiaryScene", Play.Scene);
+
+        // A date is a replay of the boy it was bought for.
+        LayerManager.Instance.UseLayer(LayerType.GET_DATE, new DataStruct(3));
+        Play.Tap(Assert.IsType<GetDatePopup>(Play.TopLayer), "viewDateBtn");
+        Tap();
+        Tap();
+        illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);
+        Assert.Equal("bg_118", Play.Field<Image>(illust, "illust").sprite.name);
+        Play.Back();
+        Assert.Equal("DiaryScene", Play.Scene);
         Play.NoErrors();
     }
 }
