@@ -21,6 +21,7 @@ public static class GameStart
             CoinManager.Instance.GetCoin(point);
             NoticePopup.Instance.PopupOfferwallNotice(point);
         };
+        Day7ADLib.Event_MidAdClosed += () => LayerManager.Instance.BackPressdMidAd();
         Singleton<AppsFlyerManager>.Instance.Initialize();
 
         BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "PermissionScene");

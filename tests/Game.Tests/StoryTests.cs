@@ -213,6 +213,14 @@ public class StoryTests
         Assert.IsType<ReviewPopup>(Play.TopLayer);
         Play.Back();
         Assert.IsType<PackagePopup>(Play.TopLayer);
+
+        // The closed mid-roll ad moves the queue on.
+        Play.Back();
+        Story(EPISODE.EP_3, line: 2);
+        Assert.Equal("ShowADMid", Day7ADLib.shown.Last());
+        Assert.Equal("새로운 스티커를 획득했습니다.", NoticePopup.Instance.message.text);
+        Play.Tap(NoticePopup.Instance, "btn");
+        Assert.IsType<PackagePopup>(Play.TopLayer);
         Play.NoErrors();
     }
 

@@ -29,7 +29,24 @@ public class Day7ADLib
 
     public void ShowADFront(AniType aniType) => shown.Add("ShowADFront");
 
-    public void ShowADMid(AniType aniType) => shown.Add("ShowADMid");
+    /// <summary>The mid-roll ad's close, heard by the game's start.</summary>
+    public static event System.Action Event_MidAdClosed;
+
+    /// <summary>The mid-roll ad closes on the next frame, as its close button would after the show.</summary>
+    public void ShowADMid(AniType aniType)
+    {
+        shown.Add("ShowADMid");
+        new GameObject("Day7ADLib.MidAd").AddComponent<MidAd>();
+    }
+
+    class MidAd : MonoBehaviour
+    {
+        void Update()
+        {
+            Destroy(gameObject);
+            Event_MidAdClosed?.Invoke();
+        }
+    }
 
     public void ShowADEnd() => shown.Add("ShowADEnd");
 }
