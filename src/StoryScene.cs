@@ -70,21 +70,54 @@ public class StoryScene : BCScene
     EPISODE Episode { get { return UserData.IsReplay ? UserData.ReplayIdx : UserData.EpisodeIndex; } }
 
     /// <summary>
-    /// The first row runs a frame later, once every component has started.
+    /// The first row runs a frame later, once every component has started. The prologue's steps
+    /// build on each other, so it always starts from its first row.
     /// </summary>
     IEnumerator Start()
     {
         EpisodeManager episodes = Singleton<EpisodeManager>.Instance;
         var info = UserData.IsReplay ? episodes.GetEpisode(UserData.ReplayCharacterType, UserData.ReplayIdx) : episodes.GetCurrentEpisode();
         rows = XmlParser.Read<XmlForm>(info.XMLFileName, false, false);
-        line = UserData.IsReplay ? 0 : UserData.CurrentSaveLine;
+        line = UserData.IsReplay || Episode == EPISODE.PROLOGUE ? 0 : UserData.CurrentSaveLine;
 
         episodeCover.Reset();
         nextBtn.SetNext();
         topUI.titleText.text = info.EpisodeName;
         topUI.ChangeUI(StoryTopUI.State.EPISODE_UI);
         yield return null;
+        Restore();
         Next();
+    }
+
+    /// <summary>
+    /// A resumed episode first puts back what the rows before its line left: the latest background
+    /// (in its Now form), BGM and the characters on stage, without their text.
+    /// </summary>
+    void Restore()
+    {
+        XmlForm bg = null, bgm = null, stage = null;
+        for (int i = 0; i < line; i++)
+        {
+            DirectType type = Values.GetDirectType(rows[i].DirectType);
+            if (OtherAnswer(type))
+                continue;
+            if (rows[i].BG != null && type != DirectType.Call)
+                bg = rows[i];
+            if (rows[i].BGM != null)
+                bgm = rows[i];
+            if (type == DirectType.Talk_1 || type == DirectType.a || (type >= DirectType.SP_1 && type <= DirectType.SP_3))
+                stage = rows[i];
+        }
+
+        if (bg != null)
+        {
+            if (bg.Now != null) background.ChangeNowNomalBackground(bg.BG);
+            else background.ChangeNomalBackground(bg.BG);
+        }
+        if (bgm != null)
+            SoundManager.Instance.PlayBGM(bgm.BGM);
+        if (stage != null)
+            animationController.Execute(stage.Left, stage.Center, stage.Right, "now");
     }
 
     public void Next()
@@ -95,8 +128,7 @@ public class StoryScene : BCScene
             UserData.CurrentSaveLine = idx;
         DirectType type = Values.GetDirectType(row.DirectType);
 
-        // An answer's own lines (sp_1 for 15 points, sp_2 for 5, sp_3 for 3) play only after that answer.
-        if (type >= DirectType.SP_1 && type <= DirectType.SP_3 && type - DirectType.SP_1 != (int)spType)
+        if (OtherAnswer(type))
         {
             Next();
             return;
@@ -294,6 +326,14 @@ public class StoryScene : BCScene
             selectPoint.Refresh(row.FileName, HasHint(row.FileName));
         else if (current == DirectType.END && Episode == EPISODE.EP_7)
             observe.Refresh(UserData.boyFriend);
+    }
+
+    /// <summary>
+    /// An answer's own lines (sp_1 for 15 points, sp_2 for 5, sp_3 for 3) play only after that answer.
+    /// </summary>
+    static bool OtherAnswer(DirectType type)
+    {
+        return type >= DirectType.SP_1 && type <= DirectType.SP_3 && type - DirectType.SP_1 != (int)spType;
     }
 
     static bool HasHint(string _boy)

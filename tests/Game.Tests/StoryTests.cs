@@ -39,6 +39,7 @@ public class StoryTests
     static SelectPointBtn Answer(SelectPointBtn.Type type) =>
         Play.Field<List<SelectPointBtn>>(Story().selectPoint, "btns").Single(b => b.currentType == type);
     static string Look(SelectPointBtn answer) => Play.Field<Image>(answer, "img").sprite.name;
+    static string Bgm => Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").clip?.name;
 
     [Fact]
     public void EachTapShowsTheNextLineAndLeavingResumesThere()
@@ -59,6 +60,26 @@ public class StoryTests
         Play.Call(Play.Live<MyPageAnimator>(), "GoToSchoolBtnFunc");
         Assert.Equal("StoryScene", Play.Scene);
         Assert.Equal("저 애랑 또 눈이 마주쳤어.", Line);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ARelaunchResumesTheEpisodeOnItsSceneAndThePrologueFromItsStart()
+    {
+        Play.Launch();
+        ToStory();
+        Story(EPISODE.EP_1, line: 4);
+        Play.Launch(Application.persistentDataPath);
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "StoryScene");
+        Play.Run();
+        Assert.Equal("bg_1", Story().background.backgroundImg.sprite.name);
+        Assert.Equal("Sound/BGM/5", Bgm);
+        Assert.Equal(new[] { CharacterType.Heroine, CharacterType.None, CharacterType.Boy_1 }, Story().animationController.currentType);
+
+        Story(EPISODE.PROLOGUE, line: 3);
+        Assert.Equal(0, UserData.CurrentSaveLine);
+        Assert.True(Play.Field<GameObject>(Story().prologueObj, "prologue_1").activeSelf);
+        Assert.Equal("Sound/BGM/15", Bgm);
         Play.NoErrors();
     }
 
