@@ -39,6 +39,7 @@ public class StoryTests
     static SelectPointBtn Answer(SelectPointBtn.Type type) =>
         Play.Field<List<SelectPointBtn>>(Story().selectPoint, "btns").Single(b => b.currentType == type);
     static string Look(SelectPointBtn answer) => Play.Field<Image>(answer, "img").sprite.name;
+    static string Bgm => Play.Field<AudioSource>(SoundManager.Instance, "bgmSource").clip?.name;
 
     [Fact]
     public void EachTapShowsTheNextLineAndLeavingResumesThere()
@@ -46,6 +47,7 @@ public class StoryTests
         Play.Launch();
         Story(EPISODE.EP_2);
         Assert.Equal("눈이 마주친 날", Story().episodeCover.typeABC_EpisodeTitle.text);
+        Assert.Equal("에피소드 2", Story().topUI.titleText.text);
 
         Tap();
         Assert.Equal("최서리", Story().talkBox.nameText.text);
@@ -58,6 +60,26 @@ public class StoryTests
         Play.Call(Play.Live<MyPageAnimator>(), "GoToSchoolBtnFunc");
         Assert.Equal("StoryScene", Play.Scene);
         Assert.Equal("저 애랑 또 눈이 마주쳤어.", Line);
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void ARelaunchResumesTheEpisodeOnItsSceneAndThePrologueFromItsStart()
+    {
+        Play.Launch();
+        ToStory();
+        Story(EPISODE.EP_1, line: 4);
+        Play.Launch(Application.persistentDataPath);
+        BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "StoryScene");
+        Play.Run();
+        Assert.Equal("bg_1", Story().background.backgroundImg.sprite.name);
+        Assert.Equal("Sound/BGM/5", Bgm);
+        Assert.Equal(new[] { CharacterType.Heroine, CharacterType.None, CharacterType.Boy_1 }, Story().animationController.currentType);
+
+        Story(EPISODE.PROLOGUE, line: 3);
+        Assert.Equal(0, UserData.CurrentSaveLine);
+        Assert.True(Play.Field<GameObject>(Story().prologueObj, "prologue_1").activeSelf);
+        Assert.Equal("Sound/BGM/15", Bgm);
         Play.NoErrors();
     }
 
@@ -133,8 +155,11 @@ public class StoryTests
         Assert.Equal("UI/btn_p8_02", Look(Answer(SelectPointBtn.Type.Point_5)));
         Assert.Equal(1, UserData.SelectPoinHintCount(CharacterType.Boy_1));
         Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
+        Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
+        Assert.Equal("+5", Story().selectPoint.heartParticle.text.text);
         Assert.Equal(5, UserData.GetSelectPoint(CharacterType.Boy_1));
         Assert.Equal("음, 그렇구나.", Line);
+        Assert.Equal(22, UserData.CurrentSaveLine);
 
         // The hint product bought during the choice marks it at once; the points stop at 150.
         UserData.SetSelectPoint(CharacterType.Boy_1, 140);
@@ -214,6 +239,14 @@ public class StoryTests
         Assert.IsType<ReviewPopup>(Play.TopLayer);
         Play.Back();
         Assert.IsType<PackagePopup>(Play.TopLayer);
+
+        // The closed mid-roll ad moves the queue on.
+        Play.Back();
+        Story(EPISODE.EP_3, line: 2);
+        Assert.Equal("ShowADMid", Day7ADLib.shown.Last());
+        Assert.Equal("새로운 스티커를 획득했습니다.", NoticePopup.Instance.message.text);
+        Play.Tap(NoticePopup.Instance, "btn");
+        Assert.IsType<PackagePopup>(Play.TopLayer);
         Play.NoErrors();
     }
 
@@ -285,6 +318,16 @@ public class StoryTests
         var illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);
         Assert.Equal("bg_110", Play.Field<Image>(illust, "illust").sprite.name);
         Assert.Equal(Values.ObservePoint, UserData.GetObservePoint(CharacterType.Boy_2));
+        Play.Back();
+        Assert.Equal("DiaryScene", Play.Scene);
+
+        // A date is a replay of the boy it was bought for.
+        LayerManager.Instance.UseLayer(LayerType.GET_DATE, new DataStruct(3));
+        Play.Tap(Assert.IsType<GetDatePopup>(Play.TopLayer), "viewDateBtn");
+        Tap();
+        Tap();
+        illust = Assert.IsType<IllustSharingPopup>(Play.TopLayer);
+        Assert.Equal("bg_118", Play.Field<Image>(illust, "illust").sprite.name);
         Play.Back();
         Assert.Equal("DiaryScene", Play.Scene);
         Play.NoErrors();
