@@ -83,7 +83,7 @@ public static class Program
         if (target is Button b)
         {
             // As Unity's raycast and Selectable do, a group above that blocks no raycasts or is not interactable stops the tap.
-            if (b.gameObject.activeInHierarchy && b.interactable && Groups(b).All(g => g.blocksRaycasts && g.interactable)) b.onClick.Invoke();
+            if (b.gameObject.activeInHierarchy && b.interactable && Engine.Groups(b).All(g => g.blocksRaycasts && g.interactable)) b.onClick.Invoke();
             else Console.WriteLine("  (not active)");
         }
         else if (target is Toggle t) t.isOn = !t.isOn;
@@ -95,7 +95,7 @@ public static class Program
     /// Input.GetTouch(0) follows the finger, as on a device; a group above that blocks no raycasts stops it.</summary>
     static void Touch(Component target, float seconds, float[] to = null)
     {
-        if (!Groups(target).All(g => g.blocksRaycasts)) { Console.WriteLine("  (not active)"); return; }
+        if (!Engine.Groups(target).All(g => g.blocksRaycasts)) { Console.WriteLine("  (not active)"); return; }
         var data = new PointerEventData { position = Input.touchPosition = target.transform.position };
         Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
         if (to != null)
@@ -167,14 +167,7 @@ public static class Program
     static bool Visible(Component c)
     {
         if (!c.gameObject.activeInHierarchy || c is Graphic g && g.color.a == 0) return false;
-        return !Groups(c).Any(cg => cg.alpha == 0);
-    }
-
-    /// <summary>The CanvasGroups on the object and above it.</summary>
-    static System.Collections.Generic.IEnumerable<CanvasGroup> Groups(Component c)
-    {
-        for (Transform t = c.transform; t != null; t = t.parent)
-            foreach (var cg in t.gameObject.GetComponents<CanvasGroup>()) yield return cg;
+        return !Engine.Groups(c).Any(cg => cg.alpha == 0);
     }
 
     /// <summary>What the device would show or do since the last command.</summary>

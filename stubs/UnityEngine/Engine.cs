@@ -90,6 +90,13 @@ namespace UnityEngine
             foreach (var child in go.transform.children.ToList())
                 foreach (var g in Tree(child.gameObject)) yield return g;
         }
+        /// <summary>The CanvasGroups on a component's object and above it, which fade it and stop its input.</summary>
+        public static IEnumerable<CanvasGroup> Groups(Component c)
+        {
+            for (Transform t = c.transform; t != null; t = t.parent)
+                foreach (var g in t.gameObject.GetComponents<CanvasGroup>()) yield return g;
+        }
+
         /// <summary>Whether an object belongs to the loaded scene, not to what is kept across scene loads.</summary>
         public static bool InScene(GameObject go) => !go.transform.root.gameObject.keepOnLoad;
 

@@ -96,16 +96,10 @@ public static class Play
     }
 
     /// <summary>What the Player's tap reaches: active, interactable, under no group that blocks no raycasts or is not interactable.</summary>
-    public static bool Tappable(Button b) => b.gameObject.activeInHierarchy && b.interactable && Groups(b).All(g => g.blocksRaycasts && g.interactable);
+    public static bool Tappable(Button b) => b.gameObject.activeInHierarchy && b.interactable && Engine.Groups(b).All(g => g.blocksRaycasts && g.interactable);
 
     /// <summary>What the Player's screen shows: active, not clear, under no group of alpha 0.</summary>
-    public static bool Shown(Graphic g) => g.gameObject.activeInHierarchy && g.color.a > 0 && Groups(g).All(cg => cg.alpha > 0);
-
-    static IEnumerable<CanvasGroup> Groups(Component c)
-    {
-        for (Transform t = c.transform; t != null; t = t.parent)
-            foreach (var g in t.gameObject.GetComponents<CanvasGroup>()) yield return g;
-    }
+    public static bool Shown(Graphic g) => g.gameObject.activeInHierarchy && g.color.a > 0 && Engine.Groups(g).All(cg => cg.alpha > 0);
 
     /// <summary>What a scene's button or an animation event calls by name, then a second of frames.</summary>
     public static void Call(object owner, string method, params object[] args)
