@@ -62,17 +62,13 @@ public class DiaryScene : BCScene
         // lacks at least one of the two packages.
         if (!UserData.TodayPackageCheck)
 		{
-			if(UserData.HaveProduct(ProductType.PREMIUM_PACKAGE) && UserData.HaveProduct(ProductType.ALL_PACKAGE))
+			if(!(UserData.HaveProduct(ProductType.PREMIUM_PACKAGE) && UserData.HaveProduct(ProductType.ALL_PACKAGE)))
 			{
-				// Owning both packages returns early, so ExecuteOrderAction below is skipped and
-				// any actions queued by other code stay pending.
-				return;
+				Singleton<LayerManager>.Instance.PushOrderAction(()=>
+				{
+					Singleton<LayerManager>.Instance.UseLayer(LayerType.PACKAGE, new DataStruct());
+				});
 			}
-			
-			Singleton<LayerManager>.Instance.PushOrderAction(()=>
-			{
-				Singleton<LayerManager>.Instance.UseLayer(LayerType.PACKAGE, new DataStruct());
-			});
 		}
 
 		// Runs whatever order actions are queued, including the package layer pushed above.

@@ -55,6 +55,10 @@ public class MainScene : BCScene {
 			Singleton<LayerManager>.Instance.UseLayer(LayerType.DAILYEVENT, new DataStruct());
 		}
 
+		// With no server time fetched yet (an offline start), the title asks again: a failure opens INTERNET_CHECK.
+		if (Singleton<TimeManager>.Instance.nowTime == default(System.DateTime))
+			Singleton<TimeManager>.Instance.RefreshServerTime();
+
 		SA.Common.Pattern.Singleton<TimeEventManager>.Instance.CheckEvent();
 
 		// Background drifts to local x 720 over 60 s and back forever; the flowers rock to 30 and

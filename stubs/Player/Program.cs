@@ -42,7 +42,8 @@ public static class Program
         {
             case "screen": Screen(); return;
             case "tap": Tap(Member(parts[1])); break;
-            case "call": Call(parts[1], parts.Length > 2 ? line.Split(' ', 3)[2] : null); break;
+            case "call": Call(parts[1], arg, true); break;
+            case "event": Call(parts[1], arg, false); break;
             case "type": Type(Member(parts[1]), arg ?? ""); break;
             case "hold": Touch((Component)Member(parts[1]), float.Parse(arg)); break;
             case "drag": Touch((Component)Member(parts[1]), 0, arg.Split(' ').Select(float.Parse).ToArray()); break;
@@ -78,15 +79,22 @@ public static class Program
         return value;
     }
 
+    /// <summary>Whether a touch reaches a component (Engine.Untouchable: the notice while it shows, else the top
+    /// popup while one is open, else the scene), and for a Selectable whether it and its groups are interactable;
+    /// if not, a line says why.</summary>
+    static bool Reached(Component c)
+    {
+        string why = Engine.Untouchable(c) ?? (c is Selectable s && !(s.interactable && Engine.Groups(s).All(g => g.interactable)) ? "not interactable" : null);
+        if (why != null) Console.WriteLine($"  (refused: {c.GetType().Name} {c.name} {why})");
+        return why == null;
+    }
+
     static void Tap(object target)
     {
-        if (target is Button b)
-        {
-            // As Unity's raycast and Selectable do, a group above that blocks no raycasts or is not interactable stops the tap.
-            if (b.gameObject.activeInHierarchy && b.interactable && Engine.Groups(b).All(g => g.blocksRaycasts && g.interactable)) b.onClick.Invoke();
-            else Console.WriteLine("  (not active)");
-        }
-        else if (target is Toggle t) t.isOn = !t.isOn;
+        if (!(target is Selectable s)) throw new Exception("not a button or toggle");
+        if (!Reached(s)) return;
+        if (s is Button b) b.onClick.Invoke();
+        else if (s is Toggle t) t.isOn = !t.isOn;
         else throw new Exception("not a button or toggle");
     }
 
@@ -95,7 +103,7 @@ public static class Program
     /// Input.GetTouch(0) follows the finger, as on a device; a group above that blocks no raycasts stops it.</summary>
     static void Touch(Component target, float seconds, float[] to = null)
     {
-        if (!Engine.Groups(target).All(g => g.blocksRaycasts)) { Console.WriteLine("  (not active)"); return; }
+        if (!Reached(target)) return;
         var data = new PointerEventData { position = Input.touchPosition = target.transform.position };
         Send<IPointerDownHandler>(target, h => h.OnPointerDown(data));
         if (to != null)
@@ -122,16 +130,24 @@ public static class Program
 
     static void Type(object target, string text)
     {
+        if (target is Selectable field && !Reached(field)) return;
         if (target is InputField f) { f.text = text; f.onEndEdit.Invoke(text); }
         else if (target is Slider s) s.value = float.Parse(text);
         else throw new Exception("not an input field or slider");
     }
 
-    /// <summary>"Class.Method" or "Class.field[i].Method"; parameters the game leaves optional take their defaults.</summary>
-    static void Call(string path, string arg)
+    /// <summary>"Class.Method" or "Class.field[i].Method"; parameters the game leaves optional take their defaults.
+    /// A touch (a scene's button) must reach its owner; an animation event reaches the current scene's
+    /// components whatever popup is open.</summary>
+    static void Call(string path, string arg, bool touch)
     {
         int dot = path.LastIndexOf('.');
         object owner = dot > path.IndexOf('.') ? Member(path.Substring(0, dot)) : Live(path.Substring(0, dot));
+        if (touch ? !Reached((Component)owner) : !Engine.InScene(((Component)owner).gameObject))
+        {
+            if (!touch) Console.WriteLine("  (an animation event reaches only the current scene)");
+            return;
+        }
         string name = path.Substring(dot + 1);
         int given = arg == null ? 0 : 1;
         var method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= given
@@ -147,10 +163,11 @@ public static class Program
     static object Convert(string s, System.Type t) =>
         t.IsEnum ? Enum.Parse(t, s) : System.Convert.ChangeType(s, t, System.Globalization.CultureInfo.InvariantCulture);
 
-    /// <summary>The renderer's part: the visible texts and sprites, in scene order (not the blank sprites the
-    /// engine gives an Image no scene filled).</summary>
+    /// <summary>The renderer's part: the open popups, bottom first, then the visible texts and sprites, in scene
+    /// order (not the blank sprites the engine gives an Image no scene filled).</summary>
     static void Screen()
     {
+        foreach (var layer in LayerManager.Instance.activeLayer) Console.WriteLine("  [popup] " + layer.layerType);
         foreach (var c in Engine.AllComponents().Where(Visible))
         {
             string shown = c switch

@@ -97,6 +97,27 @@ namespace UnityEngine
                 foreach (var g in t.gameObject.GetComponents<CanvasGroup>()) yield return g;
         }
 
+        /// <summary>
+        /// Why a touch on a component's object would not reach it, or null when it would: the object inactive,
+        /// a CanvasGroup above it at alpha 0 or blocking no raycasts, or, as Unity's raycast takes the frontmost
+        /// graphic, a screen-sized raycast target drawn after it (later in the hierarchy; what is kept across
+        /// scene loads draws over the scene), such as a popup's dim background or a notice.
+        /// </summary>
+        public static string Untouchable(Component c)
+        {
+            if (!c.gameObject.activeInHierarchy) return "not active";
+            if (Groups(c).Any(g => g.alpha == 0 || !g.blocksRaycasts)) return "hidden by its group";
+            var drawn = roots.Where(r => InScene(r.gameObject)).Concat(roots.Where(r => !InScene(r.gameObject))).SelectMany(r => Tree(r.gameObject)).ToList();
+            var own = Tree(c.gameObject).ToList();
+            var cover = drawn.Skip(drawn.IndexOf(c.gameObject) + 1).LastOrDefault(go => !own.Contains(go) && go.activeInHierarchy
+                && go.transform is RectTransform r && r.sizeDelta.x >= Screen.width && r.sizeDelta.y >= Screen.height
+                && go.GetComponents<UI.Graphic>().Any(g => g.enabled && g.raycastTarget && Groups(g).All(cg => cg.blocksRaycasts)));
+            if (cover == null) return null;
+            string path = cover.name;
+            for (Transform t = cover.transform.parent; t != null; t = t.parent) path = t.name + "/" + path;
+            return "covered by " + path;
+        }
+
         /// <summary>Whether an object belongs to the loaded scene, not to what is kept across scene loads.</summary>
         public static bool InScene(GameObject go) => !go.transform.root.gameObject.keepOnLoad;
 

@@ -92,7 +92,16 @@ public class DiaryTests
         Assert.Equal(360f, scene.movePanel.anchoredPosition.x);
         Assert.Null(Play.TopLayer);
 
-        Diary(story: () => { UserData.BuyProduct(ProductType.ALL_PACKAGE); UserData.BuyProduct(ProductType.PREMIUM_PACKAGE); });
+        // Owning both packages skips only the offer: what an episode queued still runs.
+        Diary(story: () =>
+        {
+            UserData.BuyProduct(ProductType.ALL_PACKAGE);
+            UserData.BuyProduct(ProductType.PREMIUM_PACKAGE);
+            UserData.EpisodeIndex = EPISODE.EP_2;
+            EpisodeManager.Instance.NextEpisode();
+        });
+        Assert.IsType<ReviewPopup>(Play.TopLayer);
+        Play.Back();
         Assert.Null(Play.TopLayer);
         Assert.False(Play.Live<LeftCommonBtns>().packgageBtn.gameObject.activeSelf);
     }
@@ -153,6 +162,7 @@ public class DiaryTests
         Assert.Equal(new[] { true, false, false, true }, Btns.stickerBox.stickerBoxes.Take(4).Select(s => s.lockImg.enabled));
         Play.Tap(Sticker(0), "btn");
         Assert.Equal(Localization.GetString("Label_164"), Notice);
+        Play.CloseNotice();
 
         Play.Tap(Btns.stickerBox, "boxBtn");
         Play.Tap(Sticker(2), "btn");
@@ -195,12 +205,14 @@ public class DiaryTests
         for (int i = 0; i < 15; i++)
         {
             Play.Tap(Sticker(1), "btn");
+            if (i == 0) Play.Back();
             Play.Call(DiaryScene.use, "Check");
         }
         Assert.Equal(15, Area.stickerList.Count);
         Play.Tap(Sticker(1), "btn");
         Assert.Equal(Localization.GetString("Label_160"), Notice);
         Assert.False(DiaryScene.use.gameObject.activeSelf);
+        Play.CloseNotice();
 
         Play.Call(Btns, "FrontBtnFunc");
         Play.Tap(Sticker(2), "btn");
@@ -268,6 +280,7 @@ public class DiaryTests
         Assert.All(new Graphic[] { his.chaName, his.chaImg, his.boyItemBox.itemName, his.boyAccItemBox.btnText }, g => Assert.True(Play.Shown(g)));
         Play.Tap(his, "date");
         Assert.Contains("'가죽 재킷' 아이템이 있어야", Notice);
+        Play.CloseNotice();
 
         his.toggles[1].isOn = true;
         Play.Run(1);

@@ -60,9 +60,10 @@ public class DownloadTests
         Assert.Equal(new[] { ("1/4", 0.25f), ("2/4", 0.5f), ("3/4", 0.75f), ("4/4", 1f) }, seen);
         Assert.True(StartShown(scene));
         Assert.False(Play.Field<Slider>(scene, "progressSlider").gameObject.activeSelf);
+        Assert.False(Play.Tappable(scene.rightBtn));
 
         // The carousel's arrows, once the intro has shown all four: right wraps to the first, left back.
-        Play.Run(15f);
+        Play.Run(17f);
         Image picture = Play.Field<Image>(scene, "chaImg");
         Assert.Equal("CharacterSketch/b4_0_off", picture.sprite.name);
         Play.Tap(scene, "rightBtn");

@@ -56,10 +56,11 @@ public static class Play
 
     public static void Run(float seconds = 1f) => Engine.Run(seconds);
 
-    /// <summary>A launch, then the privacy agreement (if not yet given) and the intro's end: the title, its daily popup open.</summary>
-    public static MainScene ToTitle(string saveFolder = null)
+    /// <summary>A launch (unless the game is already at its start), then the privacy agreement (if not yet given)
+    /// and the intro's end: the title, its daily popup open.</summary>
+    public static MainScene ToTitle(string saveFolder = null, bool launch = true)
     {
-        Launch(saveFolder);
+        if (launch) Launch(saveFolder);
         // A save that has agreed starts at the intro.
         if (Scene == "PermissionScene")
         {
@@ -84,19 +85,15 @@ public static class Play
     /// <summary>A player's tap on a button or toggle held in a field, then a second of frames.</summary>
     public static void Tap(object owner, string field)
     {
-        object target = Field<object>(owner, field);
+        var target = Field<Selectable>(owner, field);
+        if (!Tappable(target)) Assert.Fail($"{field} is not tappable: {Engine.Untouchable(target) ?? "not interactable"}");
         if (target is Toggle t) t.isOn = !t.isOn;
-        else
-        {
-            var b = (Button)target;
-            Assert.True(Tappable(b), field + " is not tappable");
-            b.onClick.Invoke();
-        }
+        else ((Button)target).onClick.Invoke();
         Run();
     }
 
-    /// <summary>What the Player's tap reaches: active, interactable, under no group that blocks no raycasts or is not interactable.</summary>
-    public static bool Tappable(Button b) => b.gameObject.activeInHierarchy && b.interactable && Engine.Groups(b).All(g => g.blocksRaycasts && g.interactable);
+    /// <summary>What the Player's tap reaches: a touch gets to it (Engine.Untouchable), and it and its groups are interactable.</summary>
+    public static bool Tappable(Selectable s) => Engine.Untouchable(s) == null && s.interactable && Engine.Groups(s).All(g => g.interactable);
 
     /// <summary>What the Player's screen shows: active, not clear, under no group of alpha 0.</summary>
     public static bool Shown(Graphic g) => g.gameObject.activeInHierarchy && g.color.a > 0 && Engine.Groups(g).All(cg => cg.alpha > 0);
@@ -109,6 +106,9 @@ public static class Play
         catch (TargetInvocationException e) { throw e.InnerException; }
         Run();
     }
+
+    /// <summary>The notice's button, as a player closes the notice before touching anything else.</summary>
+    public static void CloseNotice() => Tap(NoticePopup.Instance, "btn");
 
     public static void Back()
     {

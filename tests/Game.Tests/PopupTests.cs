@@ -33,6 +33,7 @@ public class PopupTests
         var coupon = Assert.IsType<CouponPopup>(Play.TopLayer);
         Play.Field<InputField>(coupon, "inputField").text = code;
         Play.Call(coupon, "UseCoupon");
+        if (NoticePopup.Instance.canvasGroup.blocksRaycasts) Play.CloseNotice();
     }
 
     static string Notice => Play.Field<Text>(NoticePopup.Instance, "message").text;
@@ -243,11 +244,12 @@ public class PopupTests
         Play.Call(free, "ShowVideoAd");
         Assert.Equal(Values.DailyEvent + Values.DailyVideoGold, Gold);
         Assert.Equal("영상 보기 (1/5)", free.viewBtnText.text);
+        Play.CloseNotice();
         Play.Back();
 
         Play.Call(Play.Live<MainScene>(), "EventBtn");
         var box = ((GoldChargePopup)Play.TopLayer).videoBox;
-        for (int i = 0; i < 4; i++) Play.Tap(box, "btn");
+        for (int i = 0; i < 4; i++) { Play.Tap(box, "btn"); Play.CloseNotice(); }
         Assert.Equal(5, UserData.FreeVideoCount);
         Assert.Equal(5, UserData.VideoCount);
         Assert.Equal(Values.DailyEvent + 5 * Values.DailyVideoGold, Gold);
@@ -328,6 +330,7 @@ public class PopupTests
 
         Play.Tap(todo.missionBox[1], "btn");
         Assert.Equal(Values.DailyEvent + Values.TodoVideoRewardGold, Gold);
+        Play.CloseNotice();
         Play.Tap(todo.missionBox[0], "btn");
         Play.Tap(todo.missionBox[1], "btn");
         Play.Back();

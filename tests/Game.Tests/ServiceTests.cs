@@ -136,6 +136,7 @@ public class ServiceTests
         Play.Tap(rows[0], "btn");
         Assert.Equal(gold + Values.SNSPrice, Gold);
         Assert.Equal(Localization.GetString("Label_189") + DevInfo.ShortPath, File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
+        Play.CloseNotice();
         Play.Tap(rows[0], "btn");
         Assert.Single(Outbox("instagram"), f => f.EndsWith(".txt"));
         Assert.False(Play.Shown(rows[0].price));
@@ -150,18 +151,28 @@ public class ServiceTests
             ComeBack();
             Assert.Equal(gold + Values.SNSPrice, Gold);
             Assert.True(row.getReward);
+            Play.CloseNotice();
         }
         Play.NoErrors();
+    }
+
+    /// <summary>The device without its network for a while.</summary>
+    static void Offline(Action play)
+    {
+        Application.internetReachability = NetworkReachability.NotReachable;
+        try { play(); }
+        finally { Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork; }
     }
 
     [Fact]
     public void OfflineTheDailyVideoACouponAndAnInstagramShareFailAndPayNothing()
     {
-        var online = Application.internetReachability;
-        Application.internetReachability = NetworkReachability.NotReachable;
-        try
+        // The server time is fetched online; the network is lost before the title.
+        Offline(() => { Play.Launch(); Play.Run(); });
+        Play.Call(Play.TopLayer, "Retry");
+        Offline(() =>
         {
-            var main = Play.ToTitle();
+            var main = Play.ToTitle(launch: false);
             int gold = Gold;
             Play.Call(Assert.IsType<DailyEventPopup>(Play.TopLayer), "ViewVideoBtn");
             Play.Run(2);
@@ -173,14 +184,14 @@ public class ServiceTests
             Play.Field<InputField>(Play.TopLayer, "inputField").text = "GOLD";
             Play.Call(Play.TopLayer, "UseCoupon");
             Assert.Equal("쿠폰 사용에 실패했습니다.\n다시 시도해주세요.", Notice);
+            Play.CloseNotice();
             Play.Back();
 
             Play.Tap(Shop().snsEventbtns[0], "btn");
             Assert.Equal(Localization.GetString("Label_274"), Notice);
             Assert.Equal(gold, Gold);
             Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "outbox")));
-        }
-        finally { Application.internetReachability = online; }
+        });
     }
 
     [Fact]
@@ -225,6 +236,7 @@ public class ServiceTests
         Assert.Equal(gold + Values.CostumeSharingGold, Gold);
         Assert.False(share.instaBtn.gameObject.activeSelf);
         Assert.StartsWith("캐주얼 룩 획득!", File.ReadAllText(Outbox("instagram").Single(f => f.EndsWith(".txt"))));
+        Play.CloseNotice();
         Play.Back();
         Play.Tap(costume, "btn");
         Play.Tap(costume, "btn");
@@ -255,6 +267,7 @@ public class ServiceTests
         Play.Tap(illust, "instaBtn");
         Assert.Equal(gold + Values.IllustSharingGold, Gold);
         Assert.Single(Outbox("instagram"), f => f.EndsWith(".png"));
+        Play.CloseNotice();
 
         Play.Back();
         Play.Tap(his, "observe");
@@ -295,30 +308,39 @@ public class ServiceTests
     [Fact]
     public void AnOfflineStartAsksForTheNetworkThenAFirstFetchOnlyStoresTheNextMidnight()
     {
-        var online = Application.internetReachability;
-        Application.internetReachability = NetworkReachability.NotReachable;
-        try
+        // The failed fetch asks for the network over the privacy screen; back can't close it and an offline Retry only says so.
+        Offline(() =>
         {
-            Title();
-            Assert.Equal("", UserData.MidNight);
-            Assert.Equal(TimeSpan.Zero, Singleton<TimeManager>.Instance.remainMidnightTime);
-            UserData.UseFreeCharge = 2;
-
-            // The failed fetch asks for the network; back can't close it and an offline Retry only says so.
+            Play.Launch();
             Play.Run();
             Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+            Assert.False(Play.Tappable(Play.Field<Button>(Play.Live<PermissionScene>(), "gameStartBtn")));
             Play.Back();
             Play.Call(Play.TopLayer, "Retry");
             Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
             Assert.Equal("인터넷 연결에 실패했습니다. 다시 시도해주세요.", Notice);
-        }
-        finally { Application.internetReachability = online; }
+            Play.CloseNotice();
+        });
+        Assert.Equal("", UserData.MidNight);
+        UserData.UseFreeCharge = 2;
 
         ServerTime(3, 8, 0);
         Play.Call(Play.TopLayer, "Retry");
         Assert.Null(Play.TopLayer);
         Assert.Equal(DateTime.Today.AddDays(4), Convert.ToDateTime(UserData.MidNight));
         Assert.Equal(2, UserData.UseFreeCharge);
-        Assert.True(UserData.DailyEventClear);
+
+        // An offline relaunch: the fetch fails over the intro, and the title asks again until a Retry online.
+        Play.ToTitle(launch: false);
+        string save = Application.persistentDataPath;
+        Offline(() =>
+        {
+            Play.ToTitle(save);
+            Assert.Equal("MainScene", Play.Scene);
+            Assert.Equal(LayerType.INTERNET_CHECK, Play.TopLayer.layerType);
+        });
+        Play.Call(Play.TopLayer, "Retry");
+        Assert.Null(Play.TopLayer);
+        Assert.NotEqual(default, Singleton<TimeManager>.Instance.nowTime);
     }
 }

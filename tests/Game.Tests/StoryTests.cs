@@ -124,6 +124,7 @@ public class StoryTests
         family.text = "";
         Play.Call(prologue, "NameOkayBtn");
         Assert.Equal("잘못된 이름을 입력하셨습니다.", NoticePopup.Instance.message.text);
+        Play.CloseNotice();
         Assert.Equal("최", UserData.UserName_1);
 
         family.text = "김";
@@ -154,6 +155,7 @@ public class StoryTests
         Assert.Equal("UI/btn_p8_03", Look(Answer(SelectPointBtn.Type.Point_15)));
         Assert.Equal("UI/btn_p8_02", Look(Answer(SelectPointBtn.Type.Point_5)));
         Assert.Equal(1, UserData.SelectPoinHintCount(CharacterType.Boy_1));
+        Assert.False(Play.Shown(Story().selectPoint.hintMovieCountText));
         Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
         Play.Tap(Answer(SelectPointBtn.Type.Point_5), "btn");
         Assert.Equal("+5", Story().selectPoint.heartParticle.text.text);
@@ -168,6 +170,7 @@ public class StoryTests
         Play.Call(Story().selectPoint, "HintBuyFunc");
         Play.Tap(Assert.IsType<BuySolutionProductPopup>(Play.TopLayer), "btn");
         Assert.Equal("UI/btn_p8_03", Look(Answer(SelectPointBtn.Type.Point_15)));
+        Play.Call(Assert.IsType<GetProductPopup>(Play.TopLayer), "OkayBtn");
         Play.Tap(Answer(SelectPointBtn.Type.Point_15), "btn");
         Assert.Equal(150, UserData.GetSelectPoint(CharacterType.Boy_1));
         Play.NoErrors();
@@ -209,6 +212,7 @@ public class StoryTests
 
         Play.Tap(mind.myMindBoyBox[1], "selectBtn");
         Assert.Equal(Localization.GetString("Label_115"), NoticePopup.Instance.message.text);
+        Play.CloseNotice();
         Play.Tap(mind.myMindBoyBox[0], "videoBtn");
         Assert.IsType<ReadFuturePopup>(Play.TopLayer);
         Play.Back();
@@ -293,6 +297,7 @@ public class StoryTests
         UserData.SetSelectPoint(CharacterType.Boy_1, 150);
         UserData.SetObservePoint(CharacterType.Boy_1, 25);
         Story(EPISODE.EP_11, CharacterType.Boy_1, line: 2);
+        Play.CloseNotice();
         Play.Call(Play.Live<MyPageAnimator>(), "GoToSchoolBtnFunc");
         Play.Tap(Assert.IsType<EndingCheckPopup>(Play.TopLayer), "okayBtn");
         Assert.Equal("Happy Ending", Story().episodeCover.typeABC_EpisodeNum.text.TrimStart('#'));
@@ -320,6 +325,7 @@ public class StoryTests
         Assert.Equal(Values.ObservePoint, UserData.GetObservePoint(CharacterType.Boy_2));
         Play.Back();
         Assert.Equal("DiaryScene", Play.Scene);
+        Play.CloseNotice();
 
         // A date is a replay of the boy it was bought for.
         LayerManager.Instance.UseLayer(LayerType.GET_DATE, new DataStruct(3));
