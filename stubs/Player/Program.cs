@@ -84,18 +84,17 @@ public static class Program
     /// if not, a line says why.</summary>
     static bool Reached(Component c)
     {
-        string why = Engine.Untouchable(c) ?? (c is Selectable s && !(s.interactable && Engine.Groups(s).All(g => g.interactable)) ? "not interactable" : null);
+        string why = Engine.Untouchable(c) ?? (c is Selectable s && !s.IsInteractable() ? "not interactable" : null);
         if (why != null) Console.WriteLine($"  (refused: {c.GetType().Name} {c.name} {why})");
         return why == null;
     }
 
     static void Tap(object target)
     {
-        if (!(target is Selectable s)) throw new Exception("not a button or toggle");
-        if (!Reached(s)) return;
-        if (s is Button b) b.onClick.Invoke();
-        else if (s is Toggle t) t.isOn = !t.isOn;
-        else throw new Exception("not a button or toggle");
+        if (!(target is Button || target is Toggle)) throw new Exception("not a button or toggle");
+        if (!Reached((Selectable)target)) return;
+        if (target is Button b) b.onClick.Invoke();
+        else if (target is Toggle t) t.isOn = !t.isOn;
     }
 
     /// <summary>A finger put on a component's object, held for some seconds or moved to a screen point, then
@@ -143,11 +142,8 @@ public static class Program
     {
         int dot = path.LastIndexOf('.');
         object owner = dot > path.IndexOf('.') ? Member(path.Substring(0, dot)) : Live(path.Substring(0, dot));
-        if (touch ? !Reached((Component)owner) : !Engine.InScene(((Component)owner).gameObject))
-        {
-            if (!touch) Console.WriteLine("  (an animation event reaches only the current scene)");
-            return;
-        }
+        if (touch && !Reached((Component)owner)) return;
+        if (!touch && !Engine.InScene(((Component)owner).gameObject)) { Console.WriteLine("  (an animation event reaches only the current scene)"); return; }
         string name = path.Substring(dot + 1);
         int given = arg == null ? 0 : 1;
         var method = owner.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public).FirstOrDefault(m => m.Name == name && m.GetParameters().Length >= given

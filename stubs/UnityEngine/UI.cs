@@ -2,6 +2,7 @@
 // and TMPro: the widgets keep their values and fire their events as Unity's do; nothing is drawn.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine.Events;
 
 namespace UnityEngine.Events
@@ -60,6 +61,8 @@ namespace UnityEngine.UI
     {
         public bool interactable = true;
         public Graphic targetGraphic;
+        /// <summary>Interactable, under no CanvasGroup that is not.</summary>
+        public bool IsInteractable() => interactable && Engine.Groups(this).All(g => g.interactable);
         public Image image { get => targetGraphic as Image ?? GetComponent<Image>(); set => targetGraphic = value; }
     }
 

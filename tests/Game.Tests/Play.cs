@@ -93,7 +93,7 @@ public static class Play
     }
 
     /// <summary>What the Player's tap reaches: a touch gets to it (Engine.Untouchable), and it and its groups are interactable.</summary>
-    public static bool Tappable(Selectable s) => Engine.Untouchable(s) == null && s.interactable && Engine.Groups(s).All(g => g.interactable);
+    public static bool Tappable(Selectable s) => Engine.Untouchable(s) == null && s.IsInteractable();
 
     /// <summary>What the Player's screen shows: active, not clear, under no group of alpha 0.</summary>
     public static bool Shown(Graphic g) => g.gameObject.activeInHierarchy && g.color.a > 0 && Engine.Groups(g).All(cg => cg.alpha > 0);

@@ -52,7 +52,7 @@ public class PopupTests
         Play.Call(daily, "ViewVideoBtn");
         Assert.Equal(2 * Values.DailyEvent, Gold);
         Assert.Contains("400골드", Notice);
-        Play.Tap(NoticePopup.Instance, "btn");
+        Play.CloseNotice();
         Assert.Null(Play.TopLayer);
         Assert.False(Play.Shown(NoticePopup.Instance.message));
         Assert.False(Play.Tappable(NoticePopup.Instance.btn));
@@ -263,7 +263,7 @@ public class PopupTests
         Play.Call(Assert.IsType<FreeChargePopup>(Play.TopLayer), "ShowVideoAd");
         Assert.Equal(Values.DailyEvent + 5 * Values.DailyVideoGold, Gold);
         Assert.StartsWith("오늘 시청할 수 있는 영상을 모두 보셨습니다.", Notice);
-        Play.Tap(NoticePopup.Instance, "btn");
+        Play.CloseNotice();
         Assert.Null(Play.TopLayer);
         Play.NoErrors();
     }

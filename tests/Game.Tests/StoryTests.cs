@@ -249,7 +249,7 @@ public class StoryTests
         Story(EPISODE.EP_3, line: 2);
         Assert.Equal("ShowADMid", Day7ADLib.shown.Last());
         Assert.Equal("새로운 스티커를 획득했습니다.", NoticePopup.Instance.message.text);
-        Play.Tap(NoticePopup.Instance, "btn");
+        Play.CloseNotice();
         Assert.IsType<PackagePopup>(Play.TopLayer);
         Play.NoErrors();
     }
