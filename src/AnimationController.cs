@@ -251,10 +251,16 @@ public class AnimationController : MonoBehaviour
             } // LEFT 다음, 현재 모다 잘가리켜
             else
             {
-                // Reached when the next left character is already on screen in another slot; here
-                // only the current left occupant leaves.
+                // Reached when the next left character is already on screen in another slot (its
+                // own slot moves it here); the current left occupant moves to its next slot, as in a
+                // swap, or leaves.
                 CharacterAnimator ani = GetCharacter(currentType[0]);
-                if (ani != null)
+                if (ani != null && CompareToNextCharacterType(currentType[0]))
+                {
+                    ani.MoveDirection(Direction.Left, GetDirection(currentType[0]), _now, 0, isZoom);
+                    ani.character.ChangeFace(int.Parse(change[GetDirectionArrNumber(currentType[0])]));
+                }
+                else if (ani != null)
                 {
                     ani.MoveDirection(Direction.Left, Direction.LeftOut, _now, 0, isZoom);
                     PushWaitCharacter(ani);
@@ -292,7 +298,7 @@ public class AnimationController : MonoBehaviour
             {
                 if (CompareToNextCharacterType(currentType[1]))
                 {
-                    GetCharacter(currentType[1]).MoveDirection(Direction.Left, GetDirection(currentType[1]), _now, 0, isZoom);
+                    GetCharacter(currentType[1]).MoveDirection(Direction.Center, GetDirection(currentType[1]), _now, 0, isZoom);
 
                     CharacterAnimator ani = PushActiveCharacter();
                     ani.character.ChangeCharacter(_center);
@@ -345,7 +351,13 @@ public class AnimationController : MonoBehaviour
             else
             {
                 CharacterAnimator ani = GetCharacter(currentType[1]);
-                if (ani != null)
+                if (ani != null && CompareToNextCharacterType(currentType[1]))
+                {
+                    ani.MoveDirection(Direction.Center, GetDirection(currentType[1]), _now, 0, isZoom);
+                    ani.character.ChangeFace(int.Parse(change[GetDirectionArrNumber(currentType[1])]));
+                    SetAnimationTime(speed);
+                }
+                else if (ani != null)
                 {
                     ani.MoveDirection(Direction.Center, Direction.CenterOut, _now, 0, isZoom);
                     PushWaitCharacter(ani);
@@ -389,7 +401,7 @@ public class AnimationController : MonoBehaviour
                     CharacterAnimator ani = PushActiveCharacter();
                     ani.character.ChangeCharacter(_right);
                     ani.MoveDirection(Direction.RightOut, Direction.Right, _now, 0, isZoom);
-
+                    SetAnimationTime(speed);
                 }
                 else
                 {
@@ -432,7 +444,13 @@ public class AnimationController : MonoBehaviour
             else
             {
                 CharacterAnimator ani = GetCharacter(currentType[2]);
-                if (ani != null)
+                if (ani != null && CompareToNextCharacterType(currentType[2]))
+                {
+                    ani.MoveDirection(Direction.Right, GetDirection(currentType[2]), _now, 0, isZoom);
+                    ani.character.ChangeFace(int.Parse(change[GetDirectionArrNumber(currentType[2])]));
+                    SetAnimationTime(speed);
+                }
+                else if (ani != null)
                 {
                     ani.MoveDirection(Direction.Right, Direction.RightOut, _now, 0, isZoom);
                     PushWaitCharacter(ani);

@@ -118,8 +118,9 @@ public class Character : MonoBehaviour
             // gives (360 - 200) * 0.5 = 80. This uses the native size set above, before scale.
             rectTrans.anchoredPosition = new Vector2((360 - body[0].rectTransform.sizeDelta.x) * 0.5f, form.offset.y);
         }
-        catch (System.Exception)
+        catch (System.Exception e)
         {
+            Debug.LogException(e);
         }
     }
 

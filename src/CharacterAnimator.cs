@@ -264,9 +264,9 @@ public class CharacterAnimator : MonoBehaviour
                     // the faster fade may run first.
                     iTween.ScaleTo(gameObject, iTween.Hash("scale", Vector3.one, "time", speed, "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "CompleteFunc",
                         "oncompletetarget", gameObject));
-                    // Raises by the 10% zoom offset to undo the lowered zoom position before the
-                    // reset.
-                    iTween.MoveTo(gameObject, iTween.Hash("y", character.GetBodyHeight * 0.1f, "islocal", true, "time", speed
+                    // Goes back up to the centre's height, undoing the lowered zoom position before
+                    // the reset.
+                    iTween.MoveTo(gameObject, iTween.Hash("y", Values.center.y, "islocal", true, "time", speed
                         , "easeType", iTween.EaseType.easeInOutCubic, "oncomplete", "MoveFalse", "oncompletetarget", gameObject));
                 }
                 else

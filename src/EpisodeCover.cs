@@ -144,9 +144,8 @@ public class EpisodeCover : MonoBehaviour
                     coverImg.sprite = Singleton<rBundleManager>.Instance.getObjectSubAssets(string.Format("bg_{0}", rand), typeof(Sprite), 1) as Sprite;
                     typeABC_EpisodeNum.text = episodeNum;
                 }
-                // Split always returns at least one element, so this is always true and a command
-                // with no separator fails on strs[1].
-                if (strs.Length > 0)
+                // A command with no separator has no title, and leaves both texts as they were.
+                if (strs.Length > 1)
                 {
                     typeABC_EpisodeName.text = strs[0];
                     typeABC_EpisodeTitle.text = strs[1];
@@ -169,7 +168,7 @@ public class EpisodeCover : MonoBehaviour
                 character.sprite = Resources.Load<Sprite>(string.Format("UI/b{0}", fileName));
                 character.SetNativeSize();
                 typeABC_EpisodeNum.text = episodeNum;
-                if (strs.Length > 0)
+                if (strs.Length > 1)
                 {
                     typeABC_EpisodeName.text = strs[0];
                     typeABC_EpisodeTitle.text = strs[1];
@@ -203,7 +202,7 @@ public class EpisodeCover : MonoBehaviour
                     coverImg.sprite = Singleton<rBundleManager>.Instance.getObjectSubAssets(string.Format("bg_{0}", 97 + (7 * int.Parse(fileName))), typeof(Sprite), 1) as Sprite;
                     typeABC_EpisodeNum.text = "Date";
                 }
-                if (strs.Length > 0)
+                if (strs.Length > 1)
                 {
                     typeABC_EpisodeName.text = strs[0];
                     typeABC_EpisodeTitle.text = strs[1];
@@ -223,7 +222,7 @@ public class EpisodeCover : MonoBehaviour
             // they were.
             case CoverType.Partner_Select_Cover:
                 ActivateGameobject(typeD, true);
-                if (strs.Length > 0)
+                if (strs.Length > 1)
                 {
                     typeD_EpisodeTitle.text = strs[0];
                     typeD_EpisodeSubTitle.text = strs[1];

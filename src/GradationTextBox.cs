@@ -33,7 +33,10 @@ public class GradationTextBox : MonoBehaviour
         }
         else
         {
-            // New place: layout is set and the text changes at once with no fade.
+            // New place: layout is set and the text changes at once with no fade. A fade still
+            // running for the old place is stopped, so its FadeIn can't bring back the earlier text.
+            iTween.Stop(ment.gameObject);
+            ment.color = new Color(ment.color.r, ment.color.g, ment.color.b, 1f);
             switch (_state)
             {
                 case State.UP:

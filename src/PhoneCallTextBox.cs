@@ -21,14 +21,15 @@ public class PhoneCallTextBox : MonoBehaviour {
 
     public void ChangeMent(string _ment)
     {
-        // Fades in only from fully hidden; if partly visible or in the middle of a fade-out, it
-        // snaps to full opacity.
+        // Fades in only from fully hidden; if partly visible or in the middle of a fade-out, that
+        // fade is stopped and it snaps to full opacity.
         if(canvasGroup.alpha == 0) {
 
             iTween.Stop(this.gameObject);
             iTween.ValueTo(this.gameObject, iTween.Hash("from", 0f, "to", 1f, "time", 0.3f, "easetype", iTween.EaseType.easeInSine, "onupdatetarget", this.gameObject, "onupdate", "OnUpdateCallBack"));
         }
         else {
+            iTween.Stop(this.gameObject);
             canvasGroup.alpha = 1f;
         }
 

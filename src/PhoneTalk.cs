@@ -129,7 +129,7 @@ public class PhoneTalk : MonoBehaviour
     }
 
     /// <summary>
-    /// Adds one bubble from a command "type_text_extra", where type is the integer CharacterType.
+    /// Adds one bubble from a command "type_name_text", where type is the integer CharacterType.
     /// Throws if the type part is not an integer or, for a known type, the command has fewer than
     /// three parts.
     /// </summary>
@@ -141,7 +141,7 @@ public class PhoneTalk : MonoBehaviour
             case CharacterType.Heroine:
                 GameObject girletalk = Instantiate(girlTalk, texts);
                 talkList.Add(girletalk.GetComponent<TalkObj>());
-                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[1], _key);
+                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[2], _key);
                 break;
             case CharacterType.Boy_1:
             case CharacterType.Boy_2:

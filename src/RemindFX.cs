@@ -32,8 +32,8 @@ public class RemindFX : MonoBehaviour
         {
             if (!_now)
             {
-                // Stops a fade still running so a quick ON/OFF pair cannot leave two tweens
-                // fighting over the alpha.
+                // Stops a fade still running (here and in the immediate form) so a quick ON/OFF
+                // pair cannot leave two tweens fighting over the alpha.
                 iTween.Stop(gameObject);
                 iTween.ColorTo(gameObject, iTween.Hash(
                     "alpha", 1f,
@@ -42,7 +42,10 @@ public class RemindFX : MonoBehaviour
                     ));
             }
             else
+            {
+                iTween.Stop(gameObject);
                 fxImg.color = Color.white;
+            }
 
             // The state is set at once, even while the fade is still running.
             currentState = State.ON;
@@ -59,7 +62,10 @@ public class RemindFX : MonoBehaviour
                     ));
             }
             else
+            {
+                iTween.Stop(gameObject);
                 fxImg.color = new Color(1f, 1f, 1f, 0);
+            }
 
             currentState = State.OFF;
         }

@@ -61,15 +61,16 @@ public class StoryTopUI : MonoBehaviour
 
 		if (_state.Equals(State.EPISODE_UI))
 		{
-			// When another panel is visible, it fades out and the bar slides up before the new
-			// panel comes in. From NONE it slides straight down.
+			// When a panel is visible (this one too), it fades out and the bar slides up before
+			// the new panel comes in. From NONE it slides straight down.
 			if (!currentState.Equals(State.NONE))
 			{
-				iTween.ValueTo(coinChargeUI.gameObject, iTween.Hash("from", 1f,
+				bool shown = currentState.Equals(State.EPISODE_UI);
+				iTween.ValueTo((shown ? episodeUI : coinChargeUI).gameObject, iTween.Hash("from", 1f,
 					"to", 0f,
 					"time", 0.25f,
 					"onupdatetarget", gameObject,
-					"onupdate", "OnUpdateCoinChargeUI",
+					"onupdate", shown ? "OnUpdateEpisodeUI" : "OnUpdateCoinChargeUI",
 					"easeType", iTween.EaseType.easeInOutSine
 					));
 				iTween.MoveTo(gameObject, iTween.Hash(
@@ -104,11 +105,12 @@ public class StoryTopUI : MonoBehaviour
 		{
 			if (!currentState.Equals(State.NONE))
 			{
-				iTween.ValueTo(episodeUI.gameObject, iTween.Hash("from", 1f,
+				bool shown = currentState.Equals(State.COIN_CHARGE_UI);
+				iTween.ValueTo((shown ? coinChargeUI : episodeUI).gameObject, iTween.Hash("from", 1f,
 					"to", 0f,
 					"time", 0.25f,
 					"onupdatetarget", gameObject,
-					"onupdate", "OnUpdateEpisodeUI",
+					"onupdate", shown ? "OnUpdateCoinChargeUI" : "OnUpdateEpisodeUI",
 					"easeType", iTween.EaseType.easeInOutSine
 					));
 				iTween.MoveTo(gameObject, iTween.Hash(

@@ -30,18 +30,19 @@ public class TalkBox : MonoBehaviour
 
     public void SetTalkBox(string _name, string _ment, bool _useNameTag = true, bool isTypingEffect = false)
     {
-        // Fades in only when hidden. A box that is already visible just has its text swapped, with
-        // no flicker.
-        if (gameObject.activeSelf.Equals(false) || canvasGroup.alpha == 0)
+        // Fades in only when hidden or fading. A box that is fully visible just has its text
+        // swapped, with no flicker.
+        if (gameObject.activeSelf.Equals(false) || canvasGroup.alpha < 1)
         {
             // Stops a running fade-out, whose OnUpdate would otherwise deactivate the box at alpha
-            // 0.
+            // 0; the fade-in goes on from the alpha it has reached.
             iTween.Stop(gameObject);
+            float from = gameObject.activeSelf ? canvasGroup.alpha : 0f;
 
             gameObject.SetActive(true);
 
             iTween.ValueTo(gameObject, iTween.Hash(
-                "from", 0f,
+                "from", from,
                 "to", 1f,
                 "time", 0.2f,
                 "easetype", iTween.EaseType.easeInOutCubic,

@@ -95,19 +95,73 @@ public class StoryTests
         Assert.Equal(1f, background.color.a);
 
         var lines = new List<string>();
+        var bubbles = new HashSet<string>();
         for (int i = 0; i < 40 && Play.Scene == "StoryScene"; i++)
         {
             if (CanTap) Tap();
             else Play.Tap(Answer(SelectPointBtn.Type.Point_15), "btn");
             if (Play.Scene == "StoryScene") lines.Add(Line);
+            bubbles.UnionWith(Engine.AllComponents().OfType<TalkObj>().Select(t => t.talk.text));
         }
 
         Assert.Contains("안녕, 난 차현재야.", lines);
+        Assert.Contains("응, 내일 봐", bubbles);
         Assert.Contains("역시 너밖에 없어.", lines);
         Assert.DoesNotContain("아쉽네.", lines);
         Assert.StartsWith("하지만 그 때", lines.Last());
         Assert.Equal("DiaryScene", Play.Scene);
         Assert.True(Episodes.GetEpisodeClear(1, CharacterType.Heroine));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void CharactersChangeSlotsAndBoxesShowANewLineMidFade()
+    {
+        Play.Launch();
+        Story(EPISODE.EP_2);
+        var stage = Story().animationController;
+        Vector2 At(CharacterType type) => stage.activeCharacter.Single(a => a.chaType == type).GetComponent<RectTransform>().anchoredPosition;
+
+        // Left and right swap places, then both change faces.
+        stage.Execute("1_0", null, "2_0", "now");
+        stage.Execute("2_1", null, "1_1", null);
+        Play.Run(2f);
+        Assert.Equal(Values.left, At(CharacterType.Boy_2));
+        Assert.Equal(Values.right, At(CharacterType.Boy_1));
+        stage.Execute("2_0", null, "1_0", null);
+
+        // The right one moves to the centre as another comes in on the right, and the wait covers it;
+        // then the centre one moves left as another takes the centre.
+        stage.Execute(null, null, "1_0", "now");
+        stage.ResetAnimationTime();
+        stage.Execute(null, "1_0", "2_0", null);
+        Assert.True(stage.animationTime > 0);
+        Play.Run(2f);
+        Assert.Equal(Values.center, At(CharacterType.Boy_1));
+        Assert.Equal(Values.right, At(CharacterType.Boy_2));
+        stage.Execute("1_0", "3_0", null, null);
+        Play.Run(2f);
+        Assert.Equal(Values.left, At(CharacterType.Boy_1));
+
+        // A cover with no title, and a new line while the box fades out.
+        Story().episodeCover.SetCover(2, "축제", "EP #2");
+        var talk = Story().talkBox;
+        talk.SetTalkBox("차현재", "안녕.");
+        Play.Run();
+        talk.TalkBoxOff();
+        Play.Run(0.1f);
+        talk.SetTalkBox("차현재", "다시 왔어.");
+        Play.Run();
+        Assert.True(Play.Shown(talk.mentText));
+        Assert.Equal(1f, Play.Field<CanvasGroup>(talk, "canvasGroup").alpha);
+        var call = Play.Live<PhoneCallTextBox>();
+        call.ChangeMent("여보세요?");
+        Play.Run();
+        call.OffBox();
+        Play.Run(0.1f);
+        call.ChangeMent("나야.");
+        Play.Run();
+        Assert.Equal(1f, Play.Field<CanvasGroup>(call, "canvasGroup").alpha);
         Play.NoErrors();
     }
 
