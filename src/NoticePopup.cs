@@ -95,6 +95,9 @@ public class NoticePopup : Singleton<NoticePopup>
     /// </summary>
     public void SceneChangeEndPopup()
     {
+        // A fade-in still running would raise the hidden notice again.
+        iTween.Stop(gameObject);
+        isUse = false;
         coin = 0;
 
         canvasGroup.alpha = 0.0f;
@@ -133,6 +136,7 @@ public class NoticePopup : Singleton<NoticePopup>
     /// </summary>
     private void OffObject()
     {
+        isUse = false;
         coin = 0;
 
         canvasGroup.alpha = 0.0f;

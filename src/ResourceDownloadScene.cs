@@ -146,6 +146,9 @@ public class ResourceDownloadScene : BCScene
             if (leftCo != null)
                 StopCoroutine(leftCo);
 
+            if (rightCo != null)
+                StopCoroutine(rightCo);
+
             if (textCo != null)
                 StopCoroutine(textCo);
 
@@ -159,6 +162,9 @@ public class ResourceDownloadScene : BCScene
 
             if (rightCo != null)
                 StopCoroutine(rightCo);
+
+            if (leftCo != null)
+                StopCoroutine(leftCo);
 
             if (textCo != null)
                 StopCoroutine(textCo);
@@ -287,9 +293,9 @@ public class ResourceDownloadScene : BCScene
 			string downloadMent = Localization.GetString(string.Format("Label_{0}", random));
 			downloadText.maxVisibleCharacters = 0;
 			downloadText.text = downloadMent;
-
-			// characterCount comes from the last mesh update, so a fresh string may report a stale
-			// count here.
+			// characterCount comes from the last mesh update, so the mesh is rebuilt for the new
+			// line before it is read.
+			downloadText.ForceMeshUpdate();
 			for(int i =0; i <downloadText.textInfo.characterCount; i++)
 			{
 				downloadText.maxVisibleCharacters = i + 1;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Text;
 using UnityEngine;
 
@@ -52,10 +53,10 @@ public class StickerArea : MonoBehaviour
             saveData.stickerIdx = int.Parse(loadVariableStr[0]);
             saveData.idx = int.Parse(loadVariableStr[1]);
             saveData.characterType = int.Parse(loadVariableStr[2]);
-            // Parsing follows the current culture, the same one that wrote the number in
-            // SaveStickerData.
-            saveData.x = float.Parse(loadVariableStr[3]);
-            saveData.y = float.Parse(loadVariableStr[4]);
+            // Numbers are read and written (SaveStickerData) in the invariant culture, so a change
+            // of the device's locale keeps them.
+            saveData.x = float.Parse(loadVariableStr[3], CultureInfo.InvariantCulture);
+            saveData.y = float.Parse(loadVariableStr[4], CultureInfo.InvariantCulture);
 
             GameObject sticker = Instantiate(stickerPrefab, transform);
             stickerList.Add(sticker.GetComponent<LoadStickerSaveData>());
@@ -85,9 +86,9 @@ public class StickerArea : MonoBehaviour
             splitSb.Append('/');
             splitSb.Append(stickerList[i].saveData.characterType);
             splitSb.Append('/');
-            splitSb.Append(stickerList[i].saveData.x);
+            splitSb.Append(stickerList[i].saveData.x.ToString(CultureInfo.InvariantCulture));
             splitSb.Append('/');
-            splitSb.Append(stickerList[i].saveData.y);
+            splitSb.Append(stickerList[i].saveData.y.ToString(CultureInfo.InvariantCulture));
 
             sb.Append(splitSb);
         }

@@ -46,18 +46,24 @@ public class StickerBox : MonoBehaviour
         currentState = State.UP;
         canvasGroup.blocksRaycasts = false;
         moveObj.anchoredPosition = Vector2.zero;
+        // The raised drawer's button lowers it again, as at Start.
+        boxBtn.onClick.RemoveAllListeners();
+        boxBtn.onClick.AddListener(() =>
+        {
+            StartCoroutine(BoxDown());
+        });
         boxBtn.image.sprite = Resources.Load<Sprite>("UI/box_p4_01_btn1");
         SetStoreSticker(UserData.LastSelectDiaryPageCharacter);
         boxCanvasGroup.alpha = 0;
     }
 
     /// <summary>
-    /// Any running slide is stopped first; the state check keeps a second call from replaying the
-    /// same direction.
+    /// A running slide the other way is stopped first; the state check keeps a second call from
+    /// replaying, or stopping, the same direction.
     /// </summary>
     public void BoxUpAnimation()
     {
-        if(boxCo != null)
+        if(boxCo != null && currentState == State.DOWN)
         {
             StopCoroutine(boxCo);
             boxCo = null;
@@ -71,7 +77,7 @@ public class StickerBox : MonoBehaviour
 
     public void BoxDownAnimation()
     {
-        if (boxCo != null)
+        if (boxCo != null && currentState == State.UP)
         {
             StopCoroutine(boxCo);
             boxCo = null;

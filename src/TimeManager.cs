@@ -59,12 +59,14 @@ public class TimeManager : Singleton<TimeManager>
         // Without the server time the player is asked to retry (InternetCheckPopup.Retry fetches again).
         if (Www.error != null)
         {
+            Www.Dispose();
             Singleton<LayerManager>.Instance.UseLayer(LayerType.INTERNET_CHECK, new DataStruct());
             yield break;
         }
 
         {
             var     temp1 = Www.text;
+            Www.Dispose();
             JSONObject tempJson1 = new JSONObject(temp1);
 
             nowTime = System.Convert.ToDateTime(tempJson1.GetField("desc").str);

@@ -38,7 +38,9 @@ public class TnkHandler : TnkAd.EventHandler
 				return;
 			}
 			Singleton<AppsFlyerManager>.Instance.SendEvent("af_TNK_Reward", "af_offerwall", "OfferwallReward");
-			// Spends the granted points so the next resume does not grant them again.
+			// Spends the granted points so the next resume does not grant them again; until the
+			// spend is answered, lastPoint keeps a query of the same balance from granting it twice.
+			lastPoint = point;
 			TnkAd.Plugin.Instance.purchaseItem(point, "item01", handlerName);
 		}
 	}

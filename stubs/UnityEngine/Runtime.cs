@@ -159,7 +159,7 @@ namespace UnityEngine
     /// "host=127.0.0.1:port,...", or WWW.hostMap), so the fixed addresses in the code reach stand-in
     /// servers on this machine; an unmapped host is not reached.
     /// </summary>
-    public class WWW
+    public class WWW : IDisposable
     {
         public static readonly Dictionary<string, string> hostMap = (Environment.GetEnvironmentVariable("GAME_HOST_MAP") ?? "")
             .Split(',', StringSplitOptions.RemoveEmptyEntries).Select(p => p.Split('=')).ToDictionary(p => p[0], p => p[1]);
@@ -190,5 +190,8 @@ namespace UnityEngine
             }
             catch (Exception e) { error = (e.InnerException ?? e).Message; }
         }
+
+        /// <summary>The response is read whole and released in the constructor; nothing is left to free.</summary>
+        public void Dispose() { }
     }
 }

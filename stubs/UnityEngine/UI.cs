@@ -173,6 +173,8 @@ namespace TMPro
         public string text { get => current; set => current = value ?? ""; }
         public int maxVisibleCharacters = 99999;
         public TMP_TextInfo textInfo => new TMP_TextInfo { characterCount = text?.Length ?? 0 };
+        /// <summary>No mesh here: textInfo is always that of the current text.</summary>
+        public void ForceMeshUpdate() { }
     }
 
     public class TextMeshProUGUI : TMP_Text { }

@@ -192,6 +192,12 @@ public class ServiceTests
             Assert.Equal(gold, Gold);
             Assert.False(Directory.Exists(Path.Combine(Application.persistentDataPath, "outbox")));
         });
+
+        // Back online, the video that failed to load is asked for again and pays.
+        Play.CloseNotice();
+        int before = Gold;
+        Play.Tap(Assert.IsType<GoldChargePopup>(Play.TopLayer).videoBox, "btn");
+        Assert.Equal(before + Values.DailyVideoGold, Gold);
     }
 
     [Fact]

@@ -84,6 +84,9 @@ public class Day7VideoAdManager : Singleton<Day7VideoAdManager> {
 	// 외부에서 영상 광고를 호출할때 사용함.
 	public void ShowVideoAd()
 	{
+		// An ad that failed to load is asked for again, or the poller below would wait forever.
+		if (!mRewardBasedVideo.IsLoaded())
+			LoadRewardBasedVideo ();
 		// The string form lets StopCoroutine cancel an earlier wait, so repeated calls keep a
 		// single poller.
 		StopCoroutine ("CheckVideoAd");
