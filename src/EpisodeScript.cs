@@ -17,7 +17,7 @@ public class Episode
     public bool GetClear()
     {
         // Clear flags use the key "C" + index + character number.
-        return SecurityPlayerPrefs.GetBool("C" + Index.ToString() + ((int)CharacterType).ToString(), false);
+        return SecurityPlayerPrefs.GetBool("C" + Index.ToString() + CharacterType.ToString(), false);
     }
 }
 
@@ -234,7 +234,7 @@ public class EpisodeManager : Singleton<EpisodeManager>
                    needToGetSticker = true;
                 }
 
-                if (((int)currentEpisodeIndex) == (int)EPISODE.PROLOGUE)
+                if (currentEpisodeIndex == EPISODE.PROLOGUE)
                 {
                     UserData.DiaryStartPoint = StartPoint.MyPage;
                 }
