@@ -244,7 +244,7 @@ public class EpisodeManager : Singleton<EpisodeManager>
                 }
 
                 if (currentEpisodeIndex == EPISODE.EP_7_Selection)
-                    UserData.SetObservePoint(UserData.boyFriend, 25);
+                    UserData.SetObservePoint(UserData.boyFriend, Values.ObservePoint);
 
                 SetEpisodeClear((int)currentEpisodeIndex, UserData.boyFriend);
                 UserData.LastSelectDiaryPageCharacter = UserData.boyFriend;
@@ -580,11 +580,10 @@ public class EpisodeManager : Singleton<EpisodeManager>
        
                 for (int i = 4; i < 13; i++)
                 {
-                    // Page 7 counts if either EP_7 branch is cleared, checked by raw index 9 or
-                    // 10.
+                    // Page 7 counts if either EP_7 branch is cleared.
                     if (i == 7)
                     {
-                        if (GetEpisodeClear(10, _type) || GetEpisodeClear(9, _type))
+                        if (GetEpisodeClear((int)EPISODE.EP_7_Selection, _type) || GetEpisodeClear((int)EPISODE.EP_7_NonSelection, _type))
                         {
                             haveCount += 1;
                         }
