@@ -106,12 +106,12 @@ public class PhoneTalk : MonoBehaviour
     void AddTalk(string _command, string _key)
     {
         string[] talk = _command.Split(splitChar);
-        switch ((CharacterType)(int.Parse(talk[0])))
+        switch ((CharacterType)int.Parse(talk[0]))
         {
             case CharacterType.Heroine:
                 GameObject girletalk = Instantiate(girlTalk, texts);
                 talkList.Add(girletalk.GetComponent<TalkObj>());
-                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[2], _key);
+                talkList[talkList.Count - 1].SetType((CharacterType)int.Parse(talk[0]), talk[1], talk[2], _key);
                 break;
             case CharacterType.Boy_1:
             case CharacterType.Boy_2:
@@ -119,7 +119,7 @@ public class PhoneTalk : MonoBehaviour
             case CharacterType.Boy_4:
                 GameObject boytalk = Instantiate(boyTalk, texts);
                 talkList.Add(boytalk.GetComponent<TalkObj>());
-                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[2], _key);
+                talkList[talkList.Count - 1].SetType((CharacterType)int.Parse(talk[0]), talk[1], talk[2], _key);
                 break;
             default:
                 CommonFunc.BraravoDebug("폰톡에 캐릭터이름 정상적으로 입력되지 않음");
@@ -136,12 +136,12 @@ public class PhoneTalk : MonoBehaviour
     IEnumerator AddTalkCo(string _command, string _key, bool isSkip = false)
     {
         string[] talk = _command.Split(splitChar);
-        switch ((CharacterType)(int.Parse(talk[0])))
+        switch ((CharacterType)int.Parse(talk[0]))
         {
             case CharacterType.Heroine:
                 GameObject girletalk = Instantiate(girlTalk, texts);
                 talkList.Add(girletalk.GetComponent<TalkObj>());
-                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[2], _key);
+                talkList[talkList.Count - 1].SetType((CharacterType)int.Parse(talk[0]), talk[1], talk[2], _key);
                 break;
             case CharacterType.Boy_1:
             case CharacterType.Boy_2:
@@ -149,7 +149,7 @@ public class PhoneTalk : MonoBehaviour
             case CharacterType.Boy_4:
                 GameObject boytalk = Instantiate(boyTalk, texts);
                 talkList.Add(boytalk.GetComponent<TalkObj>());
-                talkList[talkList.Count - 1].SetType((CharacterType)(int.Parse(talk[0])), talk[1], talk[2], _key);
+                talkList[talkList.Count - 1].SetType((CharacterType)int.Parse(talk[0]), talk[1], talk[2], _key);
                 break;
             default:
                 CommonFunc.BraravoDebug("폰톡에 캐릭터이름 정상적으로 입력되지 않음");
