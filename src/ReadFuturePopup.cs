@@ -10,10 +10,6 @@ public class ReadFuturePopup : Layer
     [SerializeField]
     private Text[] texts;
 
-    public ReadFuturePopup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);

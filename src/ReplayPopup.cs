@@ -26,10 +26,6 @@ public class ReplayPopup : Layer
     private CharacterType boyFriend;
     private EPISODE sharingEpisode;
 
-    public ReplayPopup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);
