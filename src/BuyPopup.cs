@@ -23,13 +23,13 @@ public class BuyPopup : Layer
         priceText.text = product.price.ToString("#,##0");
 
         // value1 must convert to an int. A value that cannot be converted throws here.
-        var num = System.Convert.ToInt32(product.value1);
+        var bonus = System.Convert.ToInt32(product.value1);
 
-        iconImg.enabled = (num != 0);
-        iconText.enabled = (num != 0);
+        iconImg.enabled = (bonus != 0);
+        iconText.enabled = (bonus != 0);
 
         // Shows the bonus amount, for example "+100".
-        if (num != 0) iconText.text = string.Format("+{0}", product.value1);
+        if (bonus != 0) iconText.text = string.Format("+{0}", product.value1);
 
         itemImg.sprite = Singleton<ProductTable>.Instance.GetProductSprite(product.id);
 

@@ -50,10 +50,10 @@ public class CommonFunc : Singleton<CommonFunc> {
         int randomIndex = 0;
         for (int i = 0; i < list.Count * 2; i++) {
             randomIndex = UnityEngine.Random.Range(0, list.Count);
-            int ich = UnityEngine.Random.Range(0, list.Count);
+            int swapIndex = UnityEngine.Random.Range(0, list.Count);
             var temp = list[randomIndex];
-            list[randomIndex] = list[ich];
-            list[ich] = temp;
+            list[randomIndex] = list[swapIndex];
+            list[swapIndex] = temp;
         }
     }
 }

@@ -81,12 +81,12 @@ public class CouponPopup : Layer
         int type = _reward.compIdx;
         // compCnt is the gold amount for type 0 and is turned into text, then parsed back for
         // GetCoin.
-        string id = _reward.compCnt.ToString();
+        string amount = _reward.compCnt.ToString();
 
         if (type == 0)
         {
-            CoinManager.Instance.GetCoin(int.Parse(id), true);
-            NoticePopup.Instance.PopupNotice(string.Format(Localization.GetString("Label_188"), id),
+            CoinManager.Instance.GetCoin(int.Parse(amount), true);
+            NoticePopup.Instance.PopupNotice(string.Format(Localization.GetString("Label_188"), amount),
                 null);
         }
         else if (type == 1)

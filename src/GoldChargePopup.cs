@@ -21,7 +21,7 @@ public class GoldChargePopup : Layer
     /// False until the first tab is set, so the opening call is never skipped as a repeat of the
     /// default currentType.
     /// </summary>
-    private bool flag ;
+    private bool tapChosen ;
 
     public Button allClearBtn;
     public Button spinOffBtn;
@@ -101,13 +101,13 @@ public class GoldChargePopup : Layer
     public void GoldChargeTapClickFunc(int _type)
     {
         // Clicking the tab that is already open does nothing.
-        if (flag == true)
+        if (tapChosen == true)
         {
             if ((int)currentType == _type)
                 return;
         }
 
-        flag = true;
+        tapChosen = true;
 
         // Every tab gets the chosen type so each can draw itself as on or off; only the matching
         // tab plays the sound.

@@ -97,11 +97,11 @@ public class LayerManager : Singleton<LayerManager>
 		else
 		{
 
-			if (layerDictionary.TryGetValue(_type, out var r))
+			if (layerDictionary.TryGetValue(_type, out var prefabName))
 			{
 				// The prefab path is Resources/POPUP/ followed by the enum name, so renaming a
 				// LayerType also means renaming its prefab.
-				GameObject tempObj = Instantiate(Resources.Load<GameObject>(string.Format("POPUP/{0}", r)), parent);
+				GameObject tempObj = Instantiate(Resources.Load<GameObject>(string.Format("POPUP/{0}", prefabName)), parent);
 				Layer tempLayer = tempObj.GetComponent<Layer>();
 
 				activeLayer.Add(tempLayer);

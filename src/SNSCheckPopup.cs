@@ -17,7 +17,7 @@ public class SNSCheckPopup : Layer
 	private Button eventBtn;
 
 	private TYPE type;
-	private bool flag;
+	private bool linkOpened;
 
 	public override void StartLayer (DataStruct ds)
 	{
@@ -25,7 +25,7 @@ public class SNSCheckPopup : Layer
 		// intData_1 is 0 to 3 in the switch order below and picks the sprite (popup_c_b1 to b4),
 		// the desc label (183 to 186) and the ment label (179 to 182).
 		type = (TYPE)ds.intData_1;
-		flag = false;
+		linkOpened = false;
 
 		characterImg.sprite = Resources.Load<Sprite>(string.Format("UI/popup_c_b{0}", ds.intData_1+1));
 		desc.text = Localization.GetString (string.Format ("Label_{0}", 183 + ds.intData_1));
@@ -40,7 +40,7 @@ public class SNSCheckPopup : Layer
 				Application.OpenURL(DevInfo.FacebookURL);
 				// Set only after the external page is opened, so focus returning for any other
 				// reason pays nothing.
-				flag = true;
+				linkOpened = true;
 			});
 			break;
 
@@ -48,7 +48,7 @@ public class SNSCheckPopup : Layer
 			eventBtn.onClick.AddListener (() => {
 				// Instagram
 				Application.OpenURL(DevInfo.InstagramURL);
-				flag = true;
+				linkOpened = true;
 			});
 			break;
 
@@ -56,7 +56,7 @@ public class SNSCheckPopup : Layer
 			eventBtn.onClick.AddListener (() => {
 				// Twitter
 				Application.OpenURL(DevInfo.TwitterURL);
-				flag = true;
+				linkOpened = true;
 			});
 			break;
 
@@ -64,21 +64,21 @@ public class SNSCheckPopup : Layer
 			eventBtn.onClick.AddListener (() => {
 				// Youtube
 				Application.OpenURL(DevInfo.YoutubeURL);
-				flag = true;
+				linkOpened = true;
 			});
 			break;
 		}
 	}
 
 	/// <summary>
-	/// Pays when focus comes back with flag set, with no check that the page was actually followed.
+	/// Pays when focus comes back with linkOpened set, with no check that the page was actually followed.
 	/// </summary>
 	private void OnApplicationFocus(bool focus)
 	{
-		if(focus && flag)
+		if(focus && linkOpened)
 		{
 			Singleton<CoinManager>.Instance.GetCoin(Values.SNSPrice, true);
-			// BackBtn closes the popup; flag is never reset here, so this class relies on the
+			// BackBtn closes the popup; linkOpened is never reset here, so this class relies on the
 			// closed popup getting no further focus events.
 			BackBtn();
 			Singleton<NoticePopup>.Instance.PopupNotice(string.Format (Localization.GetString ("Label_188"), Values.SNSPrice));

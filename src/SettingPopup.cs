@@ -17,7 +17,7 @@ public class SettingPopup : Layer
     private Sprite onImg;
     private Sprite offImg;
 
-    private bool flag;
+    private bool setupDone;
 
     public SettingPopup()
     { }
@@ -26,9 +26,9 @@ public class SettingPopup : Layer
     {
         base.StartLayer(ds);
 
-        // flag stays false during setup, so restoring the vibration toggle does not make the phone
+        // setupDone stays false during setup, so restoring the vibration toggle does not make the phone
         // vibrate.
-        flag = false;
+        setupDone = false;
 
         offImg = Resources.Load<Sprite>("UI/btn_p1_sound_03");
         onImg = Resources.Load<Sprite>("UI/btn_p1_sound_02");
@@ -55,7 +55,7 @@ public class SettingPopup : Layer
             OffToggleValueChanged(true);
         }
 
-        flag = true;
+        setupDone = true;
     }
 
     /// <summary>
@@ -129,7 +129,7 @@ public class SettingPopup : Layer
             onText.color = CommonFunc.GetColor("C94E2DFF");
             offText.color = CommonFunc.GetColor("1C1C1CFF");
 
-            if (flag == true)
+            if (setupDone == true)
             {
                 Handheld.Vibrate();
             }
