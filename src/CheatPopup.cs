@@ -35,9 +35,6 @@ public class CheatPopup : Layer
     {
         coin.text = CoinManager.Instance.Coin.ToString("#,##0");
 
-        // Not used below; the boyfriend's love percent is shown only through the per-boy lines.
-        float _f = UserData.GetLovePointPercent(UserData.boyFriend);
-
         // Each line reads "select/150p (pct%)" then love points, e.g. 75 select points gives
         // "75p/150p (50%)"; the same layout repeats for all four boys.
         boy_1.text =
@@ -57,15 +54,13 @@ public class CheatPopup : Layer
             , Mathf.RoundToInt(UserData.GetLovePointPercent(CharacterType.Boy_2) * 100f)));
 
 
-        string _s3 =
+        boy_3.text =
             string.Format("{0}p/150p ({1}%)\n{2}"
             , UserData.GetSelectPoint(CharacterType.Boy_3)
             , Mathf.RoundToInt(UserData.GetSelectPoint(CharacterType.Boy_3) / 150f * 100f)
             , string.Format("{0}Point ({1}%)"
             , UserData.GetLovePoint(CharacterType.Boy_3)
             , Mathf.RoundToInt(UserData.GetLovePointPercent(CharacterType.Boy_3) * 100f)));
-
-        boy_3.text = _s3;
 
 
         boy_4.text =
@@ -93,7 +88,7 @@ public class CheatPopup : Layer
         _sb.Append("\n");
 
         _sb.Append("남자친구 : ");
-        _sb.Append(Strings.GetCharacterName((CharacterType)UserData.boyFriend));
+        _sb.Append(Strings.GetCharacterName(UserData.boyFriend));
         _sb.Append("\n");
 
         _sb.Append("진동 기능 : ");

@@ -19,9 +19,8 @@ public class GetProductPopup : Layer
         itemImg.sprite = ProductTable.Instance.GetProductSprite(product.id);
         itemImg.SetNativeSize();
 
-        string s = string.Format(Localization.GetString("Label_34"), product.name, 
+        infoText.text = string.Format(Localization.GetString("Label_34"), product.name, 
             Myevan.Korean.ReplaceJosa(string.Format("{0}{1}",product.name, "(을)를")).Replace(product.name, string.Empty));
-        infoText.text = s;
     }
 
     public void OkayBtn()
