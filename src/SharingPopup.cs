@@ -131,9 +131,9 @@ public class SharingPopup : Layer
         // layout.
         iTween.MoveFrom(instaBtn.gameObject, iTween.Hash("x", 380, "islocal", true, "time", 0.5f, "easetype", iTween.EaseType.easeOutSine));
 
-        // Product ids 24 and above are paid at the spin-off rate; moving products across that
+        // Product ids from BOY_ACC_1 up are paid at the spin-off rate; moving products across that
         // boundary changes their reward.
-        if ((int)product.id >= 24)
+        if (product.id >= ProductType.BOY_ACC_1)
         {
             instaGoldText.text = Values.SpinOffCostumeShairngGold.ToString();
             rewardGold = Values.SpinOffCostumeShairngGold;
