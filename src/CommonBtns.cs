@@ -128,12 +128,12 @@ public class CommonBtns : MonoBehaviour {
         // then mapped to an episode.
         int tempIdx = 0;
 
-        if ((int)_type == 0)
+        if (_type == CharacterType.Heroine)
         {
             tempIdx = UserData.GetLastViewDiaryPage(_type) - 1;
         }
 
-        else if ((int)_type == (int)CharacterType.Boy_5)
+        else if (_type == CharacterType.Boy_5)
         {
             tempIdx = UserData.GetLastViewDiaryPage(_type) + 50;
         }

@@ -24,8 +24,7 @@ public class StickerStore : MonoBehaviour
         stickerImg.sprite = Resources.Load<Sprite>(string.Format("Sticker/{0}", _info.FileName));
         stickerImg.SetNativeSize();
 
-        bool _isOn = Singleton<EpisodeManager>.Instance.GetEpisodeClear(_info.GetEpisode, (CharacterType)_info.CharacterType);
-        if (_isOn)
+        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(_info.GetEpisode, (CharacterType)_info.CharacterType))
         {
             btn.onClick.RemoveAllListeners();
             btn.onClick.AddListener(() =>

@@ -101,8 +101,8 @@ public class UseSticker : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
 
         // Saves to the diary page last viewed for the last selected character, so those two values
         // must still point at the page shown.
-        stickerArea.SaveStickerData((CharacterType)UserData.LastSelectDiaryPageCharacter,
-                                    UserData.GetLastViewDiaryPage((CharacterType)UserData.LastSelectDiaryPageCharacter));
+        stickerArea.SaveStickerData(UserData.LastSelectDiaryPageCharacter,
+                                    UserData.GetLastViewDiaryPage(UserData.LastSelectDiaryPageCharacter));
 
         currentSticker = null;
         stickerBox.BoxUpAnimation();
@@ -135,8 +135,8 @@ public class UseSticker : MonoBehaviour, IBeginDragHandler, IEndDragHandler, IDr
         currentSticker.saveData.x = Mathf.Round(stickerRect.anchoredPosition.x);
         currentSticker.saveData.y = Mathf.Round(stickerRect.anchoredPosition.y);
 
-        stickerArea.SaveStickerData((CharacterType)UserData.LastSelectDiaryPageCharacter,
-                                    UserData.GetLastViewDiaryPage((CharacterType)UserData.LastSelectDiaryPageCharacter));
+        stickerArea.SaveStickerData(UserData.LastSelectDiaryPageCharacter,
+                                    UserData.GetLastViewDiaryPage(UserData.LastSelectDiaryPageCharacter));
 
         currentSticker = null;
         stickerBox.BoxUpAnimation();

@@ -124,7 +124,7 @@ public class screenShot : MonoBehaviour
     void setCaremaSize(Camera cam, float boxYsize, float boxXsize)
     {
         float ratio = (defaultX / defaultY);
-        float screenRatio = (float)((float)Screen.width / (float)Screen.height);
+        float screenRatio = (float)Screen.width / (float)Screen.height;
         float width;
         float height;
 
