@@ -103,12 +103,12 @@ public class HisPage : MonoBehaviour
 
         // The normal ending depends on episode 18 of the heroine, so it is the same for every
         // character.
-        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(18, CharacterType.Heroine))
+        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.Nomal_Ending, CharacterType.Heroine))
         {
             this.nomalEnding.onClick.AddListener(() =>
             {
                 SoundManager.Instance.PlayUISfx("BUTTON_19", 0.35f);
-                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct(0, 18, "replay"));
+                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct(0, (int)EPISODE.Nomal_Ending, "replay"));
             });
         }
         else
@@ -124,12 +124,12 @@ public class HisPage : MonoBehaviour
             date.image.sprite = Singleton<rBundleManager>.Instance.getObject(string.Format("date1_p5_b{0}", (int)_type), typeof(Sprite)) as Sprite;
             // Once episode 16 is cleared the date opens the illustration replay; before that it
             // jumps straight into the story scene as a replay.
-            if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(16, _type))
+            if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.Date, _type))
             {
                 date.onClick.AddListener(() =>
                 {
                     SoundManager.Instance.PlayUISfx("BUTTON_19", 0.35f);
-                    Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, 16, "replay"));
+                    Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, (int)EPISODE.Date, "replay"));
                 });
             }
             else
@@ -155,13 +155,13 @@ public class HisPage : MonoBehaviour
             });
         }
 
-        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(10, _type))
+        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.EP_7_Selection, _type))
         {
             observe.image.sprite = Singleton<rBundleManager>.Instance.getObject(string.Format("date2_p5_b{0}", (int)_type), typeof(Sprite)) as Sprite;
             observe.onClick.AddListener(() =>
             {
                 SoundManager.Instance.PlayUISfx("BUTTON_19", 0.35f);
-                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, 10, "replay"));
+                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, (int)EPISODE.EP_7_Selection, "replay"));
             });
         }
         else
@@ -174,13 +174,13 @@ public class HisPage : MonoBehaviour
             });
         }
 
-        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(15, _type))
+        if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.Happy_Ending, _type))
         {
             happyEnding.image.sprite = Singleton<rBundleManager>.Instance.getObject(string.Format("ending_p5_b{0}", (int)_type), typeof(Sprite)) as Sprite;
             happyEnding.onClick.AddListener(() =>
             {
                 SoundManager.Instance.PlayUISfx("BUTTON_19", 0.35f);
-                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, 15, "replay"));
+                Singleton<LayerManager>.Instance.UseLayer(LayerType.ILLUST_SHARING, new DataStruct((int)_type, (int)EPISODE.Happy_Ending, "replay"));
             });
         }
         else

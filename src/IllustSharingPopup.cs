@@ -93,13 +93,13 @@ public class IllustSharingPopup : Layer
 			backBtn.onClick.AddListener(() => {
 				// Episode 15 or 18 goes back to MainScene and every other value goes to
 				// DiaryScene.
-				if(ds.intData_2 == 10){
+				if(ds.intData_2 == (int)EPISODE.EP_7_Selection){
 					BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "DiaryScene");
 				}
-				else if(ds.intData_2 == 16){
+				else if(ds.intData_2 == (int)EPISODE.Date){
 					BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "DiaryScene");
 				}
-				else if(ds.intData_2 == 15 || ds.intData_2 == 18){
+				else if(ds.intData_2 == (int)EPISODE.Happy_Ending || ds.intData_2 == (int)EPISODE.Nomal_Ending){
 					BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "MainScene");
 				}
 				else{

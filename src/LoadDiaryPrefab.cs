@@ -41,7 +41,7 @@ public class LoadDiaryPrefab : MonoBehaviour
                 // character.
                 if(id == 7)
                 {
-                    if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(10, _chaType))
+                    if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.EP_7_Selection, _chaType))
                     {
                         return Resources.Load<GameObject>(string.Format("DiaryLayout/Diary{0}_{1}_2", _chaType.GetHashCode(), id));
                     }
