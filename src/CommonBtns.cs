@@ -126,26 +126,26 @@ public class CommonBtns : MonoBehaviour {
         // The diary page is turned into a diary index with an offset that depends on the
         // character: type 0 uses page-1, Boy_5 uses page+50, all others use page+3. That index is
         // then mapped to an episode.
-        int tempIdx = 0;
+        int diaryIdx = 0;
 
         if (_type == CharacterType.Heroine)
         {
-            tempIdx = UserData.GetLastViewDiaryPage(_type) - 1;
+            diaryIdx = UserData.GetLastViewDiaryPage(_type) - 1;
         }
 
         else if (_type == CharacterType.Boy_5)
         {
-            tempIdx = UserData.GetLastViewDiaryPage(_type) + 50;
+            diaryIdx = UserData.GetLastViewDiaryPage(_type) + 50;
         }
 
         else
         {
-            tempIdx = UserData.GetLastViewDiaryPage(_type) + 3;
+            diaryIdx = UserData.GetLastViewDiaryPage(_type) + 3;
         }
 
         // Switching to a character whose current page's episode is not cleared shows a notice and
         // leaves the selection unchanged.
-        if (!Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)Singleton<EpisodeManager>.Instance.DiaryIndexToEpisodeIndex(tempIdx), _type))
+        if (!Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)Singleton<EpisodeManager>.Instance.DiaryIndexToEpisodeIndex(diaryIdx), _type))
         {
             Singleton<NoticePopup>.Instance.PopupNotice(string.Format(Localization.GetString("Label_158"), Strings.GetCharacterName(_type)), null);
             return;

@@ -54,7 +54,7 @@ public class HisPage : MonoBehaviour
     /// Starts outside the range of character values, so the first real tab always counts as a
     /// change.
     /// </summary>
-    private int temp = 999;
+    private int lastType = 999;
 
     public bool lockCharacterTap;
 
@@ -410,7 +410,7 @@ public class HisPage : MonoBehaviour
         if (flag)
         {
             // Re-selecting the already shown character does nothing.
-            if (temp != _type)
+            if (lastType != _type)
             {
                 SoundManager.Instance.PlayUISfx("BUTTON_11", 0.35f);
                 StartCoroutine(ObjRefresh(_type));
@@ -421,7 +421,7 @@ public class HisPage : MonoBehaviour
             flag = true;
         }
 
-        temp = _type;
+        lastType = _type;
     }
 
     /// <summary>

@@ -7,7 +7,7 @@ public class LeftPanelController : MonoBehaviour
     public CanvasGroup leftPanelCanvas;
     public CommonBtns commonBtns;
     public NextPageAnimation nextPageAnimation;
-    bool flag;
+    bool shownOnce;
 
     // Start is called before the first frame update
     void Start()
@@ -17,18 +17,18 @@ public class LeftPanelController : MonoBehaviour
 
     /// <summary>
     /// Input on the left panel stays blocked until the buttons finish animating; the first run
-    /// skips the off and page-turn steps, since flag is only set after one full pass.
+    /// skips the off and page-turn steps, since shownOnce is only set after one full pass.
     /// </summary>
     public IEnumerator PageChangeAnimation()
     {
         leftPanelCanvas.blocksRaycasts = false;
-        if (flag)
+        if (shownOnce)
         {
             yield return StartCoroutine(commonBtns.PageOffAnimation());
             yield return StartCoroutine(nextPageAnimation.HandOverAnimation());
         }
         yield return StartCoroutine(commonBtns.PageChangeAnimation());
         leftPanelCanvas.blocksRaycasts = true;
-        flag = true;
+        shownOnce = true;
     }
 }

@@ -43,15 +43,15 @@ public class StickerManager : Singleton<StickerManager>
     /// </summary>
     public List<StickerInfo> GetStickerList(CharacterType _type)
     {
-        List<StickerInfo> temp = new List<StickerInfo>();
+        List<StickerInfo> resultList = new List<StickerInfo>();
         for (int i = 0; i < stickerList.Count; i++)
         {
             if(stickerList[i].CharacterType == (int)_type)
             {
-                temp.Add(stickerList[i]);
+                resultList.Add(stickerList[i]);
             }
         }
-        return temp;
+        return resultList;
     }
 
     public Sprite GetStickerSprite(CharacterType _type, int _id)
