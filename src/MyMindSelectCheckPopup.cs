@@ -9,10 +9,6 @@ public class MyMindSelectCheckPopup : Layer
 
     private CharacterType chaType;
 
-    public MyMindSelectCheckPopup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);
