@@ -7,7 +7,7 @@ using IgaworksUnityAOS.IgawLiveOpsPopupEventManager;
 
 namespace IgaworksUnityAOS
 {
-    namespace IgaworksUnityAOS.IgawLiveOpsPopupEventManager
+    namespace IgawLiveOpsPopupEventManager
     {
         class LiveOpsPopupEventManager : IgawLiveOpsPopupUnityEventListener
         {

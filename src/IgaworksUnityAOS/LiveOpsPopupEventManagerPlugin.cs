@@ -2,7 +2,7 @@ using UnityEngine;
 
 namespace IgaworksUnityAOS
 {
-    namespace IgaworksUnityAOS.IgawLiveOpsPopupEventManager
+    namespace IgawLiveOpsPopupEventManager
     {
         class LiveOpsPopupEventManagerPlugin
         {

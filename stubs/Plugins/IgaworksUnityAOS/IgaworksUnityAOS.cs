@@ -1,7 +1,7 @@
 // Stand-in for the IGAWorks Unity plugin (Adbrix analytics, the Adpopcorn offerwall and LiveOps popups):
 // Adbrix and LiveOps popups take what is sent and do nothing; opening the wall is counted and it closes at
 // once, the point balance (0 unless a test sets it) pending as one reward until it is reported given; the
-// LiveOps listener types are plain; the two imported sub-namespaces exist but hold nothing used.
+// LiveOps listener types are plain; the imported IgawDeferredDeeplink namespace exists but holds nothing used.
 using System;
 
 namespace IgaworksUnityAOS
@@ -76,11 +76,6 @@ namespace IgaworksUnityAOS
 }
 
 namespace IgaworksUnityAOS.IgawDeferredDeeplink
-{
-    internal static class NamespaceMarker { }
-}
-
-namespace IgaworksUnityAOS.IgawLiveOpsPopupEventManager
 {
     internal static class NamespaceMarker { }
 }
