@@ -164,11 +164,3 @@ public class Day7VideoAdManager : Singleton<Day7VideoAdManager> {
 	}
 	#endregion
 }
-
-namespace GoogleMobileAds.Api
-{
-    public class AdFailedToLoadEventArgs : EventArgs
-    {
-			public String Message { get; set; }
-		}
-	}
