@@ -19,7 +19,7 @@ public class Day7VideoAdManager : Singleton<Day7VideoAdManager> {
 	private bool rewardFlag = false;
 
 	// 영상 광고 init 플래그
-	private bool mRewardBasedIsLoaded = false;
+	private bool mRewardBasedIsInitialized = false;
 
 	// 영상 광고 보상받기.
 	private bool mVideoAdRewardFlag = false;
@@ -52,7 +52,7 @@ public class Day7VideoAdManager : Singleton<Day7VideoAdManager> {
 		mRewardBasedVideo = RewardBasedVideoAd.Instance;
 
 		// Handlers are attached only once; later calls just load a new ad.
-		if (mRewardBasedIsLoaded == false) 
+		if (mRewardBasedIsInitialized == false) 
 		{
 			// Called when an ad request has successfully loaded.
 			mRewardBasedVideo.OnAdLoaded += OnRewardBasedVideoLoaded;
@@ -69,7 +69,7 @@ public class Day7VideoAdManager : Singleton<Day7VideoAdManager> {
 			// Called when the ad click caused the user to leave the application.
 			mRewardBasedVideo.OnAdLeavingApplication += OnRewardBasedVideoLeftApplication;
 
-			mRewardBasedIsLoaded = true;
+			mRewardBasedIsInitialized = true;
 		}
 
 		LoadRewardBasedVideo ();
