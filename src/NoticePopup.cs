@@ -16,7 +16,7 @@ public class NoticePopup : Singleton<NoticePopup>
     /// <summary>
     /// Guards against a second close tap while the fade-out is still running.
     /// </summary>
-    private bool flag;
+    private bool isClosing;
     private float animationTime = 0.3f;
 
     /// <summary>
@@ -38,7 +38,7 @@ public class NoticePopup : Singleton<NoticePopup>
 
         rectTrans = GetComponent<RectTransform>();
 
-        flag = false;
+        isClosing = false;
 
         btn.onClick.RemoveAllListeners();
         btn.onClick.AddListener(EndPopup);
@@ -52,7 +52,7 @@ public class NoticePopup : Singleton<NoticePopup>
 
         SoundManager.Instance.PlayUISfx("BUTTON_7", 0.35f);
 
-        flag = false;
+        isClosing = false;
 
         // Moved to last sibling so it draws over every other UI under the same parent.
         rectTrans.SetAsLastSibling();
@@ -75,7 +75,7 @@ public class NoticePopup : Singleton<NoticePopup>
 
         SoundManager.Instance.PlayUISfx("BUTTON_7", 0.35f);
 
-        flag = false;
+        isClosing = false;
 
         rectTrans.SetAsLastSibling();
         canvasGroup.blocksRaycasts = true;
@@ -104,17 +104,17 @@ public class NoticePopup : Singleton<NoticePopup>
         canvasGroup.interactable = false;
         canvasGroup.blocksRaycasts = false;
 
-        flag = false;
+        isClosing = false;
 
         btnEvent = null;
     }
 
     private void EndPopup()
     {
-        if (flag == true)
+        if (isClosing == true)
             return;
 
-        flag = true;
+        isClosing = true;
 
         iTween.ValueTo(gameObject, iTween.Hash(
             "from", 1.0f, "to", 0.0f, "time", animationTime, "easetype", iTween.EaseType.easeInSine,
@@ -143,7 +143,7 @@ public class NoticePopup : Singleton<NoticePopup>
         canvasGroup.interactable = false;
         canvasGroup.blocksRaycasts = false;
 
-        flag = false;
+        isClosing = false;
 
         if (btnEvent != null)
         {
