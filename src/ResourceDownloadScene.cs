@@ -34,11 +34,11 @@ public class ResourceDownloadScene : BCScene
 
     private float animationTime = 0.5f;
     int currentIdx = 0;
-    bool flag = false;
+    bool firstShown = false;
     Coroutine leftCo;
     Coroutine rightCo;
     Coroutine textCo;
-    bool next = false;
+    bool introDone = false;
     bool downloadComplete = false;
 
 	/// <summary>
@@ -73,7 +73,7 @@ public class ResourceDownloadScene : BCScene
 		iTween.ValueTo (btnCanvas.gameObject, iTween.Hash("from", 0f, "to", 1f, "time", animationTime*0.5f, "easetype", iTween.EaseType.easeOutCubic, "onupdatetarget", gameObject,"onupdate", "OnUpdateBtns", "oncompletetarget", gameObject, "oncomplete", "BtnsOn"));
         ChangeCharacter(currentIdx);
         // From here on NextAnimation resets alpha and text itself instead of fading out first.
-        next = true;
+        introDone = true;
 
         yield return new WaitForSeconds(animationTime * 0.5f);
 	}
@@ -179,8 +179,9 @@ public class ResourceDownloadScene : BCScene
 
         ChangeCharacter(currentIdx);
 
-        // flag is false only on the first call, so the first character appears without a fade-out.
-        if (flag && !next)
+        // firstShown is false only on the first call, so the first character appears without a
+        // fade-out.
+        if (firstShown && !introDone)
         {
             iTween.ValueTo(chaObjCanvasGroup.gameObject, iTween.Hash("from", 1f, "to", 0f, "time", animationTime, "easetype", iTween.EaseType.easeOutCubic, "onupdatetarget", gameObject, "onupdate", "OnUpdateChaObj", "oncompletetarget", gameObject, "oncomplete", "InitText"));
             yield return new WaitForSeconds(animationTime * 0.5f);
@@ -190,7 +191,7 @@ public class ResourceDownloadScene : BCScene
             yield return new WaitForSeconds(animationTime * 0.15f);
         }
 
-        if (next)
+        if (introDone)
         {
             chaObjCanvasGroup.alpha = 0;
             InitText();
@@ -199,15 +200,15 @@ public class ResourceDownloadScene : BCScene
         switch (idx)
         {
             // Index 0 moves the background only after the first call; the first call only sets
-            // flag.
+            // firstShown.
             case 0:
-                if (flag)
+                if (firstShown)
                 {
                     iTween.MoveTo(bg.gameObject, iTween.Hash("position", new Vector3(-342, 10, 0), "islocal", true, "time", animationTime, "easetype", iTween.EaseType.easeOutQuart));
                     iTween.RotateTo(bg.gameObject, iTween.Hash("z", 0f, "time", animationTime, "easetype", iTween.EaseType.easeOutQuart));
                     yield return new WaitForSeconds(animationTime);
                 }
-                flag = true;
+                firstShown = true;
                 break;
             case 1:
                 iTween.MoveTo(bg.gameObject, iTween.Hash("position", new Vector3(-421, 203, 0), "islocal", true, "time", animationTime, "easetype", iTween.EaseType.easeOutQuart));
