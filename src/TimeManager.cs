@@ -22,22 +22,22 @@ public class TimeManager : Singleton<TimeManager>
     {
         get
         {
-            TimeSpan remainTime;
+            TimeSpan sinceReceived;
 
-            DateTime endTime = System.Convert.ToDateTime(nowTime.ToString());
+            DateTime serverTime = System.Convert.ToDateTime(nowTime.ToString());
 
             // Adding the local time passed since nowTime arrived onto nowTime gives the current
             // moment on the server's time line.
-            remainTime = DateTime.Now.Subtract(nowTimeReceivedAt);
+            sinceReceived = DateTime.Now.Subtract(nowTimeReceivedAt);
             
-            TimeSpan l = UserData.MidNight == string.Empty ? TimeSpan.Zero : System.Convert.ToDateTime(UserData.MidNight) - endTime.AddSeconds(remainTime.TotalSeconds);
+            TimeSpan remainTime = UserData.MidNight == string.Empty ? TimeSpan.Zero : System.Convert.ToDateTime(UserData.MidNight) - serverTime.AddSeconds(sinceReceived.TotalSeconds);
 
             // Once the stored midnight has passed, or none is stored yet, a fetch is started; that
             // fetch stores the first midnight, or runs the daily reset and moves the midnight on.
-            if (l <= TimeSpan.Zero)
+            if (remainTime <= TimeSpan.Zero)
                 timeCoroutine = StartCoroutine(GetTime());
             
-            return l;
+            return remainTime;
         }
     }
 
@@ -49,27 +49,27 @@ public class TimeManager : Singleton<TimeManager>
 
     private IEnumerator GetTime()
     {
-        var Www = new WWW(dateJasonUrl);
+        var www = new WWW(dateJasonUrl);
         
         do
         {
             yield return null;
-        } while (!Www.isDone);
+        } while (!www.isDone);
         
         // Without the server time the player is asked to retry (InternetCheckPopup.Retry fetches again).
-        if (Www.error != null)
+        if (www.error != null)
         {
-            Www.Dispose();
+            www.Dispose();
             Singleton<LayerManager>.Instance.UseLayer(LayerType.INTERNET_CHECK, new DataStruct());
             yield break;
         }
 
         {
-            var     temp1 = Www.text;
-            Www.Dispose();
-            JSONObject tempJson1 = new JSONObject(temp1);
+            var jsonText = www.text;
+            www.Dispose();
+            JSONObject json = new JSONObject(jsonText);
 
-            nowTime = System.Convert.ToDateTime(tempJson1.GetField("desc").str);
+            nowTime = System.Convert.ToDateTime(json.GetField("desc").str);
             nowTimeReceivedAt = DateTime.Now;
             
             // First run: only store the next midnight, with no daily reset.
