@@ -5,10 +5,6 @@ public class PermissionCheckPopup : Layer
 {
     private Coroutine checkCoroutine;
 
-    public PermissionCheckPopup()
-    {
-    }
-
     public void OkayBtn()
     {
         if (checkCoroutine != null)
