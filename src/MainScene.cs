@@ -80,7 +80,7 @@ public class MainScene : BCScene {
 		if (Singleton<rBundleManager>.Instance.isCashedFileArray (Singleton<ResourcesDownloadManager>.Instance.path, Singleton<ResourcesDownloadManager>.Instance.version)) {
                 // The story scene takes over while the prologue is flagged or episode 0 for the
                 // heroine is not cleared; otherwise the diary opens on MyPage as a first visit.
-                if (UserData.IntoPrologue || !Singleton<EpisodeManager>.Instance.GetEpisodeClear(0, CharacterType.Heroine))
+                if (UserData.IntoPrologue || !Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.PROLOGUE, CharacterType.Heroine))
                 {
                     BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "StoryScene");
                 }
@@ -123,7 +123,7 @@ public class MainScene : BCScene {
     /// </summary>
     public void SKipPrologueBtn()
     {
-        Singleton<EpisodeManager>.Instance.SetEpisodeClear(0, CharacterType.Heroine, true);
+        Singleton<EpisodeManager>.Instance.SetEpisodeClear((int)EPISODE.PROLOGUE, CharacterType.Heroine, true);
         UserData.IntoPrologue = false;
         UserData.EpisodeIndex = EPISODE.EP_1;
         UserData.boyFriend = CharacterType.Heroine;

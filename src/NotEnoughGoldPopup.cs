@@ -1,9 +1,5 @@
 public class NotEnoughGoldPopup : Layer
 {
-    public NotEnoughGoldPopup()
-    {
-    }
-
     /// <summary>
     /// Closes this popup first so the charge page opens in its place rather than stacked above it.
     /// </summary>

@@ -11,10 +11,6 @@ public class NotPurchaseGiftProductPopup : Layer
 
     private Product product;
 
-    public NotPurchaseGiftProductPopup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);

@@ -8,10 +8,6 @@ public class Package2Popup : Layer
     [SerializeField]
     private Image backBG;
 
-    public Package2Popup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);

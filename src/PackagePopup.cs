@@ -20,10 +20,6 @@ public class PackagePopup : Layer
     [SerializeField]
     private GameObject removeAd;
 
-    public PackagePopup()
-    {
-    }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);

@@ -121,7 +121,7 @@ public class ResourceDownloadScene : BCScene
 	{
         // Same routing as the title screen, except a diary entry here always opens on the diary
         // side.
-        if (UserData.IntoPrologue || !Singleton<EpisodeManager>.Instance.GetEpisodeClear(0, CharacterType.Heroine))
+        if (UserData.IntoPrologue || !Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.PROLOGUE, CharacterType.Heroine))
         {
             BCSceneManager.Instance.Action(BCSceneManager.ACTION.ACTION_REPLACE, "StoryScene");
         }

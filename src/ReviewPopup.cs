@@ -3,10 +3,6 @@ using UnityEngine.UI;
 
 public class ReviewPopup : Layer
 {
-    public ReviewPopup()
-    {
-    }
-
     public void OpenReview()
     {
         SoundManager.Instance.PlayUISfx("BUTTON_14", 0.35f);

@@ -19,9 +19,6 @@ public class SettingPopup : Layer
 
     private bool setupDone;
 
-    public SettingPopup()
-    { }
-
     public override void StartLayer(DataStruct ds)
     {
         base.StartLayer(ds);

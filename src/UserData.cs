@@ -431,8 +431,8 @@ public class UserData : MonoBehaviour
 			{
 
 
-				// An episode number of 16 cleared for a character counts as one date.
-				if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(16, (CharacterType)i))
+				// A cleared Date episode of a character counts as one date.
+				if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.Date, (CharacterType)i))
 				{
 					_val++;
 				}
@@ -461,8 +461,8 @@ public class UserData : MonoBehaviour
 			var _val = 0;
 			for (int i = 1; i < 5; i++)
 			{
-				// An episode number of 15 cleared for a character counts as one ending.
-				if (Singleton<EpisodeManager>.Instance.GetEpisodeClear(15, (CharacterType)i))
+				// A cleared Happy_Ending episode of a character counts as one ending.
+				if (Singleton<EpisodeManager>.Instance.GetEpisodeClear((int)EPISODE.Happy_Ending, (CharacterType)i))
 				{
 					_val++;
 				}
